@@ -1,0 +1,9 @@
+using Xunit;
+
+public class GalneLorTests
+{
+	[Fact]
+	public void Placeholder()
+	{
+	}
+}
