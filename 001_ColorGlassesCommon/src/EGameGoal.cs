@@ -17,6 +17,10 @@ namespace ColorGlassesCommon
 		CollectObjects,
 		Shop,
 		/// <summary>
+		/// The level has no goal to reach.
+		/// </summary>
+		Undefined,
+		/// <summary>
 		/// Last counts the goals and must stay at the end.
 		/// </summary>
 		Last

@@ -15,5 +15,6 @@ namespace ColorGlassesCommon
 		FB,
 		GC,
 		QG
+		,Guid
 	}
 }

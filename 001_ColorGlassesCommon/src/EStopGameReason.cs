@@ -15,5 +15,6 @@ namespace ColorGlassesCommon
 		EscapeToMenu,
 		ByHelp,
 		GoalAchieved
+		,Undefined
 	};
 }

@@ -21,5 +21,7 @@ namespace ColorGlassesCommon
 		UnlockLevel 
 		,Bought    
         ,Advertising
+        ,WinReward
+        ,Regened
 	}
 }
