@@ -1,0 +1,198 @@
+// Stand-in for NGUI's layouts UIGrid and UITable, and the game's own UISnake: setting repositionNow
+// lays the children out at the next Update, then raises onReposition. Inactive children are skipped.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public class UIGrid : UIWidgetContainer
+{
+	public delegate void OnReposition();
+
+	public enum Arrangement
+	{
+		Horizontal,
+		Vertical
+	}
+
+	public Arrangement arrangement = Arrangement.Horizontal;
+	/// <summary>Cells per line; 0 puts every child on one line.</summary>
+	public int maxPerLine;
+	public float cellWidth = 200f;
+	public float cellHeight = 200f;
+	/// <summary>Children ordered by name (NGUI's "sorted"); otherwise by sibling order.</summary>
+	public bool sorted = true;
+	/// <summary>Moves children with a SpringPosition instead of placing them.</summary>
+	public bool animateSmoothly;
+	public OnReposition onReposition;
+
+	private bool mReposition;
+
+	public bool repositionNow
+	{
+		set { mReposition |= value; }
+	}
+
+	public void AddChild(Transform trans, bool sort)
+	{
+		if (trans == null)
+			return;
+		trans.parent = transform;
+		mReposition = true;
+	}
+
+	protected virtual void Update()
+	{
+		if (!mReposition)
+			return;
+		mReposition = false;
+		Reposition();
+	}
+
+	public void Reposition()
+	{
+		List<Transform> children = LayoutHelp.Children(transform, sorted);
+		for (int i = 0; i < children.Count; i++)
+		{
+			int line = maxPerLine > 0 ? i / maxPerLine : 0;
+			int cell = maxPerLine > 0 ? i % maxPerLine : i;
+			Vector3 position = arrangement == Arrangement.Horizontal
+				? new Vector3(cell * cellWidth, -line * cellHeight, children[i].localPosition.z)
+				: new Vector3(line * cellWidth, -cell * cellHeight, children[i].localPosition.z);
+			LayoutHelp.Place(children[i], position, animateSmoothly);
+		}
+		if (onReposition != null)
+			onReposition();
+	}
+}
+
+public class UITable : UIWidgetContainer
+{
+	public delegate void OnReposition();
+
+	/// <summary>Columns per row; 0 puts every child on one row.</summary>
+	public int columns;
+	public Vector2 padding = Vector2.zero;
+	/// <summary>Children ordered by name; by default they keep their sibling order.</summary>
+	public bool sorted;
+	public OnReposition onReposition;
+
+	private bool mReposition;
+
+	public bool repositionNow
+	{
+		set { mReposition |= value; }
+	}
+
+	protected virtual void Update()
+	{
+		if (!mReposition)
+			return;
+		mReposition = false;
+		Reposition();
+	}
+
+	/// <summary>Rows from the top left, each child as large as its widgets' bounds.</summary>
+	public void Reposition()
+	{
+		List<Transform> children = LayoutHelp.Children(transform, sorted);
+		float x = 0;
+		float y = 0;
+		float rowHeight = 0;
+		for (int i = 0; i < children.Count; i++)
+		{
+			Bounds bounds = NGUIMath.CalculateRelativeWidgetBounds(children[i]);
+			if (columns > 0 && i > 0 && i % columns == 0)
+			{
+				x = 0;
+				y -= rowHeight + padding.y;
+				rowHeight = 0;
+			}
+			Vector3 position = new Vector3(x - bounds.min.x, y - bounds.max.y, children[i].localPosition.z);
+			LayoutHelp.Place(children[i], position, false);
+			x += bounds.size.x + padding.x;
+			rowHeight = Mathf.Max(rowHeight, bounds.size.y);
+		}
+		if (onReposition != null)
+			onReposition();
+	}
+}
+
+namespace Assets.NGUI.Scripts.Internal
+{
+	/// <summary>
+	/// The game's own layout: children (by name) along a snake path, rows of maxPerLine going left to
+	/// right, then right to left. A child with a SpringPosition gets it as its target (the caller
+	/// starts the spring), any other child is placed.
+	/// </summary>
+	public class UISnake : UIWidgetContainer
+	{
+		public delegate void OnReposition();
+
+		public int maxPerLine = 3;
+		public float cellWidth = 200f;
+		public float cellHeight = 200f;
+		public OnReposition onReposition;
+
+		private bool mReposition;
+
+		public bool repositionNow
+		{
+			set { mReposition |= value; }
+		}
+
+		protected virtual void Update()
+		{
+			if (!mReposition)
+				return;
+			mReposition = false;
+			Reposition();
+		}
+
+		public void Reposition()
+		{
+			List<Transform> children = LayoutHelp.Children(transform, true);
+			int perLine = Mathf.Max(1, maxPerLine);
+			for (int i = 0; i < children.Count; i++)
+			{
+				int line = i / perLine;
+				int cell = i % perLine;
+				if (line % 2 == 1)
+					cell = perLine - 1 - cell;
+				Vector3 position = new Vector3(cell * cellWidth, -line * cellHeight, children[i].localPosition.z);
+				SpringPosition spring = children[i].GetComponent<SpringPosition>();
+				if (spring != null)
+					spring.target = position;
+				else
+					children[i].localPosition = position;
+			}
+			if (onReposition != null)
+				onReposition();
+		}
+	}
+}
+
+internal static class LayoutHelp
+{
+	/// <summary>The active children, by name or in sibling order.</summary>
+	internal static List<Transform> Children(Transform parent, bool byName)
+	{
+		List<Transform> children = new List<Transform>();
+		foreach (Transform child in parent)
+		{
+			if (child.gameObject.activeSelf)
+				children.Add(child);
+		}
+		if (byName)
+			children = children.OrderBy(child => child.name, StringComparer.Ordinal).ToList();
+		return children;
+	}
+
+	internal static void Place(Transform child, Vector3 position, bool smoothly)
+	{
+		if (smoothly)
+			SpringPosition.Begin(child.gameObject, position, 15f);
+		else
+			child.localPosition = position;
+	}
+}

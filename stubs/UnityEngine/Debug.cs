@@ -1,0 +1,60 @@
+// Stand-in for UnityEngine's Debug: log lines written to Debug.Output (default Console.Out) with a
+// prefix per kind, and raised as Application.logMessageReceived.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+	public static class Debug
+	{
+		private static readonly object s_Lock = new object();
+
+		/// <summary>Where log lines go; null silences them (the event is still raised).</summary>
+		public static TextWriter Output = Console.Out;
+
+		public static void Log(object message)
+		{
+			Write(LogType.Log, "[Log] ", Text(message), string.Empty);
+		}
+
+		public static void LogWarning(object message)
+		{
+			Write(LogType.Warning, "[Warning] ", Text(message), string.Empty);
+		}
+
+		public static void LogError(object message)
+		{
+			Write(LogType.Error, "[Error] ", Text(message), string.Empty);
+		}
+
+		public static void LogException(Exception exception)
+		{
+			Write(LogType.Exception, "[Exception] ", exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? string.Empty);
+		}
+
+		private static string Text(object message)
+		{
+			return message == null ? "Null" : message.ToString();
+		}
+
+		private static void Write(LogType type, string prefix, string condition, string stackTrace)
+		{
+			lock (s_Lock)
+			{
+				TextWriter output = Output;
+				if (output != null)
+				{
+					output.WriteLine(prefix + condition);
+					if (type == LogType.Exception)
+						output.WriteLine(stackTrace);
+				}
+				Application.RaiseLog(condition, stackTrace, type);
+			}
+		}
+
+		internal static void ResetState()
+		{
+			Output = Console.Out;
+		}
+	}
+}
