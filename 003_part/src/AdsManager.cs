@@ -98,7 +98,7 @@ public class AdsManager : MonoBehaviour
 
 	static void AddLifeImpl()
 	{
-		Instance.TimedAction(Instance._RewardDelaySeconds, () => GameSaver.Instance.IncLife(GameSaver.Instance.MaxLifeCount, FundModReason.Ads));
+		Instance.TimedAction(Instance._RewardDelaySeconds, () => GameSaver.Instance.IncLife(GameSaver.Instance.MaxLifeCount, FundModReason.Advertising));
 	}
 
 	/// <summary>
@@ -136,7 +136,7 @@ public class AdsManager : MonoBehaviour
 		Instance.TimedAction(Instance._RewardDelaySeconds, () =>
 			                     {
 			CFundsI val = new CFundsI(new CFundI(CGameParamsManager.DiamondsFundName, Instance._DiamondsForAd));
-			GameSaver.Instance.ChangeFunds(val, true, FundModReason.Ads);
+			GameSaver.Instance.ChangeFunds(val, true, FundModReason.Advertising);
 			GameSaver.Instance.RaiseFundsChangedUI(val, true);
 		});
 	}

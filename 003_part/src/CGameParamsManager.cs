@@ -334,10 +334,10 @@ public class CGameParamsManager
 
 		//episode 0 
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemGreenFXPrefab + ':' + 3),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemGreenFXPrefab + ':' + 3),
 		                         100,
 		                         3, 
-		                         EGameDifficulty.edEasy,0, false);
+		                         EGameDifficulty.Easy,0, false);
 		tParams.MinSiteCount = 3;
 		tParams.SetSeeds(11);
 		tParams.ObjectsSeed = 3;
@@ -347,12 +347,12 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectGemGreenFXPrefab, 3);
 
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' + 1 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' + 1 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' + 1 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' + 1 ),
 		                         100,
 		                         4, 
-		                         EGameDifficulty.edEasy,0);
+		                         EGameDifficulty.Easy,0);
 		tParams.MinSiteCount = 3;
 		tParams.SetSeeds(22);
 		tParams.ObjectsSeed =12;
@@ -363,10 +363,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectGemGreenFXPrefab ,1);
 		tParams.AddObjects(ObjectGemRedFXPrefab , 1);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemRedFXPrefab + ':' + 5),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemRedFXPrefab + ':' + 5),
 		                         100,
 		                         6, 
-		                         EGameDifficulty.edEasy,0);
+		                         EGameDifficulty.Easy,0);
 		tParams.MinSiteCount = 3;
 		tParams.SetSeeds(31);
 		tParams.SetStarScore(1500, 3000, 12000);
@@ -374,10 +374,10 @@ public class CGameParamsManager
 		
 		// A score goal with a 60-second limit. It has no board objects, so ObjectsSeed is left
 		// unset.
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggMakeScore, 4),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.GetStar, 4),
 		                         50,
 		                         5, 
-		                         EGameDifficulty.edEasy,0);
+		                         EGameDifficulty.Easy,0);
 		tParams.MinSiteCount = 3;
 		tParams.MaxTime = 60;
 		tParams.SetSeeds(16);
@@ -386,16 +386,16 @@ public class CGameParamsManager
 		
 		// A shop step. "Shop1" must equal a ShopParam.Name in LoadShops for GetShopParam to find
 		// it.
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggShop , "Shop1"),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.Shop , "Shop1"),
 		                         100,
 		                         3, 
-		                         EGameDifficulty.edEasy,0);
+		                         EGameDifficulty.Easy,0);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' + 3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' + 3 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' + 3 ),
 		                         100,
 		                         6, 
-		                         EGameDifficulty.edEasy,0);
+		                         EGameDifficulty.Easy,0);
 		tParams.MinSiteCount = 3;
 		tParams.SetSeeds(61);
 		tParams.ObjectsSeed = 25;
@@ -405,11 +405,11 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectGemGreenFXPrefab , 3);
 		tParams.AddObjects(ObjectExplodeFXPrefab , 1);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemRedFXPrefab + ':' + 3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemRedFXPrefab + ':' + 3 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' + 2 ), 
 		                         100,
 		                         6, 
-		                         EGameDifficulty.edEasy,0);
+		                         EGameDifficulty.Easy,0);
 		tParams.MinSiteCount = 3;
 		tParams.SetSeeds(71);
 		tParams.ObjectsSeed = 12;
@@ -419,11 +419,11 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectGemGreenFXPrefab , 2);
 		tParams.AddObjects(ObjectExplodeFXPrefab , 1);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemRedFXPrefab + ':' + 3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemRedFXPrefab + ':' + 3 + ',' +
 		                                                                   ObjectGemBlueFXPrefab + ':' + 3 ),
 		                         100,
 		                         6, 
-		                         EGameDifficulty.edEasy,0);
+		                         EGameDifficulty.Easy,0);
 		tParams.MinSiteCount = 3;
 		tParams.SetSeeds(84);
 		
@@ -433,12 +433,12 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectGemBlueFXPrefab , 3);
 		tParams.AddObjects(ObjectMultScoreFXPrefab , 1);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' + 2 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' + 2 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' + 2 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' + 2 ),
 		                         100,
 		                         3, 
-		                         EGameDifficulty.edEasy,0);
+		                         EGameDifficulty.Easy,0);
 		tParams.MinSiteCount = 3;
 		tParams.MaxTime = 30;
 		tParams.SetSeeds(91);
@@ -454,22 +454,22 @@ public class CGameParamsManager
 		// AddOldHash.
 		tParams.AddOldHash("DmQAA1sAAABbAAAAAw4FDjVPYmplY3RHZW1CbHVlRlg6MixPYmplY3RHZW1HcmVlbkZYOjIsT2JqZWN0R2VtUmVkRlg6MgAAAAAAAAAAAAAAAAA");
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggMakeScore, 2),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.GetStar, 2),
 		                         50,
 		                         5, 
-		                         EGameDifficulty.edEasy,0);
+		                         EGameDifficulty.Easy,0);
 		tParams.MinSiteCount = 3;
 		tParams.MaxTime = 60;
 		tParams.SetSeeds(102);
 		
 		tParams.SetStarScore(750, 1500, 2000);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' + 2 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' + 2 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' + 2 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' + 2 ),
 		                         100,
 		                         5, 
-		                         EGameDifficulty.edEasy,0);
+		                         EGameDifficulty.Easy,0);
 		tParams.MinSiteCount = 3;
 		tParams.SetSeeds(115);
 		
@@ -481,12 +481,12 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectCopyColorFXPrefab, 1);
 		tParams.AddObjects(ObjectExplodeFXPrefab, 1);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' + 2 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' + 2 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' + 2 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' + 2 ),
 		                         100,
 		                         5, 
-		                         EGameDifficulty.edEasy,0);
+		                         EGameDifficulty.Easy,0);
 		tParams.MinSiteCount = 3;
 		tParams.SetSeeds(126);
 		tParams.ObjectsSeed = 25;
@@ -498,12 +498,12 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectExplodeFXPrefab, 3);
 		
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' + 3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' + 3 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' + 3 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' + 3 ),
 		                         100,
 		                         6, 
-		                         EGameDifficulty.edEasy,0);
+		                         EGameDifficulty.Easy,0);
 		tParams.MinSiteCount = 3;
 		tParams.SetSeeds(135);
 		
@@ -515,12 +515,12 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectRebuildFXPrefab, 1);
 		tParams.AddObjects(ObjectExplodeFXPrefab, 1);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' + 2 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' + 2 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' + 2 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' + 2 ),
 		                         100,
 		                         6, 
-		                         EGameDifficulty.edEasy,0);
+		                         EGameDifficulty.Easy,0);
 		tParams.MinSiteCount = 3;
 		tParams.SetSeeds(1415);
 		tParams.ObjectsSeed = 24;
@@ -533,28 +533,28 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectCopyColorFXPrefab, 3);
 		tParams.AddObjects(ObjectExplodeFXPrefab, 1);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggShop, "Shop2"),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.Shop, "Shop2"),
 		                         101,
 		                         3, 
-		                         EGameDifficulty.edEasy,0);
+		                         EGameDifficulty.Easy,0);
 		
 		// default(EGameGoal) is the enum's zero value, used here as this level's goal.
 		tParams = CreateNewLevel(default(EGameGoal),
 		                         35,
 		                         4, 
-		                         EGameDifficulty.edEasy,0);
+		                         EGameDifficulty.Easy,0);
 		tParams.SetSeeds(4);
 		tParams.MaxTime = 45;
 		
 		tParams.SetStarScore(750, 1500, 2000);
 		
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' + 1 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' + 1 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' + 1 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' + 1 ),
 		                         100, 
 		                         6, 
-		                         EGameDifficulty.edMedium,0);
+		                         EGameDifficulty.Normal,0);
 		tParams.MinSiteCount = 3;
 		tParams.MaxTime = 45;
 		tParams.SetSeeds(222);
@@ -567,12 +567,12 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectCopyColorFXPrefab, 4);
 		tParams.ObjectsSeed = 4;
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' + 1 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' + 1 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' + 1 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' + 1 ),
 		                         100, 
 		                         6, 
-		                         EGameDifficulty.edMedium,0);
+		                         EGameDifficulty.Normal,0);
 		tParams.MinSiteCount = 3;
 		tParams.MaxTime = 45;
 		tParams.SetSeeds(223);
@@ -585,16 +585,16 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectGemRedFXPrefab , 1);
 		tParams.ObjectsSeed = 8;
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggShop, "Shop3"),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.Shop, "Shop3"),
 		                         103,
 		                         3, 
-		                         EGameDifficulty.edMedium,0);
+		                         EGameDifficulty.Normal,0);
 		
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggMakeScore, 1),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.GetStar, 1),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edMedium,0);
+		                         EGameDifficulty.Normal,0);
 		tParams.MinSiteCount = 3;
 		tParams.SetSeeds(1);
 		tParams.AddObjects(ObjectRebuildFXPrefab, 1);
@@ -604,10 +604,10 @@ public class CGameParamsManager
 		// This line still refers to the score level above, because tParams is reassigned only on
 		// the next line. Moving it below that CreateNewLevel would change the level it applies to.
 		tParams.ObjectsSeed = 12;
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemRedFXPrefab + ':' + 10),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemRedFXPrefab + ':' + 10),
 		                         100,
 		                         6, 
-		                         EGameDifficulty.edMedium,0);
+		                         EGameDifficulty.Normal,0);
 		tParams.MinSiteCount = 3;
 		tParams.MaxTime = 45;
 		tParams.SetSeeds(550);
@@ -617,10 +617,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectGemRedFXPrefab, 10);
 		tParams.ObjectsSeed = 4;
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggMakeScore, 2),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.GetStar, 2),
 		                         50,
 		                         6, 
-		                         EGameDifficulty.edMedium,0);
+		                         EGameDifficulty.Normal,0);
 		tParams.MinSiteCount = 3;
 		tParams.SetSeeds(601);
 		tParams.AddObjects(ObjectRebuildFXPrefab, 2);
@@ -628,11 +628,11 @@ public class CGameParamsManager
 		tParams.ObjectsSeed = 12;
 		
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemRedFXPrefab + ':' + 3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemRedFXPrefab + ':' + 3 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' + 3 ),
 		                         100,
 		                         6, 
-		                         EGameDifficulty.edMedium,0);
+		                         EGameDifficulty.Normal,0);
 		
 		tParams.MinSiteCount = 3;
 		tParams.MaxTime = 45;
@@ -644,11 +644,11 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectGemGreenFXPrefab , 3);
 		tParams.AddObjects(ObjectAddTimeFXPrefab , 1);
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemRedFXPrefab + ':' + 3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemRedFXPrefab + ':' + 3 + ',' +
 		                                                                   ObjectGemBlueFXPrefab + ':' + 5 ),
 		                         100,
 		                         6, 
-		                         EGameDifficulty.edMedium,0);
+		                         EGameDifficulty.Normal,0);
 		tParams.MinSiteCount = 3;
 		tParams.MaxTime = 45;
 		tParams.SetSeeds(281);
@@ -660,12 +660,12 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectGemBlueFXPrefab , 5);
 		tParams.ObjectsSeed = 35;
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' + 2 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' + 2 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' + 2 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' + 2 ),
 		                         100,
 		                         4, 
-		                         EGameDifficulty.edMedium,0);
+		                         EGameDifficulty.Normal,0);
 		tParams.MinSiteCount = 3;
 		tParams.MaxTime = 45;
 		
@@ -679,10 +679,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectAddTimeFXPrefab, 3);
 		tParams.AddObjects(ObjectStealTimeFXPrefab , 3);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggMakeScore, 2),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.GetStar, 2),
 		                         60,
 		                         5, 
-		                         EGameDifficulty.edMedium,0);
+		                         EGameDifficulty.Normal,0);
 		tParams.MinSiteCount = 3;
 		tParams.SetSeeds(102);
 		
@@ -690,12 +690,12 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectExplodeFXPrefab, 1);
 		tParams.ObjectsSeed = 12;
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' + 3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' + 3 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' + 3 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' + 3 ),
 		                         100,
 		                         7, 
-		                         EGameDifficulty.edMedium,0);
+		                         EGameDifficulty.Normal,0);
 		tParams.MinSiteCount = 3;
 		tParams.MaxTime = 45;
 		
@@ -709,12 +709,12 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectAddTimeFXPrefab , 3);
 		tParams.ObjectsSeed = 36;
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' + 1 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' + 1 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' + 1 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' + 1 ),
 		                         100,
 		                         7, 
-		                         EGameDifficulty.edMedium,0);
+		                         EGameDifficulty.Normal,0);
 		tParams.MinSiteCount = 3;
 		tParams.MaxTime = 45;
 		
@@ -728,17 +728,17 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectRecolorFXPrefab  , 3);
 		tParams.ObjectsSeed = 37;
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggShop, "Shop4"),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.Shop, "Shop4"),
 		                         104,
 		                         3, 
-		                         EGameDifficulty.edMedium,0);
+		                         EGameDifficulty.Normal,0);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' + 2 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' + 2 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' + 2 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' + 2 ),
 		                         100,
 		                         6, 
-		                         EGameDifficulty.edMedium,0);
+		                         EGameDifficulty.Normal,0);
 		tParams.MinSiteCount = 3;
 		tParams.MaxTime = 45;
 		
@@ -753,12 +753,12 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectAddTimeFXPrefab  , 2);
 		tParams.ObjectsSeed = 39;
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' + 5 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' + 5 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' + 5 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' + 5 ),
 		                         100,
 		                         6, 
-		                         EGameDifficulty.edMedium,0);
+		                         EGameDifficulty.Normal,0);
 		tParams.MinSiteCount = 3;
 		tParams.MaxTime = 45;
 		
@@ -776,7 +776,7 @@ public class CGameParamsManager
 		tParams = CreateNewLevel(default(EGameGoal),
 		                         100,
 		                         5, 
-		                         EGameDifficulty.edMedium,0);
+		                         EGameDifficulty.Normal,0);
 		tParams.SetSeeds(2160);
 		tParams.MaxTime = 30;
 		
@@ -784,10 +784,10 @@ public class CGameParamsManager
 		
 		
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggMakeScore, 1),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.GetStar, 1),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edHard,0);
+		                         EGameDifficulty.Hard,0);
 		tParams.MinSiteCount = 3;
 		
 		tParams.SetSeeds(310);
@@ -799,12 +799,12 @@ public class CGameParamsManager
 		tParams.SetStarScore(1000, 2000, 3000);
 		tParams.ObjectsSeed = 12;
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' + 1 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' + 1 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' + 1 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' + 1 ),
 		                         100,
 		                         6, 
-		                         EGameDifficulty.edHard,0);
+		                         EGameDifficulty.Hard,0);
 		tParams.MinSiteCount = 3;
 		tParams.MaxTime = 30;
 		tParams.SetSeeds(323);
@@ -817,17 +817,17 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectGemRedFXPrefab , 1);
 		tParams.ObjectsSeed = 8;
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggShop, "Shop5"),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.Shop, "Shop5"),
 		                         50,
 		                         3, 
-		                         EGameDifficulty.edHard,0);
+		                         EGameDifficulty.Hard,0);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' + 1 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' + 1 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' + 1 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' + 1 ),
 		                         100,
 		                         6, 
-		                         EGameDifficulty.edHard,0);
+		                         EGameDifficulty.Hard,0);
 		tParams.MinSiteCount = 3;
 		tParams.MaxTime = 30;
 		tParams.SetSeeds(342);
@@ -840,10 +840,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab , 5);
 		tParams.ObjectsSeed = 4;
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemRedFXPrefab + ':' + 10 ),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemRedFXPrefab + ':' + 10 ),
 		                         100,
 		                         6, 
-		                         EGameDifficulty.edHard,0);
+		                         EGameDifficulty.Hard,0);
 		tParams.MinSiteCount = 3;
 		tParams.MaxTime = 30;
 		
@@ -855,21 +855,21 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab , 5);
 		tParams.ObjectsSeed = 4;
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggMakeScore, 2),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.GetStar, 2),
 		                         50,
 		                         6, 
-		                         EGameDifficulty.edHard,0);
+		                         EGameDifficulty.Hard,0);
 		tParams.MinSiteCount = 3;
 		tParams.SetSeeds(360);
 		tParams.AddObjects(ObjectTesselateFXPrefab, 5);
 		tParams.SetStarScore(1000, 2000, 3000);
 		tParams.ObjectsSeed = 12;
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemRedFXPrefab + ':' + 3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemRedFXPrefab + ':' + 3 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' + 3 ),
 		                         100,
 		                         6, 
-		                         EGameDifficulty.edHard,0);
+		                         EGameDifficulty.Hard,0);
 		tParams.MinSiteCount = 3;
 		tParams.MaxTime = 30;
 		tParams.SetSeeds(371);
@@ -880,11 +880,11 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectGemGreenFXPrefab , 3);
 		tParams.AddObjects(ObjectTesselateFXPrefab , 5);
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemRedFXPrefab + ':' + 3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemRedFXPrefab + ':' + 3 + ',' +
 		                                                                   ObjectGemBlueFXPrefab + ':' + 5 ),
 		                         100,
 		                         6, 
-		                         EGameDifficulty.edHard,0);
+		                         EGameDifficulty.Hard,0);
 		tParams.MinSiteCount = 3;
 		tParams.MaxTime = 30;
 		tParams.SetSeeds(381);
@@ -896,12 +896,12 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectGemBlueFXPrefab , 5);
 		tParams.ObjectsSeed = 35;
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' + 2 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' + 2 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' + 2 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' + 2 ),
 		                         100,
 		                         4, 
-		                         EGameDifficulty.edHard,0);
+		                         EGameDifficulty.Hard,0);
 		tParams.MinSiteCount = 3;
 		tParams.MaxTime = 30;
 		
@@ -915,10 +915,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectAddTimeFXPrefab, 3);
 		tParams.AddObjects(ObjectStealTimeFXPrefab , 3);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggMakeScore, 2),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.GetStar, 2),
 		                         60,
 		                         5, 
-		                         EGameDifficulty.edHard,0);
+		                         EGameDifficulty.Hard,0);
 		tParams.MinSiteCount = 3;
 		tParams.SetSeeds(310);
 		
@@ -927,12 +927,12 @@ public class CGameParamsManager
 		tParams.ObjectsSeed = 12;
 		
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' + 3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' + 3 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' + 3 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' + 3 ),
 		                         100,
 		                         7, 
-		                         EGameDifficulty.edHard,0);
+		                         EGameDifficulty.Hard,0);
 		tParams.MinSiteCount = 3;
 		tParams.MaxTime = 30;
 		tParams.SetSeeds(311);
@@ -945,12 +945,12 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab , 5);
 		tParams.ObjectsSeed = 12;
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' + 1 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' + 1 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' + 1 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' + 1 ),
 		                         100,
 		                         7, 
-		                         EGameDifficulty.edHard,0);
+		                         EGameDifficulty.Hard,0);
 		tParams.MinSiteCount = 3;
 		tParams.MaxTime = 30;
 		tParams.SetSeeds(312);
@@ -963,17 +963,17 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab  , 5);
 		tParams.ObjectsSeed = 37;
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggShop, "Shop6"),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.Shop, "Shop6"),
 		                         60,
 		                         3, 
-		                         EGameDifficulty.edHard,0);
+		                         EGameDifficulty.Hard,0);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' + 2 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' + 2 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' + 2 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' + 2 ),
 		                         100,
 		                         6, 
-		                         EGameDifficulty.edHard,0);
+		                         EGameDifficulty.Hard,0);
 		tParams.MinSiteCount = 3;
 		tParams.MaxTime = 30;
 		tParams.SetSeeds(314);
@@ -986,12 +986,12 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab  , 5);
 		tParams.ObjectsSeed = 39;
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' + 5 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' + 5 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' + 5 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' + 5 ),
 		                         100,
 		                         6, 
-		                         EGameDifficulty.edHard,0);
+		                         EGameDifficulty.Hard,0);
 		tParams.MinSiteCount = 3;
 		tParams.MaxTime = 30;
 		tParams.SetSeeds(315);
@@ -1007,7 +1007,7 @@ public class CGameParamsManager
 		tParams = CreateNewLevel(default(EGameGoal),
 		                         100,
 		                         5, 
-		                         EGameDifficulty.edHard,0);
+		                         EGameDifficulty.Hard,0);
 		tParams.SetSeeds(316);
 		tParams.MaxTime = 30;
 		
@@ -1016,10 +1016,10 @@ public class CGameParamsManager
 		
 		//episode 1
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemGreenFXPrefab + ':' +5),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemGreenFXPrefab + ':' +5),
 		                         50,
 		                         5, 
-		                         EGameDifficulty.edEasy,1);
+		                         EGameDifficulty.Easy,1);
 		
 		
 		tParams.MinSiteCount = 3;
@@ -1035,10 +1035,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectAddTimeFXPrefab , 3);
 		tParams.AddObjects(ObjectRebuildFXPrefab , 1);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemRedFXPrefab + ':' +6),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemRedFXPrefab + ':' +6),
 		                         50,
 		                         5, 
-		                         EGameDifficulty.edEasy,1);
+		                         EGameDifficulty.Easy,1);
 		
 		
 		tParams.MinSiteCount = 3;
@@ -1054,10 +1054,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectAddTimeFXPrefab , 3);
 		tParams.AddObjects(ObjectRebuildFXPrefab , 1);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemRedFXPrefab + ':' +6),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemRedFXPrefab + ':' +6),
 		                         50,
 		                         5, 
-		                         EGameDifficulty.edEasy,1);
+		                         EGameDifficulty.Easy,1);
 		
 		
 		tParams.MinSiteCount = 3;
@@ -1073,10 +1073,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectAddTimeFXPrefab , 3);
 		tParams.AddObjects(ObjectRebuildFXPrefab , 1);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggMakeScore, 4),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.GetStar, 4),
 		                         50,
 		                         5, 
-		                         EGameDifficulty.edEasy,1);
+		                         EGameDifficulty.Easy,1);
 		tParams.MinSiteCount = 3;
 		tParams.MaxTime = 15;
 		tParams.SetSeeds(641);
@@ -1088,10 +1088,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectAddTimeFXPrefab, 3);
 		
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemRedFXPrefab + ':' +6),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemRedFXPrefab + ':' +6),
 		                         50,
 		                         5, 
-		                         EGameDifficulty.edEasy,1);
+		                         EGameDifficulty.Easy,1);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1106,10 +1106,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectAddTimeFXPrefab , 3);
 		tParams.AddObjects(ObjectRebuildFXPrefab , 1);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemRedFXPrefab + ':' +6),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemRedFXPrefab + ':' +6),
 		                         50,
 		                         5, 
-		                         EGameDifficulty.edEasy,1);
+		                         EGameDifficulty.Easy,1);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1124,10 +1124,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectAddTimeFXPrefab , 3);
 		tParams.AddObjects(ObjectRebuildFXPrefab , 1);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemRedFXPrefab + ':' +6),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemRedFXPrefab + ':' +6),
 		                         50,
 		                         5, 
-		                         EGameDifficulty.edEasy,1);
+		                         EGameDifficulty.Easy,1);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1142,10 +1142,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectAddTimeFXPrefab , 3);
 		tParams.AddObjects(ObjectRebuildFXPrefab , 1);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggMakeScore, 2),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.GetStar, 2),
 		                         50,
 		                         5, 
-		                         EGameDifficulty.edEasy,1);
+		                         EGameDifficulty.Easy,1);
 		tParams.MinSiteCount = 3;
 		tParams.MaxTime = 15;
 		tParams.SetSeeds(841);
@@ -1160,16 +1160,16 @@ public class CGameParamsManager
 
 		// Shop levels name their shop through the goal. "Shop7" offers lower prices than Shop6 for
 		// the same crystals.
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggShop, "Shop7"),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.Shop, "Shop7"),
 		                         902,
 		                         3, 
-		                         EGameDifficulty.edEasy,1);
+		                         EGameDifficulty.Easy,1);
 		
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemRedFXPrefab + ':' +6),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemRedFXPrefab + ':' +6),
 		                         50,
 		                         5, 
-		                         EGameDifficulty.edEasy,1);
+		                         EGameDifficulty.Easy,1);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1184,10 +1184,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectAddTimeFXPrefab , 3);
 		tParams.AddObjects(ObjectRebuildFXPrefab , 1);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemRedFXPrefab + ':' +6),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemRedFXPrefab + ':' +6),
 		                         50,
 		                         5, 
-		                         EGameDifficulty.edEasy,1);
+		                         EGameDifficulty.Easy,1);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1202,10 +1202,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectAddTimeFXPrefab , 3);
 		tParams.AddObjects(ObjectRebuildFXPrefab , 1);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggMakeScore, 3),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.GetStar, 3),
 		                         50,
 		                         5, 
-		                         EGameDifficulty.edEasy,1);
+		                         EGameDifficulty.Easy,1);
 		tParams.MinSiteCount = 3;
 		tParams.MaxTime = 15;
 		tParams.SetSeeds(6120);
@@ -1217,10 +1217,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab, 5);
 		tParams.AddObjects(ObjectAddTimeFXPrefab, 3);
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemRedFXPrefab + ':' +6),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemRedFXPrefab + ':' +6),
 		                         50,
 		                         5, 
-		                         EGameDifficulty.edEasy,1);
+		                         EGameDifficulty.Easy,1);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1235,10 +1235,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectAddTimeFXPrefab , 3);
 		tParams.AddObjects(ObjectRebuildFXPrefab , 1);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggMakeScore, 4),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.GetStar, 4),
 		                         50,
 		                         5, 
-		                         EGameDifficulty.edEasy,1);
+		                         EGameDifficulty.Easy,1);
 		tParams.MinSiteCount = 3;
 		tParams.MaxTime = 15;
 		tParams.SetSeeds(6140);
@@ -1249,10 +1249,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab, 5);
 		tParams.AddObjects(ObjectAddTimeFXPrefab, 3);
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +6),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +6),
 		                         50,
 		                         6, 
-		                         EGameDifficulty.edEasy,1);
+		                         EGameDifficulty.Easy,1);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1270,7 +1270,7 @@ public class CGameParamsManager
 		tParams = CreateNewLevel(default(EGameGoal),
 		                         25,
 		                         4, 
-		                         EGameDifficulty.edEasy,1);
+		                         EGameDifficulty.Easy,1);
 		tParams.SetSeeds(4160);
 		tParams.ObjectsSeed = 16;
 		
@@ -1278,10 +1278,10 @@ public class CGameParamsManager
 		
 		tParams.AddObjects(ObjectTesselateFXPrefab, 5);
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemGreenFXPrefab + ':' +5),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemGreenFXPrefab + ':' +5),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edMedium,1);
+		                         EGameDifficulty.Normal,1);
 		
 		
 		tParams.MinSiteCount = 3;
@@ -1295,10 +1295,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectGemGreenFXPrefab, 5);
 		tParams.AddObjects(ObjectTesselateFXPrefab, 5);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemRedFXPrefab + ':' +5),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemRedFXPrefab + ':' +5),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edMedium,1);
+		                         EGameDifficulty.Normal,1);
 		
 		
 		tParams.MinSiteCount = 3;
@@ -1312,10 +1312,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectGemRedFXPrefab, 5);
 		tParams.AddObjects(ObjectTesselateFXPrefab, 5);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +5),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +5),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edMedium,1);
+		                         EGameDifficulty.Normal,1);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1328,10 +1328,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectGemBlueFXPrefab, 5);
 		tParams.AddObjects(ObjectTesselateFXPrefab, 5);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggMakeScore, 1),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.GetStar, 1),
 		                         50,
 		                         5, 
-		                         EGameDifficulty.edMedium,1);
+		                         EGameDifficulty.Normal,1);
 		tParams.MinSiteCount = 3;
 		tParams.SetSeeds(441);
 		
@@ -1339,10 +1339,10 @@ public class CGameParamsManager
 		
 		tParams.AddObjects(ObjectTesselateFXPrefab, 10);
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +5),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +5),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edMedium,1);
+		                         EGameDifficulty.Normal,1);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1355,11 +1355,11 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectGemBlueFXPrefab, 5);
 		tParams.AddObjects(ObjectTesselateFXPrefab, 5);
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' +3),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edMedium,1);
+		                         EGameDifficulty.Normal,1);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1374,11 +1374,11 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectStealTimeFXPrefab , 2);
 		tParams.AddObjects(ObjectTesselateFXPrefab , 5);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemRedFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemRedFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' +3),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edMedium,1);
+		                         EGameDifficulty.Normal,1);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1396,7 +1396,7 @@ public class CGameParamsManager
 		tParams = CreateNewLevel(default(EGameGoal),
 		                         25,
 		                         4, 
-		                         EGameDifficulty.edMedium,1);
+		                         EGameDifficulty.Normal,1);
 		tParams.SetSeeds(4166);
 		tParams.ObjectsSeed = 12;
 		
@@ -1404,12 +1404,12 @@ public class CGameParamsManager
 		
 		tParams.AddObjects(ObjectTesselateFXPrefab, 5);
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +2 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +2 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' +2 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +2),
 		                         100,
 		                         6, 
-		                         EGameDifficulty.edMedium,1);
+		                         EGameDifficulty.Normal,1);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1424,10 +1424,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectGemRedFXPrefab , 2);
 		tParams.AddObjects(ObjectTesselateFXPrefab , 5);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggMakeScore, 2),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.GetStar, 2),
 		                         50,
 		                         5, 
-		                         EGameDifficulty.edMedium,1);
+		                         EGameDifficulty.Normal,1);
 		tParams.MinSiteCount = 3;
 		tParams.SetSeeds(4102);
 		
@@ -1435,12 +1435,12 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab, 5);
 		
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +1 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +1 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' +1 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +1),
 		                         100,
 		                         6, 
-		                         EGameDifficulty.edMedium,1);
+		                         EGameDifficulty.Normal,1);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1456,12 +1456,12 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab , 3);
 		tParams.AddObjects(ObjectExplodeFXPrefab , 3);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +1 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +1 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' +2 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +3),
 		                         100,
 		                         6, 
-		                         EGameDifficulty.edMedium,1);
+		                         EGameDifficulty.Normal,1);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1477,12 +1477,12 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectExplodeFXPrefab , 1);
 		tParams.AddObjects(ObjectTesselateFXPrefab , 4);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' +2 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +1),
 		                         100,
 		                         6, 
-		                         EGameDifficulty.edMedium,1);
+		                         EGameDifficulty.Normal,1);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1499,12 +1499,12 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectRecolorFXPrefab , 1);
 		tParams.AddObjects(ObjectAddTimeFXPrefab , 1);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +1 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +1 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' +1 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +1),
 		                         50,
 		                         7, 
-		                         EGameDifficulty.edMedium,1);
+		                         EGameDifficulty.Normal,1);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1520,15 +1520,15 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectCopyColorFXPrefab , 2);
 		tParams.AddObjects(ObjectTesselateFXPrefab , 6);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggShop, "Shop8"),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.Shop, "Shop8"),
 		                         70,
 		                         3, 
-		                         EGameDifficulty.edMedium,1);
+		                         EGameDifficulty.Normal,1);
 		
 		tParams = CreateNewLevel(default(EGameGoal),
 		                         10,
 		                         5, 
-		                         EGameDifficulty.edMedium,1);
+		                         EGameDifficulty.Normal,1);
 		tParams.SetSeeds(4166);
 		tParams.ObjectsSeed = 12;
 		
@@ -1536,10 +1536,10 @@ public class CGameParamsManager
 		
 		tParams.AddObjects(ObjectTesselateFXPrefab, 10);
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemGreenFXPrefab + ':' +5),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemGreenFXPrefab + ':' +5),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edHard,1);
+		                         EGameDifficulty.Hard,1);
 		
 		
 		tParams.MinSiteCount = 3;
@@ -1553,10 +1553,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectGemGreenFXPrefab, 5);
 		tParams.AddObjects(ObjectTesselateFXPrefab, 5);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemRedFXPrefab + ':' +5),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemRedFXPrefab + ':' +5),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edHard,1);
+		                         EGameDifficulty.Hard,1);
 		
 		
 		tParams.MinSiteCount = 3;
@@ -1570,10 +1570,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectGemRedFXPrefab, 5);
 		tParams.AddObjects(ObjectTesselateFXPrefab, 5);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +5),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +5),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edHard,1);
+		                         EGameDifficulty.Hard,1);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1585,10 +1585,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectGemBlueFXPrefab, 5);
 		tParams.AddObjects(ObjectTesselateFXPrefab, 5);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggMakeScore, 3),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.GetStar, 3),
 		                         25,
 		                         5, 
-		                         EGameDifficulty.edHard,1);
+		                         EGameDifficulty.Hard,1);
 		tParams.MinSiteCount = 3;
 		tParams.SetSeeds(541);
 		
@@ -1596,10 +1596,10 @@ public class CGameParamsManager
 		
 		tParams.AddObjects(ObjectTesselateFXPrefab, 10);
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +5),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +5),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edHard,1);
+		                         EGameDifficulty.Hard,1);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1612,10 +1612,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectGemBlueFXPrefab, 5);
 		tParams.AddObjects(ObjectTesselateFXPrefab, 5);
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggMakeScore, 3),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.GetStar, 3),
 		                         25,
 		                         4, 
-		                         EGameDifficulty.edHard,1);
+		                         EGameDifficulty.Hard,1);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1629,11 +1629,11 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectRebuildFXPrefab, 1);
 		tParams.AddObjects(ObjectAddTimeFXPrefab, 5);
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemRedFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemRedFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' +3 ),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edHard,1);
+		                         EGameDifficulty.Hard,1);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1648,12 +1648,12 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectStealTimeFXPrefab , 2);
 		tParams.AddObjects(ObjectTesselateFXPrefab , 5);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +2 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +2 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' +2 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +2),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edHard,1);
+		                         EGameDifficulty.Hard,1);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1669,12 +1669,12 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectAddTimeFXPrefab , 5);
 		tParams.AddObjects(ObjectTesselateFXPrefab , 4);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +2 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +2 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' +2 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +2),
 		                         100,
 		                         6, 
-		                         EGameDifficulty.edHard,1);
+		                         EGameDifficulty.Hard,1);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1691,10 +1691,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectCopyColorFXPrefab , 2);
 		tParams.AddObjects(ObjectAddTimeFXPrefab , 3);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggMakeScore, 2),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.GetStar, 2),
 		                         50,
 		                         5, 
-		                         EGameDifficulty.edHard,1);
+		                         EGameDifficulty.Hard,1);
 		tParams.MinSiteCount = 3;
 		tParams.MaxTime = 15;
 		tParams.SetSeeds(5102);
@@ -1704,12 +1704,12 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab, 5);
 		tParams.AddObjects(ObjectAddTimeFXPrefab, 3);
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +1 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +1 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' +1 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +1),
 		                         100,
 		                         6, 
-		                         EGameDifficulty.edHard,1);
+		                         EGameDifficulty.Hard,1);
 		
 		tParams.MinSiteCount = 3;
 		tParams.MaxTime = 60;
@@ -1726,17 +1726,17 @@ public class CGameParamsManager
 		tParams = CreateNewLevel(default(EGameGoal),
 		                         25,
 		                         4, 
-		                         EGameDifficulty.edHard,1);
+		                         EGameDifficulty.Hard,1);
 		tParams.SetSeeds(5166);
 		tParams.ObjectsSeed = 12;
 		
 		tParams.SetStarScore(1500, 3000, 12000);
 		
 		tParams.AddObjects(ObjectTesselateFXPrefab, 5);
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggMakeScore, 2),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.GetStar, 2),
 		                         50,
 		                         5, 
-		                         EGameDifficulty.edHard,1);
+		                         EGameDifficulty.Hard,1);
 		tParams.MinSiteCount = 3;
 		tParams.SetSeeds(5132);
 		
@@ -1744,12 +1744,12 @@ public class CGameParamsManager
 		
 		tParams.AddObjects(ObjectTesselateFXPrefab, 5);
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +1 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +1 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' +1 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +1),
 		                         50,
 		                         7, 
-		                         EGameDifficulty.edHard,1);
+		                         EGameDifficulty.Hard,1);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1766,12 +1766,12 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab , 6);
 		tParams.AddObjects(ObjectRecolorFXPrefab , 1);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' +2 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +1),
 		                         100,
 		                         6, 
-		                         EGameDifficulty.edHard,1);
+		                         EGameDifficulty.Hard,1);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1791,7 +1791,7 @@ public class CGameParamsManager
 		tParams = CreateNewLevel(default(EGameGoal),
 		                         10,
 		                         5, 
-		                         EGameDifficulty.edHard,1);
+		                         EGameDifficulty.Hard,1);
 		tParams.SetSeeds(4166);
 		tParams.ObjectsSeed = 12;
 		
@@ -1801,11 +1801,11 @@ public class CGameParamsManager
 		
 		// From here on, levels use GameType 2, the third episode. It has no shop until "Shop9"
 		// near its end.
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +2),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edEasy,2);
+		                         EGameDifficulty.Easy,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1818,11 +1818,11 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectGemBlueFXPrefab , 3);
 		tParams.AddObjects(ObjectExplodeFXPrefab , 10);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' +2),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edEasy,2);
+		                         EGameDifficulty.Easy,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1836,11 +1836,11 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectGemBlueFXPrefab , 3);
 		tParams.AddObjects(ObjectExplodeFXPrefab , 7);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemGreenFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemGreenFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +2),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edEasy,2);
+		                         EGameDifficulty.Easy,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1853,10 +1853,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectGemRedFXPrefab, 2);
 		tParams.AddObjects(ObjectGemGreenFXPrefab , 3);
 		tParams.AddObjects(ObjectExplodeFXPrefab , 5);
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggMakeScore, 3),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.GetStar, 3),
 		                         75,
 		                         5, 
-		                         EGameDifficulty.edEasy,2);
+		                         EGameDifficulty.Easy,2);
 		tParams.MinSiteCount = 3;
 		tParams.SetSeeds(740);
 		tParams.MaxTime = 15;
@@ -1865,11 +1865,11 @@ public class CGameParamsManager
 		
 		tParams.AddObjects(ObjectExplodeFXPrefab, 5);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +2),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edEasy,2);
+		                         EGameDifficulty.Easy,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1884,10 +1884,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab , 3);
 		tParams.AddObjects(ObjectExplodeFXPrefab , 5);
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggMakeScore, 3),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.GetStar, 3),
 		                         75,
 		                         5, 
-		                         EGameDifficulty.edEasy,2);
+		                         EGameDifficulty.Easy,2);
 		tParams.MinSiteCount = 3;
 		tParams.SetSeeds(790);
 		// A turn limit of 5 turns instead of a time limit, with 15 explode objects on the board.
@@ -1897,11 +1897,11 @@ public class CGameParamsManager
 		
 		tParams.AddObjects(ObjectExplodeFXPrefab, 15);
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemGreenFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemGreenFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +2),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edEasy,2);
+		                         EGameDifficulty.Easy,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1916,11 +1916,11 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab , 3);
 		tParams.AddObjects(ObjectExplodeFXPrefab , 5);
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemGreenFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemGreenFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +4),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edEasy,2);
+		                         EGameDifficulty.Easy,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1935,10 +1935,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab , 3);
 		tParams.AddObjects(ObjectExplodeFXPrefab , 5);
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggMakeScore, 3),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.GetStar, 3),
 		                         75,
 		                         5, 
-		                         EGameDifficulty.edEasy,2);
+		                         EGameDifficulty.Easy,2);
 		tParams.MinSiteCount = 3;
 		tParams.SetSeeds(790);
 		tParams.MaxTime = 15;
@@ -1947,11 +1947,11 @@ public class CGameParamsManager
 		
 		tParams.AddObjects(ObjectExplodeFXPrefab, 5);
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +2),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edEasy,2);
+		                         EGameDifficulty.Easy,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1966,11 +1966,11 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab , 3);
 		tParams.AddObjects(ObjectExplodeFXPrefab , 5);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' +3),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edEasy,2);
+		                         EGameDifficulty.Easy,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -1985,11 +1985,11 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab , 1);
 		tParams.AddObjects(ObjectExplodeFXPrefab , 5);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemGreenFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemGreenFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +3),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edEasy,2);
+		                         EGameDifficulty.Easy,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -2004,11 +2004,11 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab , 1);
 		tParams.AddObjects(ObjectExplodeFXPrefab , 5);
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +2),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edEasy,2);
+		                         EGameDifficulty.Easy,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -2023,11 +2023,11 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab , 3);
 		tParams.AddObjects(ObjectExplodeFXPrefab , 5);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' +3),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edEasy,2);
+		                         EGameDifficulty.Easy,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -2042,11 +2042,11 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab , 2);
 		tParams.AddObjects(ObjectExplodeFXPrefab , 5);
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemGreenFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemGreenFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +2),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edEasy,2);
+		                         EGameDifficulty.Easy,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -2064,7 +2064,7 @@ public class CGameParamsManager
 		tParams = CreateNewLevel(default(EGameGoal),
 		                         75,
 		                         5, 
-		                         EGameDifficulty.edEasy,2);
+		                         EGameDifficulty.Easy,2);
 		tParams.MinSiteCount = 3;
 		tParams.SetSeeds(7160);
 		tParams.ObjectsSeed = 7162;
@@ -2073,11 +2073,11 @@ public class CGameParamsManager
 
 		tParams.AddObjects(ObjectExplodeFXPrefab, 15);
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +2),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edMedium,2);
+		                         EGameDifficulty.Normal,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -2092,11 +2092,11 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab , 3);
 		tParams.AddObjects(ObjectExplodeFXPrefab , 5);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' +2),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edMedium,2);
+		                         EGameDifficulty.Normal,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -2111,11 +2111,11 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab , 3);
 		tParams.AddObjects(ObjectExplodeFXPrefab , 5);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemGreenFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemGreenFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +2),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edMedium,2);
+		                         EGameDifficulty.Normal,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -2130,10 +2130,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab , 3);
 		tParams.AddObjects(ObjectExplodeFXPrefab , 5);
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggMakeScore, 3),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.GetStar, 3),
 		                         75,
 		                         5, 
-		                         EGameDifficulty.edMedium,2);
+		                         EGameDifficulty.Normal,2);
 		tParams.MinSiteCount = 3;
 		tParams.SetSeeds(840);
 		tParams.MaxTime = 15;
@@ -2142,11 +2142,11 @@ public class CGameParamsManager
 		
 		tParams.AddObjects(ObjectExplodeFXPrefab, 5);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +2),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edMedium,2);
+		                         EGameDifficulty.Normal,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -2161,10 +2161,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab , 3);
 		tParams.AddObjects(ObjectExplodeFXPrefab , 5);
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggMakeScore, 3),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.GetStar, 3),
 		                         75,
 		                         5, 
-		                         EGameDifficulty.edMedium,2);
+		                         EGameDifficulty.Normal,2);
 		tParams.MinSiteCount = 3;
 		tParams.SetSeeds(890);
 		tParams.MaxTurn = 5;
@@ -2173,11 +2173,11 @@ public class CGameParamsManager
 		
 		tParams.AddObjects(ObjectExplodeFXPrefab, 15);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemGreenFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemGreenFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +2),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edMedium,2);
+		                         EGameDifficulty.Normal,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -2192,11 +2192,11 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab , 3);
 		tParams.AddObjects(ObjectExplodeFXPrefab , 5);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemGreenFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemGreenFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +2),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edMedium,2);
+		                         EGameDifficulty.Normal,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -2211,10 +2211,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab , 3);
 		tParams.AddObjects(ObjectExplodeFXPrefab , 5);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggMakeScore, 3),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.GetStar, 3),
 		                         75,
 		                         5, 
-		                         EGameDifficulty.edMedium,2);
+		                         EGameDifficulty.Normal,2);
 		tParams.MinSiteCount = 3;
 		tParams.SetSeeds(890);
 		tParams.MaxTime = 15;
@@ -2223,11 +2223,11 @@ public class CGameParamsManager
 		
 		tParams.AddObjects(ObjectExplodeFXPrefab, 5);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +4),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edMedium,2);
+		                         EGameDifficulty.Normal,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -2242,11 +2242,11 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab , 2);
 		tParams.AddObjects(ObjectExplodeFXPrefab , 5);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' +2),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edMedium,2);
+		                         EGameDifficulty.Normal,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -2261,11 +2261,11 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectGemBlueFXPrefab , 3);
 		tParams.AddObjects(ObjectExplodeFXPrefab , 5);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemGreenFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemGreenFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +2),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edMedium,2);
+		                         EGameDifficulty.Normal,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -2280,11 +2280,11 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab , 3);
 		tParams.AddObjects(ObjectExplodeFXPrefab , 5);
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +2),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edMedium,2);
+		                         EGameDifficulty.Normal,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -2299,11 +2299,11 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab , 3);
 		tParams.AddObjects(ObjectExplodeFXPrefab , 5);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' +3),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edMedium,2);
+		                         EGameDifficulty.Normal,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -2318,11 +2318,11 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab , 2);
 		tParams.AddObjects(ObjectExplodeFXPrefab , 5);
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemGreenFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemGreenFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +4),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edMedium,2);
+		                         EGameDifficulty.Normal,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -2340,7 +2340,7 @@ public class CGameParamsManager
 		tParams = CreateNewLevel(default(EGameGoal),
 		                         75,
 		                         5, 
-		                         EGameDifficulty.edMedium,2);
+		                         EGameDifficulty.Normal,2);
 		tParams.MinSiteCount = 3;
 		tParams.SetSeeds(8161);
 		tParams.ObjectsSeed = 8161;
@@ -2350,11 +2350,11 @@ public class CGameParamsManager
 		
 		tParams.AddObjects(ObjectExplodeFXPrefab, 15);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +2 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +2 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +1),
 		                         75,
 		                         7, 
-		                         EGameDifficulty.edHard,2);
+		                         EGameDifficulty.Hard,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -2372,11 +2372,11 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectAddTimeFXPrefab , 1);
 		tParams.AddObjects(ObjectCopyColorFXPrefab , 3);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' +2),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edHard,2);
+		                         EGameDifficulty.Hard,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -2396,11 +2396,11 @@ public class CGameParamsManager
 		// order of these setters.
 		tParams.MaxTime = 30;
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemGreenFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemGreenFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +2),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edHard,2);
+		                         EGameDifficulty.Hard,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -2418,10 +2418,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectExplodeFXPrefab , 5);
 		tParams.AddObjects(ObjectAddTimeFXPrefab , 3);
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggMakeScore, 3),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.GetStar, 3),
 		                         75,
 		                         5, 
-		                         EGameDifficulty.edHard,2);
+		                         EGameDifficulty.Hard,2);
 		tParams.MinSiteCount = 3;
 		tParams.SetSeeds(940);
 		tParams.MaxTime = 15;
@@ -2430,11 +2430,11 @@ public class CGameParamsManager
 		
 		tParams.AddObjects(ObjectExplodeFXPrefab, 5);
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +4),
 		                         75,
 		                         7, 
-		                         EGameDifficulty.edHard,2);
+		                         EGameDifficulty.Hard,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -2454,10 +2454,10 @@ public class CGameParamsManager
 		
 		tParams.MaxTime = 20;
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggMakeScore, 3),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.GetStar, 3),
 		                         75,
 		                         5, 
-		                         EGameDifficulty.edHard,2);
+		                         EGameDifficulty.Hard,2);
 		tParams.MinSiteCount = 3;
 		tParams.SetSeeds(990);
 		tParams.MaxTurn = 5;
@@ -2466,11 +2466,11 @@ public class CGameParamsManager
 		
 		tParams.AddObjects(ObjectExplodeFXPrefab, 15);
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemGreenFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemGreenFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +2),
 		                         75,
 		                         7, 
-		                         EGameDifficulty.edHard,2);
+		                         EGameDifficulty.Hard,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -2487,11 +2487,11 @@ public class CGameParamsManager
 		
 		tParams.MaxTime = 15;
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemGreenFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemGreenFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +2),
 		                         75,
 		                         7, 
-		                         EGameDifficulty.edHard,2);
+		                         EGameDifficulty.Hard,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -2509,10 +2509,10 @@ public class CGameParamsManager
 		
 		tParams.MaxTime = 15;
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggMakeScore, 3),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.GetStar, 3),
 		                         100,
 		                         5, 
-		                         EGameDifficulty.edHard,2);
+		                         EGameDifficulty.Hard,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -2524,11 +2524,11 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectCopyColorFXPrefab, 5);
 		tParams.AddObjects(ObjectExplodeFXPrefab, 15);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +2),
 		                         75,
 		                         6, 
-		                         EGameDifficulty.edHard,2);
+		                         EGameDifficulty.Hard,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -2546,10 +2546,10 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectExplodeFXPrefab , 5);
 		tParams.AddObjects(ObjectAddTimeFXPrefab , 3);
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggMakeScore, 3),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.GetStar, 3),
 		                         75,
 		                         8, 
-		                         EGameDifficulty.edHard,2);
+		                         EGameDifficulty.Hard,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -2562,11 +2562,11 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectCopyColorFXPrefab, 10);
 		tParams.AddObjects(ObjectExplodeFXPrefab, 5);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemGreenFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemGreenFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +2),
 		                         75,
 		                         7, 
-		                         EGameDifficulty.edHard,2);
+		                         EGameDifficulty.Hard,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -2585,11 +2585,11 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectAddTimeFXPrefab , 3);
 		tParams.AddObjects(ObjectRebuildFXPrefab , 1);
 
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemRedFXPrefab + ':' +2),
 		                         75,
 		                         7, 
-		                         EGameDifficulty.edHard,2);
+		                         EGameDifficulty.Hard,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -2608,11 +2608,11 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectCopyColorFXPrefab , 2);
 		tParams.AddObjects(ObjectAddTimeFXPrefab , 3);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggDestroyColored, ObjectGemBlueFXPrefab + ':' +3 + ',' +
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.CollectObjects, ObjectGemBlueFXPrefab + ':' +3 + ',' +
 		                                                                   ObjectGemGreenFXPrefab + ':' +2),
 		                         75,
 		                         7, 
-		                         EGameDifficulty.edHard,2);
+		                         EGameDifficulty.Hard,2);
 		
 		tParams.MinSiteCount = 3;
 		
@@ -2631,15 +2631,15 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectCopyColorFXPrefab , 2);
 		tParams.AddObjects(ObjectAddTimeFXPrefab , 3);
 		
-		tParams = CreateNewLevel(new CGameGoal(EGameGoal.ggShop, "Shop9"),
+		tParams = CreateNewLevel(new CGameGoal(EGameGoal.Shop, "Shop9"),
 		                         90,
 		                         3, 
-		                         EGameDifficulty.edHard,2);
+		                         EGameDifficulty.Hard,2);
 		
 		tParams = CreateNewLevel(default(EGameGoal),
 		                         150,
 		                         6, 
-		                         EGameDifficulty.edHard,2);
+		                         EGameDifficulty.Hard,2);
 		
 		tParams.MinSiteCount = 3;
 		

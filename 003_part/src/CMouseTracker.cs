@@ -334,4 +334,14 @@ public partial class CMouseTracker
 		out_vLinkLT_RB = current - prev;
 		return out_vLinkLT_RB.sqrMagnitude;
 	}
+
+	float GetSqrDistShiftMouse(Vector2 in_vPrevPosition, Vector2 currentPosition, out Rect out_SelectRect)
+	{
+		// The rectangle spans the press and current points in GUI coordinates.
+		bool rectIsDefined = false;
+		out_SelectRect = new Rect();
+		IncludePoint(ref rectIsDefined, ref out_SelectRect, ScreenToGUI(in_vPrevPosition));
+		IncludePoint(ref rectIsDefined, ref out_SelectRect, ScreenToGUI(currentPosition));
+		return GetSqrDistShiftMouse(in_vPrevPosition, currentPosition);
+	}
 }

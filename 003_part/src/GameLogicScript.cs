@@ -186,7 +186,7 @@ public partial class GameLogicScript : MonoBehaviour
 
             if (maxTime <= m_CurrentGameTime)
             {
-                StopGame(EStopGameReason.TimeExpired);
+                StopGame(EStopGameReason.TimesUp);
             }
         }
         UpdateTimeAoTs();
@@ -209,7 +209,7 @@ public partial class GameLogicScript : MonoBehaviour
 
     private float GetMaxTime()
     {
-        var result = m_CurrentParams.MaxTime;
+        int result = m_CurrentParams.MaxTime;
         result += GetSumAoT(EAoT.AddTime);
 
         return result;
@@ -566,11 +566,11 @@ public partial class GameLogicScript : MonoBehaviour
         // GameCompleted
         if (IsGoalBreakGame(m_CurrentParams.GameGoal.m_Goal) && IsGameComplete(m_CurrentParams.GameGoal))
         {
-            StopGame(EStopGameReason.GameCompleted);
+            StopGame(EStopGameReason.GoalAchieved);
         }
         else if (m_VoronoiMesh.SiteCount <= 1)
         {
-            StopGame(EStopGameReason.ToFewSites);
+            StopGame(EStopGameReason.Disassembled);
         }
         else if (IsTurnsOver())
         {
@@ -580,7 +580,7 @@ public partial class GameLogicScript : MonoBehaviour
                 StopCoroutine(m_NoTurnStopCoroutine);
             }
 
-            m_NoTurnStopCoroutine = StartCoroutine(StopGameDelayed(EStopGameReason.TurnsExpired, m_NoChainDefeatDelay));
+            m_NoTurnStopCoroutine = StartCoroutine(StopGameDelayed(EStopGameReason.TurnsOver, m_NoChainDefeatDelay));
         }
         else
         {
@@ -621,7 +621,7 @@ public partial class GameLogicScript : MonoBehaviour
         // Checked again after the delay because the field may have changed in the meantime.
         if (!IsChainPresent())
         {
-            StopGame(EStopGameReason.NoChainPresent);
+            StopGame(EStopGameReason.ByHelp);
         }
         m_CheckNoChainSR = null;
     }
@@ -743,7 +743,7 @@ public partial class GameLogicScript : MonoBehaviour
 
     private int GetMaxTurn()
     {
-        var result = m_CurrentParams.MaxTurn;
+        int result = m_CurrentParams.MaxTurn;
         result += GetSumAoT(EAoT.AddTurns);
 
         return result;
@@ -765,7 +765,7 @@ public partial class GameLogicScript : MonoBehaviour
     {
         // ColorRemoveCount counts removed sites of the goal colour in the key;
         // RemoveCountLessMoreGoal counts pushes whose group size is at least the key.
-        if (m_CurrentParams.GameGoal.m_Goal == EGameGoal.ColorRemoveCount)
+        if (m_CurrentParams.GameGoal.m_Goal == EGameGoal.CollectColorCells)
         {
             int colorIndex = in_PushInfo.ColorIndex;
             Pair<int, int> colorCountPair = m_CurrentParams.GameGoal.m_iParams;
@@ -774,7 +774,7 @@ public partial class GameLogicScript : MonoBehaviour
                 m_Counter += m_SelectedSites.Count;
             }
         }
-        else if (m_CurrentParams.GameGoal.m_Goal == EGameGoal.RemoveCountLessMoreGoal)
+        else if (m_CurrentParams.GameGoal.m_Goal == EGameGoal.Chain)
         {
             int selectionPushCount = m_SelectedSites.Count;
             Pair<int, int> colorCountPair = m_CurrentParams.GameGoal.m_iParams;
@@ -789,23 +789,23 @@ public partial class GameLogicScript : MonoBehaviour
     {
         switch (in_Goal.m_Goal)
         {
-            case EGameGoal.FieldClear:
+            case EGameGoal.FullClear:
                 // A field with one site or none counts as cleared.
                 return GetSiteCount() <= 1;
-            case EGameGoal.GemClear:
+            case EGameGoal.GetStar:
                 return GetCurrentStarCount() > 0;
-            case EGameGoal.ColorClear:
+            case EGameGoal.ClearFromColor:
                 {
                     var pair = in_Goal.m_iParams;
                     return GetColorSiteCount(pair.Key) == 0;
                 }
-            case EGameGoal.ColorRemoveCount:
+            case EGameGoal.CollectColorCells:
                 {
                     int counterNum = m_Counter;
                     Pair<int, int> pair = in_Goal.m_iParams;
                     return counterNum >= pair.Value;
                 }
-            case EGameGoal.RemoveCountLessMoreGoal:
+            case EGameGoal.Chain:
                 {
                     int counterNum = m_Counter;
                     Pair<int, int> pair = in_Goal.m_iParams;
@@ -867,7 +867,7 @@ public partial class GameLogicScript : MonoBehaviour
     /// </summary>
     private static bool IsGoalBreakGame(EGameGoal in_GoalType)
     {
-        return in_GoalType != EGameGoal.GemClear;
+        return in_GoalType != EGameGoal.GetStar;
     }
 
     private float GetSelectedAreaSize(List<CVoronoiSite> in_SelectedSites)
@@ -1416,7 +1416,7 @@ public partial class GameLogicScript : MonoBehaviour
                 {
                     int levelNum = GetGameParams().GetLevelIndex(m_CurrentParams);
                     m_DiamondsEarned = new CFundsI(CGameParamsManager.DiamondsFundName, diamondsEarned);
-                    GameSaver.Instance.ChangeFunds(m_DiamondsEarned, true, FundModReason.GameReward, levelNum.ToString());
+                    GameSaver.Instance.ChangeFunds(m_DiamondsEarned, true, FundModReason.LevelScore, levelNum.ToString());
                 }
 
                 UpdateScoreAndPlaceInGame();
@@ -1426,7 +1426,7 @@ public partial class GameLogicScript : MonoBehaviour
             ServerConnectorScript.GetInstance().SendLevelResult(result);
 
         // Leaving by button or without reason stops silently, with no end-of-game screen.
-        if (in_Reason != EStopGameReason.ExitButtonClick && in_Reason != EStopGameReason.Undefined)
+        if (in_Reason != EStopGameReason.EscapeToMenu && in_Reason != EStopGameReason.Undefined)
             MainMenuScript.Instance().OnStopGame(in_Reason);
 
         m_ScoreSaver.CollectLocalValuesAndSendToServer();
@@ -1531,7 +1531,7 @@ public partial class GameLogicScript : MonoBehaviour
         }
         else
         {
-            StopGame(EStopGameReason.NoChainPresent);
+            StopGame(EStopGameReason.ByHelp);
         }
     }
 

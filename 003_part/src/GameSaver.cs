@@ -133,6 +133,16 @@ public class GameSaver
         get { return m_Things; }
     }
 
+    public IEnumerable<ThingSynchronized> SynchThings
+    {
+        get { return m_Things.Where(t => t.SynchroState == ESendToServerState.DBSaved); }
+    }
+
+    public IEnumerable<ThingSynchronized> LocalThings
+    {
+        get { return m_Things.Where(t => t.SynchroState != ESendToServerState.DBSaved); }
+    }
+
     public long LifeFundID { get { return m_LifeFundID; } }
 
     public void Start()
@@ -192,7 +202,7 @@ public class GameSaver
     void OnConsoleCommand_AddFund(string in_sConsoleText)
     {
         var Fund = CFundI.ParseFund(in_sConsoleText);
-        ChangeFunds(new CFundsI(Fund), true, FundModReason.DebugConsole);
+        ChangeFunds(new CFundsI(Fund), true, FundModReason.Console);
         ConsoleScript.Instance.AddTextToHistoryWindow("FundsChanged: " + m_FreshedFunds.GetFund().m_Funds.ToString());
     }
 
@@ -792,14 +802,14 @@ public class GameSaver
 
         // The timer starts only on the step down from full. A running timer is left alone so the
         // count already in progress is kept.
-        ChangeFunds(new CFundsI(new CFundI(m_LifeFundID, 1)), false, FundModReason.GameCompletion);
+        ChangeFunds(new CFundsI(new CFundI(m_LifeFundID, 1)), false, FundModReason.LevelLife);
         if (!m_LifeDecTime.HasValue && LifeCount < MaxLifeCount)
         {
             SetLifeTime(DateTime.UtcNow);
         }
     }
 
-    public void IncLife(int count = 1, FundModReason reason = FundModReason.GameCompletion)
+    public void IncLife(int count = 1, FundModReason reason = FundModReason.LevelLife)
     {
         if (!IsLifeMode)
         {
@@ -816,7 +826,7 @@ public class GameSaver
         CFundsI funds = new CFundsI(new CFundI(m_LifeFundID, deltaLifeCount));
         ChangeFunds(funds, true, reason);
         // Game-completion gains do not raise the UI change event.
-        if (reason != FundModReason.GameCompletion)
+        if (reason != FundModReason.LevelLife)
         {
             RaiseFundsChangedUI(funds, true);
         }

@@ -81,7 +81,7 @@ public class GenericWeb : PaymentPlatform
 			ConsoleScript.Instance.AddTextToHistoryWindow("Fund: " + fundI.ToString());
 			// Credits only when both the amount and the fund ID are non-zero.
 			if (fundI.Count != 0 && fundI.m_ID != 0)
-				gameSaver.ChangeFunds(new CFundsI(fundI), true, FundModReason.Upgrade, orderInfo.Details);
+				gameSaver.ChangeFunds(new CFundsI(fundI), true, FundModReason.Money, orderInfo.Details);
 		}
 	}
 }

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text;
 using Assets.NGUI.Scripts.Internal;
 using ColorGlassesCommon;
+using GalneLor;
 using UnityEngine;
 using System.Globalization;
 using System.Diagnostics.CodeAnalysis;
@@ -638,7 +639,7 @@ public class MainMenuScript : MonoBehaviour, IGameGUI
 			in_MenuType,
 			gp =>
 			{
-				if (gp.GameGoal.m_Goal != EGameGoal.BuyShop)
+				if (gp.GameGoal.m_Goal != EGameGoal.Shop)
 				{
 					// Every level that is not a shop counts for 3 possible stars. For example, 10
 					// levels with 2 of them shops give a maximum of 24.
@@ -854,7 +855,7 @@ public class MainMenuScript : MonoBehaviour, IGameGUI
 						 CFundsI notEnough;
 						 if (GameSaver.Instance.IsIncludeFunds(funds, out notEnough))
 						 {
-							 GameSaver.Instance.ChangeFunds(funds, false, FundModReason.BuyLevel, null);
+							 GameSaver.Instance.ChangeFunds(funds, false, FundModReason.UnlockLevel, null);
 							 GameSaver.Instance.SaveLevelComplete(prevParams.m_CoreParams);
 							 if (mbs)
 								 StartNewGame(mbs.m_StartNewGame);
@@ -1042,7 +1043,7 @@ public class MainMenuScript : MonoBehaviour, IGameGUI
 		{
 		case EStopGameReason.TimesUp:
 		case EStopGameReason.TurnsOver:
-		case EStopGameReason.Help:
+		case EStopGameReason.ByHelp:
 			return true;
 		default:
 			return false;
@@ -1138,13 +1139,13 @@ public class MainMenuScript : MonoBehaviour, IGameGUI
 		EndGamePanelOpenReason reason = EndGamePanelOpenReason.Paused;
 		switch (in_Reason)
 		{
-		case EStopGameReason.Help:
+		case EStopGameReason.ByHelp:
 			reason = EndGamePanelOpenReason.ByHelp;
 			break;
 		case EStopGameReason.Disassembled:
 			reason = EndGamePanelOpenReason.Disassembled;
 			break;
-		case EStopGameReason.Paused:
+		case EStopGameReason.EscapeToMenu:
 			reason = EndGamePanelOpenReason.Paused;
 			break;
 		case EStopGameReason.Restart:
@@ -1179,7 +1180,7 @@ public class MainMenuScript : MonoBehaviour, IGameGUI
 		Debug.Log(string.Format("Start Game Number:{0}, params {1} ", in_mbs.m_LevelNumber,
 								in_mbs.m_GameParams.ToString()));
 		// A shop "level" opens the shop instead of starting a game.
-		if (in_mbs.m_GameParams.GameGoal.m_Goal == ColorGlassesCommon.EGameGoal.BuyShop)
+		if (in_mbs.m_GameParams.GameGoal.m_Goal == ColorGlassesCommon.EGameGoal.Shop)
 		{
 			OpenShop(in_mbs.m_GameParams);
 			return;
@@ -1204,7 +1205,7 @@ public class MainMenuScript : MonoBehaviour, IGameGUI
 	private void OpenLastShopOfType()
 	{
 		CLevelParams param = GameLogicScript.Instance.GetGameParams().LevelParams.LastOrDefault(
-			item => item.GameGoal.m_Goal == EGameGoal.BuyShop && IsLevelUnlocked(item));
+			item => item.GameGoal.m_Goal == EGameGoal.Shop && IsLevelUnlocked(item));
 		OpenShop(param);
 	}
 
@@ -1262,7 +1263,7 @@ public class MainMenuScript : MonoBehaviour, IGameGUI
 
 	public void ButtonToGameMenu()
 	{
-		GameLogicScript.Instance.StopGame(EStopGameReason.Paused);
+		GameLogicScript.Instance.StopGame(EStopGameReason.EscapeToMenu);
 		OpenGameMenu();
 	}
 
@@ -1438,26 +1439,26 @@ public class MainMenuScript : MonoBehaviour, IGameGUI
 		string s = string.Empty;
 		switch (param.m_CoreParams.m_GameGoal.m_Goal)
 		{
-		case EGameGoal.AllOff:
-		case EGameGoal.Disassemble:
+		case EGameGoal.FullClear:
+		case EGameGoal.GetStar:
 			s = mt.GetLocalizedGameDescr();
 			break;
-		case EGameGoal.TargetColorCount:
-		case EGameGoal.TargetColorSite:
+		case EGameGoal.ClearFromColor:
+		case EGameGoal.CollectColorCells:
 			s = Localization.Get("GameGoal_" + param.m_CoreParams.m_GameGoal.m_Goal + "_Hint");
 			string color = gl.m_ColorNames[param.m_CoreParams.m_GameGoal.m_iParams.Key];
 			color = Localization.Get(color);
 			int val = gl.GetColorSiteCount(param.m_CoreParams.m_GameGoal.m_iParams.Key);
-			if (param.m_CoreParams.m_GameGoal.m_Goal == EGameGoal.TargetColorSite)
+			if (param.m_CoreParams.m_GameGoal.m_Goal == EGameGoal.CollectColorCells)
 				val = param.m_CoreParams.m_GameGoal.m_iParams.Value - gl.GetCounter();
 			s = string.Format(s, color, val);
 			break;
-		case EGameGoal.CollectScore:
+		case EGameGoal.Chain:
 			s = Localization.Get("GameGoal_" + param.m_CoreParams.m_GameGoal.m_Goal + "_Hint");
 			int needScore = param.m_CoreParams.m_GameGoal.m_iParams.Value - gl.GetCounter();
 			s = string.Format(s, param.m_CoreParams.m_GameGoal.m_iParams.Key, needScore);
 			break;
-		case EGameGoal.Magnetism:
+		case EGameGoal.CollectObjects:
 			s = Localization.Get("GameGoal_" + param.m_CoreParams.m_GameGoal.m_Goal + "_Hint");
 			int objCount = gl.GetNumObjectsToCollect();
 			s = string.Format(s, objCount);

@@ -14,7 +14,8 @@ class ModalPanel2 : BaseUIPanel
 	{
 		OK = 1 << 0,
 		Cancel = 1 << 1,
-		Option = 1 << 2
+		Option = 1 << 2,
+		OKCancel = OK | Cancel
 	}
 
 	public UILabel m_TextLabel;

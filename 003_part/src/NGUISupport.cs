@@ -126,7 +126,7 @@ public static class NGUISupport
 		return summ;
 	}
 	
-	public static Vector3 GetNGUIElementCoordToScreen(Transform in_t)
+	public static Vector3 GetNGUIElementCoordToScreen(this Transform in_t)
 	{
 		Vector3 localCoord =  GetTOPNGUICoord( in_t );
 		return NGUIToScreen ( localCoord ); 

@@ -552,7 +552,7 @@ public class ShopPanel : BaseUIPanel
             modalPanel.Text = Localization.Get("RestoreLifeWhenNotZeroWarning");
             modalPanel.Buttons = ModalPanel2.EButton.OK | ModalPanel2.EButton.Cancel;
             modalPanel.ButtonOKText = "ProceedAnyWay";
-            modalPanel.ButtonOKSprite = ColorGlassesCommon.CGameParamsManager.DiamondsFundName;
+            modalPanel.ButtonOKSprite = CGameParamsManager.DiamondsFundName;
             modalPanel.OnOK = () => { BuyInnnerArticleImpl(go, article); };
             modalPanel.Open();
             return;
@@ -594,12 +594,12 @@ public class ShopPanel : BaseUIPanel
             gameSaver.ChangeFunds(article.Cost, false, CShopLogicBase.CreateFundReason, article.FullName);
             if (article.Fund.GetID() == GameSaver.Instance.LifeFundID)
             {
-                gameSaver.IncLife(article.Fund.Count, FundModReason.InappFundso);
+                gameSaver.IncLife(article.Fund.Count, FundModReason.Bought);
             }
             else
             {
                 CFundsI fndsI = new CFundsI(article.Fund);
-                gameSaver.ChangeFunds(fndsI, true, FundModReason.InappFundso, null);
+                gameSaver.ChangeFunds(fndsI, true, FundModReason.Bought, null);
                 gameSaver.RaiseFundsChangedUI(fndsI, true);
             }
         }

@@ -31,7 +31,7 @@ public class StarsPanel : BaseUIPanel
     private void Fillup()
     {
         GameLogicScript gameLogic = GameLogicScript.Instance;
-        ColorGlassesCommon.CLevelParams levelParams = gameLogic.GetCurrentGameParams();
+        CLevelParams levelParams = gameLogic.GetCurrentGameParams();
 
         StartCoroutine(ProgressScores());
     }
@@ -51,7 +51,7 @@ public class StarsPanel : BaseUIPanel
         yield return null;
         GameLogicScript gameLogic = GameLogicScript.Instance;
         GameSaver gameSaver = gameLogic.GetScoreSaver();
-        ColorGlassesCommon.CLevelParams levelParams = gameLogic.GetCurrentGameParams();
+        CLevelParams levelParams = gameLogic.GetCurrentGameParams();
         int starCount = gameLogic.GetCurrentStarCount();
         long totalScore = gameLogic.GetScore();
         float timeStep = 1.0f / m_StepsPerSecond;

@@ -9,13 +9,13 @@ public class StartGamePanelScript : MonoBehaviour {
 
     void OnEnable()
     {
-        ColorGlassesCommon.CLevelParams levelParams = GameLogicScript.Instance.GetCurrentGameParams();
+        CLevelParams levelParams = GameLogicScript.Instance.GetCurrentGameParams();
         GameSaver gameSaver = GameSaver.GetInstance();
 
         long score = gameSaver.GetScore(levelParams.m_CoreParams);
         // The star count is a 0..1 fraction used directly as the widget progress.
         float starCount = levelParams.GetStarCount_01(gameSaver);
-        CGameTypeParams.SMenuType menu = new CGameTypeParams.SMenuType(levelParams.m_CoreParams.m_GameType, levelParams.m_CoreParams.m_Difficulty);
+        SMenuType menu = new SMenuType(levelParams.m_CoreParams.m_GameType, levelParams.m_CoreParams.m_Difficulty);
 
         NGUISupport.SetWidgetText(m_ScoreWidget, score.ToString());
         NGUISupport.SetWidgetProgress(m_StarWidget, starCount);
@@ -24,12 +24,12 @@ public class StartGamePanelScript : MonoBehaviour {
         string descrValue = System.String.Empty;
         switch (levelParams.m_CoreParams.m_GameGoal.m_Goal)
         {
-            case ColorGlassesCommon.EGameGoal.Collect:
-            case ColorGlassesCommon.EGameGoal.Dissolve:
+            case ColorGlassesCommon.EGameGoal.FullClear:
+            case ColorGlassesCommon.EGameGoal.GetStar:
                 descrValue = menu.GetLocalizedGameDescr();
                 break;
-            case ColorGlassesCommon.EGameGoal.DissolveOneColor:
-            case ColorGlassesCommon.EGameGoal.CollectOneColor:
+            case ColorGlassesCommon.EGameGoal.ClearFromColor:
+            case ColorGlassesCommon.EGameGoal.CollectColorCells:
                 {
                     // For the one-colour goals, {0} is the localized colour name found by the
                     // colour index in iParams.Key, and {1} is iParams.Value.
@@ -39,7 +39,7 @@ public class StartGamePanelScript : MonoBehaviour {
                     descrValue = string.Format(descrValue, Localization.Get(colorName), iParams.Value);
                 }
                 break;
-            case ColorGlassesCommon.EGameGoal.DissolveOneColorAtMoment:
+            case ColorGlassesCommon.EGameGoal.Chain:
                 {
                     GalneLor.Pair<int, int> iParams = levelParams.m_CoreParams.m_GameGoal.m_iParams;
               descrValue = Localization.Get("GameGoal_" + levelParams.m_CoreParams.m_GameGoal.m_Goal + "_StartWindow");
@@ -47,7 +47,7 @@ public class StartGamePanelScript : MonoBehaviour {
               descrValue = string.Format(descrValue, iParams.Key, iParams.Value);
                 }
                 break;
-            case ColorGlassesCommon.EGameGoal.CollectObject:
+            case ColorGlassesCommon.EGameGoal.CollectObjects:
                 descrValue = Localization.Get("GameGoal_" + levelParams.m_CoreParams.m_GameGoal.m_Goal + "_StartWindow");
                 var goalParametrs = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, int>>();
                 GameLogicScript.ParseCollectObjectConditions(goalParametrs, levelParams.m_CoreParams.m_GameGoal);

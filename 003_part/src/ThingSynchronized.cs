@@ -31,4 +31,9 @@ public class ThingSynchronized : ColorGlassesCommon.Thing
 	// ReSharper disable once InconsistentNaming
 	public ESendToServerState SynchroState { get { return m_SynchroState; } set { m_SynchroState = value; } }
 	public uint PackNumber { get { return m_PackNumber; } set { m_PackNumber = value; } }
+
+	public Thing ToThing()
+	{
+		return new Thing(this);
+	}
 }

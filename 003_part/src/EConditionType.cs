@@ -1,0 +1,6 @@
+public enum EConditionType
+{
+	TotalResult,
+	StarCount,
+	PrevLevelComplete,
+}

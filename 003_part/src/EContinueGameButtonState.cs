@@ -1,0 +1,7 @@
+public enum EContinueGameButtonState
+{
+	Continue,
+	Restart,
+	NextGame,
+	GameMenu,
+}

@@ -1,0 +1,6 @@
+public enum EGameState
+{
+	Stopped = 0,
+	Active,
+	Pause,
+}
