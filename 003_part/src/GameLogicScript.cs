@@ -554,6 +554,9 @@ public partial class GameLogicScript : MonoBehaviour
         sites.Clear();
         Thread thread = new Thread(RemoveSitesThread);
         thread.Start(list);
+        // Waits a frame in any case: ending before the first yield would clear m_AsyncCoroutine
+        // before DestroySites stores the handle, and every later push would wait for it forever.
+        yield return null;
         while (thread.IsAlive)
             yield return null;
 
@@ -793,7 +796,7 @@ public partial class GameLogicScript : MonoBehaviour
                 // A field with one site or none counts as cleared.
                 return GetSiteCount() <= 1;
             case EGameGoal.GetStar:
-                return GetCurrentStarCount() > 0;
+                return m_CurrentParams.GetStarCount(m_Score) > 0;
             case EGameGoal.ClearFromColor:
                 {
                     var pair = in_Goal.m_iParams;
