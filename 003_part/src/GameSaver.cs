@@ -736,9 +736,8 @@ public class GameSaver
                 m_LifeDecTime = m_LifeDecTime.Value.AddSeconds(lifeRegenSeconds * secs);
             }
             IncLife((int)secs, FundModReason.Regened);
-            // This replaces the timer moved above with the current time whenever lives are still
-            // below max.
-            SetLifeTime(LifeCount >= MaxLifeCount ? (DateTime?)null : DateTime.UtcNow);
+            // Saves the timer moved above, so the time already waited toward the next life is kept.
+            SetLifeTime(LifeCount >= MaxLifeCount ? (DateTime?)null : m_LifeDecTime);
         }
 
 
@@ -898,6 +897,9 @@ public class GameSaver
             if (!String.IsNullOrEmpty(sValue))
             {
                 m_FreshedFunds = ObjectSerializator.LoadFromBase64String<CFreshedFunds>(sValue);
+                // Like the levels read from the device, sent at the next sync; the server merge
+                // settles them.
+                m_SendFundToServerState = ESendToServerState.NeedSend;
             }
             RaiseFundsChanged();
         }

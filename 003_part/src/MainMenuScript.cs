@@ -1110,6 +1110,7 @@ public class MainMenuScript : MonoBehaviour, IGameGUI
 	{
 		if (StarsPanel.Instance)
 		{
+			StarsPanel.Instance.OnDisableEvent -= StarsPanel_OnDisableEvent;
 			StarsPanel.Instance.OnDisableEvent += StarsPanel_OnDisableEvent;
 			StarsPanel.Instance.Open();
 		}
@@ -1196,6 +1197,12 @@ public class MainMenuScript : MonoBehaviour, IGameGUI
 
 	public void OpenDiamondsShop()
 	{
+		// Kept as OpenShop keeps it, so that Close returns to where the player was.
+		if (m_State != MenuState.Shop)
+			m_PreShopState = m_State;
+
+		SetPanelVisibility(MenuState.Shop);
+		ShopPanel.Instance.SelectPage(ShopPanel.EPage.Diamonds);
 	}
 
 	public void OpenLastShop()

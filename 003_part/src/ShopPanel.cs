@@ -202,7 +202,7 @@ public class ShopPanel : BaseUIPanel
         return pageButton;
     }
 
-    private void SelectPage(EPage page)
+    public void SelectPage(EPage page)
     {
         m_Page = page;
         GetPageButton(page).GetComponent<UIToggle>().value = true;
