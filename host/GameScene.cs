@@ -45,9 +45,15 @@ public class GameScene
 		return scene;
 	}
 
+	/// <summary>
+	/// Runs the frames of that many seconds, then on while the game polls work that runs in real time
+	/// (the board's rebuild on a worker thread), so that a command ends on a settled game.
+	/// </summary>
 	public void Run(float seconds)
 	{
 		for (float t = 0; t < seconds && !Engine.IsQuitRequested; t += FrameSeconds)
+			Engine.Frame(FrameSeconds);
+		for (int i = 0; i != 300 && Engine.IsPolling && !Engine.IsQuitRequested; ++i)
 			Engine.Frame(FrameSeconds);
 	}
 
@@ -148,7 +154,12 @@ public class GameScene
 
 		foreach (string gem in new[] { "ObjectGemGreenFX", "ObjectGemBlueFX", "ObjectGemRedFX" })
 			Asset(gem);
-		BoardObject("ObjectExplodeFX", new AoT(EAoT.Explode, 4) { m_Time = 0.5f });
+		// Effects are blank placeholders: the art isn't here.
+		foreach (string effect in new[] { "ObjectCitrineFXRelease", "ObjectTopazFXRelease", "ObjectRubyFXRelease",
+			"ObjectEmeraldFXRelease", "ObjectExplodeFXRelease", "ObjectEmeraldActionFX" })
+			Asset(effect);
+
+		BoardObject("ObjectExplodeFX", new AoT(EAoT.Explode, 4) { m_Time = 0.5f, m_Effect = (GameObject)Resources.Load("ObjectExplodeFXRelease", typeof(GameObject)) });
 		BoardObject("ObjectMultScoreFX", new AoT(EAoT.ScoreMultiplier, 2) { m_Turns = 3 });
 		BoardObject("ObjectAddTimeFX", new AoT(EAoT.AddTime, 10));
 		BoardObject("ObjectStealTimeFX", new AoT(EAoT.AddTime, -10));
@@ -157,11 +168,6 @@ public class GameScene
 		BoardObject("ObjectRecolorFX", new AoT(EAoT.Recolor));
 		BoardObject("ObjectAddTurnsFX", new AoT(EAoT.AddTurns, 3));
 		BoardObject("ObjectTesselateFX", new AoT(EAoT.Tesselate, 3) { m_Turns = 2 });
-
-		// Effects are blank placeholders: the art isn't here.
-		foreach (string effect in new[] { "ObjectCitrineFXRelease", "ObjectTopazFXRelease", "ObjectRubyFXRelease",
-			"ObjectEmeraldFXRelease", "ObjectExplodeFXRelease", "ObjectEmeraldActionFX" })
-			Asset(effect);
 	}
 
 	static void BoardObject(string name, AoT aot)
@@ -220,7 +226,12 @@ public class GameScene
 			Label(name, episode.transform);
 		Make("LabelClosedInTrial", episode.transform, false).AddComponent<UILabel>().text = "Full game only";
 		Make("SpriteUnlock", episode.transform, false).AddComponent<UISprite>().spriteName = "Unlock";
-		Make("SpriteLock", episode.transform).AddComponent<UISprite>().spriteName = "Lock";
+		GameObject episodeLock = Make("SpriteLock", episode.transform);
+		episodeLock.AddComponent<UISprite>().spriteName = "Lock";
+		// The lock fades out when the episode opens.
+		TweenPosition unlock = episodeLock.AddComponent<TweenPosition>();
+		unlock.duration = 0.3f;
+		unlock.enabled = false;
 		mm.m_GameTypeButtonWidget = episode;
 	}
 
@@ -274,7 +285,7 @@ public class GameScene
 		Button("ButtonPause", buttons, GameLogic.PausedGameByButton, "Pause");
 		Button("ButtonHint", buttons, GameLogic.FindChain, "Hint");
 
-		mm.m_LowTimeGong = Make("LowTimeGong", ui, false);
+		mm.m_LowTimeGong = Make("LowTimeGong", root, false);
 		Make("Gong", mm.m_LowTimeGong.transform).AddComponent<AudioSource>();
 
 		mm.m_TopPanelWidget = Make("TopPanel", root);

@@ -180,6 +180,7 @@ public class HostCommands
 	{
 		StringBuilder sb = new StringBuilder();
 		Transform ui = m_Scene.UIRoot.transform;
+		sb.AppendLine("Panels: " + string.Join(", ", ui.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name)));
 		foreach (UILabel label in ui.GetComponentsInChildren<UILabel>())
 		{
 			if (!string.IsNullOrEmpty(label.text))
@@ -205,7 +206,7 @@ public class HostCommands
 				objects.Length > 0 ? " [" + objects + "]" : ""));
 		}
 
-		foreach (string text in GUI.LastFrameTexts)
+		foreach (string text in GUI.LastFrameTexts.Where(t => t.Length > 0))
 			sb.AppendLine("Console: " + text.TrimEnd().Replace("\n", "\n         "));
 		return sb.ToString();
 	}

@@ -204,9 +204,19 @@ namespace UnityEngine
 			Event.EndGUI();
 			RunDestroys();
 
-			// Lets worker threads that a coroutine polls each frame get on in real time.
+			// Lets worker threads that a coroutine polls each frame get on in real time, the longer the
+			// more frames in a row it polls.
+			s_PollingFrames = resumedFromNull ? s_PollingFrames + 1 : 0;
 			if (resumedFromNull)
-				Thread.Sleep(1);
+				Thread.Sleep(Math.Min(1 << Math.Min(s_PollingFrames - 1, 5), 20));
+		}
+
+		private static int s_PollingFrames;
+
+		/// <summary>Did a coroutine wait a frame with `yield return null` in the last frame (the game polls something)?</summary>
+		public static bool IsPolling
+		{
+			get { return s_PollingFrames > 0; }
 		}
 
 		private static List<MonoBehaviour> LiveBehaviours()
