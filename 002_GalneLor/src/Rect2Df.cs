@@ -108,17 +108,24 @@ namespace GalneLor
 		/// </summary>
 		public bool Contains(Vector2Df in_Point, float in_Eps)
 		{
-			return in_Point.x >= m_Left - in_Eps && in_Point.x <= m_Right + in_Eps
-				&& in_Point.y >= m_Top - in_Eps && in_Point.y <= m_Bottom + in_Eps;
+			return Contains(in_Point.x, in_Point.y, in_Eps);
 		}
 
 		/// <summary>
-		/// The same test in double, so an edge point is not rounded to float first.
+		/// The same test for a double point, which is not rounded to float first.
 		/// </summary>
 		public bool Contains(Vector2Ddbl in_Point, float in_Eps)
 		{
-			return in_Point.x >= m_Left - in_Eps && in_Point.x <= m_Right + in_Eps
-				&& in_Point.y >= m_Top - in_Eps && in_Point.y <= m_Bottom + in_Eps;
+			return Contains(in_Point.x, in_Point.y, in_Eps);
+		}
+
+		/// <summary>
+		/// Works in double: in float, 600 + 1e-6 is 600 again, and the tolerance would be lost.
+		/// </summary>
+		bool Contains(double in_X, double in_Y, double in_Eps)
+		{
+			return in_X >= m_Left - in_Eps && in_X <= m_Right + in_Eps
+				&& in_Y >= m_Top - in_Eps && in_Y <= m_Bottom + in_Eps;
 		}
 
 		/// <summary>

@@ -73,11 +73,6 @@ namespace GalneLor
 			return unchecked(x.GetHashCode() * 397 ^ y.GetHashCode());
 		}
 
-		public override string ToString()
-		{
-			return string.Format("({0}, {1})", x, y);
-		}
-
 		public static Vector2Ddbl operator -(Vector2Ddbl in_V1, Vector2Ddbl in_V2)
 		{
 			return new Vector2Ddbl(in_V1.x - in_V2.x, in_V1.y - in_V2.y);

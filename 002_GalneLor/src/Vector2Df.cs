@@ -3,8 +3,8 @@ using System;
 namespace GalneLor
 {
 	/// <summary>
-	/// Mutable 2D float vector. Equality, hash and order go by value, so a copy made with the copy
-	/// constructor is equal to its source and hashes the same.
+	/// Mutable 2D float vector. Equals, the hash and the order go by value, so a copy made with
+	/// the copy constructor equals its source and hashes the same; == compares identity.
 	/// </summary>
 	public class Vector2Df : IComparable<Vector2Df>
 	{
@@ -12,7 +12,7 @@ namespace GalneLor
 		public float y;
 
 		/// <summary>
-		/// Marks an unknown point. NaN is unequal to every value, so this only equals itself.
+		/// Marks an unknown point (NaN, NaN).
 		/// </summary>
 		public static readonly Vector2Df vUnkown = new Vector2Df(float.NaN, float.NaN);
 
@@ -163,14 +163,20 @@ namespace GalneLor
 			return new Vector2Df(in_f * in_V.x, in_f * in_V.y);
 		}
 
+		/// <summary>
+		/// The same object, unlike Equals, which compares values. The polygon walks of
+		/// MFGeometry_Float end when they come back to the first point object; the game's border
+		/// snapping can move two corners of one cell onto the same spot, and a value test would
+		/// end the walk there.
+		/// </summary>
 		public static bool operator ==(Vector2Df in_V1, Vector2Df in_V2)
 		{
-			return Equals(in_V1, in_V2);
+			return ReferenceEquals(in_V1, in_V2);
 		}
 
 		public static bool operator !=(Vector2Df in_V1, Vector2Df in_V2)
 		{
-			return !Equals(in_V1, in_V2);
+			return !ReferenceEquals(in_V1, in_V2);
 		}
 	}
 }
