@@ -115,7 +115,7 @@ public class GameScene
 		new GameObject("AndroidPlatform").AddComponent<AndroidPlatform>();
 		new GameObject("Analytics").AddComponent<UnityAnalyticsIntegration>()._ProjectId = "analytics-project-id";
 		new GameObject("WebPayment").AddComponent<GenericWeb>();
-		new GameObject("Console").AddComponent<ConsoleScript>();
+		ConsoleScript console = new GameObject("Console").AddComponent<ConsoleScript>();
 
 		GameObject server = new GameObject("Server");
 		ServerConnectorScript connector = server.AddComponent<ServerConnectorScript>();
@@ -127,6 +127,7 @@ public class GameScene
 
 		BuildGameLogic();
 		BuildUI();
+		Button("ButtonConsole", UIRoot.transform, console.Open, "Console");
 	}
 
 	void BuildGameLogic()

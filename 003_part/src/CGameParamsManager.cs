@@ -105,7 +105,7 @@ public class CGameParamsManager
 	public ShopArticle[] LifeArticles { get{return m_LifeParams;} }
 
 	/// <summary>
-	/// Matches a level's ggShop goal name, such as "Shop3", to a ShopParam.Name. Returns default
+	/// Matches a level's Shop goal name, such as "Shop3", to a ShopParam.Name. Returns default
 	/// when no shop has that name.
 	/// </summary>
 	public ShopParam GetShopParam(string name)
@@ -2728,7 +2728,7 @@ public class CGameParamsManager
 			new ShopArticle(new CFundI("LifeExt", 10), diamonds, 75){ShowFundCount = true},
 		};
 
-		// Each Name must equal the string in a level's ggShop goal. Shops grow by one level per
+		// Each Name must equal the string in a level's Shop goal. Shops grow by one level per
 		// crystal as the game goes on: Shop1 has level 1 only, and Shop5 has up to level 5 for
 		// Citrine and Ruby and up to level 4 for Emerald and Topaz.
 		m_ShopParams = new ShopParam[] {

@@ -566,7 +566,7 @@ public partial class GameLogicScript : MonoBehaviour
         AlignVertexToBorder();
         CreateVoronoiArea();
 
-        // GameCompleted
+        // GoalAchieved
         if (IsGoalBreakGame(m_CurrentParams.GameGoal.m_Goal) && IsGameComplete(m_CurrentParams.GameGoal))
         {
             StopGame(EStopGameReason.GoalAchieved);
@@ -766,8 +766,8 @@ public partial class GameLogicScript : MonoBehaviour
 
     private void IncCounter(SPushInfo in_PushInfo)
     {
-        // ColorRemoveCount counts removed sites of the goal colour in the key;
-        // RemoveCountLessMoreGoal counts pushes whose group size is at least the key.
+        // CollectColorCells counts removed sites of the goal colour in the key;
+        // Chain counts pushes whose group size is at least the key.
         if (m_CurrentParams.GameGoal.m_Goal == EGameGoal.CollectColorCells)
         {
             int colorIndex = in_PushInfo.ColorIndex;
@@ -866,7 +866,7 @@ public partial class GameLogicScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Only GemClear does not end the level on completion.
+    /// Only GetStar does not end the level on completion.
     /// </summary>
     private static bool IsGoalBreakGame(EGameGoal in_GoalType)
     {
