@@ -5,10 +5,38 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-public class UIGrid : UIWidgetContainer
+/// <summary>
+/// What the three layouts share (not an NGUI class): repositionNow asks for a layout at the next Update,
+/// which then raises onReposition.
+/// </summary>
+public abstract class UILayout : UIWidgetContainer
 {
 	public delegate void OnReposition();
 
+	public OnReposition onReposition;
+
+	protected bool mReposition;
+
+	public bool repositionNow
+	{
+		set { mReposition |= value; }
+	}
+
+	protected virtual void Update()
+	{
+		if (!mReposition)
+			return;
+		mReposition = false;
+		Reposition();
+		if (onReposition != null)
+			onReposition();
+	}
+
+	protected abstract void Reposition();
+}
+
+public class UIGrid : UILayout
+{
 	public enum Arrangement
 	{
 		Horizontal,
@@ -24,14 +52,6 @@ public class UIGrid : UIWidgetContainer
 	public bool sorted = true;
 	/// <summary>Moves children with a SpringPosition instead of placing them.</summary>
 	public bool animateSmoothly;
-	public OnReposition onReposition;
-
-	private bool mReposition;
-
-	public bool repositionNow
-	{
-		set { mReposition |= value; }
-	}
 
 	public void AddChild(Transform trans, bool sort)
 	{
@@ -41,15 +61,7 @@ public class UIGrid : UIWidgetContainer
 		mReposition = true;
 	}
 
-	protected virtual void Update()
-	{
-		if (!mReposition)
-			return;
-		mReposition = false;
-		Reposition();
-	}
-
-	public void Reposition()
+	protected override void Reposition()
 	{
 		List<Transform> children = LayoutHelp.Children(transform, sorted);
 		for (int i = 0; i < children.Count; i++)
@@ -61,39 +73,19 @@ public class UIGrid : UIWidgetContainer
 				: new Vector3(line * cellWidth, -cell * cellHeight, children[i].localPosition.z);
 			LayoutHelp.Place(children[i], position, animateSmoothly);
 		}
-		if (onReposition != null)
-			onReposition();
 	}
 }
 
-public class UITable : UIWidgetContainer
+public class UITable : UILayout
 {
-	public delegate void OnReposition();
-
 	/// <summary>Columns per row; 0 puts every child on one row.</summary>
 	public int columns;
 	public Vector2 padding = Vector2.zero;
 	/// <summary>Children ordered by name; by default they keep their sibling order.</summary>
 	public bool sorted;
-	public OnReposition onReposition;
-
-	private bool mReposition;
-
-	public bool repositionNow
-	{
-		set { mReposition |= value; }
-	}
-
-	protected virtual void Update()
-	{
-		if (!mReposition)
-			return;
-		mReposition = false;
-		Reposition();
-	}
 
 	/// <summary>Rows from the top left, each child as large as its widgets' bounds.</summary>
-	public void Reposition()
+	protected override void Reposition()
 	{
 		List<Transform> children = LayoutHelp.Children(transform, sorted);
 		float x = 0;
@@ -113,8 +105,6 @@ public class UITable : UIWidgetContainer
 			x += bounds.size.x + padding.x;
 			rowHeight = Mathf.Max(rowHeight, bounds.size.y);
 		}
-		if (onReposition != null)
-			onReposition();
 	}
 }
 
@@ -125,31 +115,13 @@ namespace Assets.NGUI.Scripts.Internal
 	/// right, then right to left. A child with a SpringPosition gets it as its target (the caller
 	/// starts the spring), any other child is placed.
 	/// </summary>
-	public class UISnake : UIWidgetContainer
+	public class UISnake : UILayout
 	{
-		public delegate void OnReposition();
-
 		public int maxPerLine = 3;
 		public float cellWidth = 200f;
 		public float cellHeight = 200f;
-		public OnReposition onReposition;
 
-		private bool mReposition;
-
-		public bool repositionNow
-		{
-			set { mReposition |= value; }
-		}
-
-		protected virtual void Update()
-		{
-			if (!mReposition)
-				return;
-			mReposition = false;
-			Reposition();
-		}
-
-		public void Reposition()
+		protected override void Reposition()
 		{
 			List<Transform> children = LayoutHelp.Children(transform, true);
 			int perLine = Mathf.Max(1, maxPerLine);
@@ -166,8 +138,6 @@ namespace Assets.NGUI.Scripts.Internal
 				else
 					children[i].localPosition = position;
 			}
-			if (onReposition != null)
-				onReposition();
 		}
 	}
 }
