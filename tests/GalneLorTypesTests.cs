@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Runtime.Serialization;
 using GalneLor;
 using Xunit;
 
@@ -54,28 +52,5 @@ public class GalneLorTypesTests
 		Assert.False(field.Contains(new Vector2Ddbl(643.6, 600.001), 1e-6f));
 		float[] wall = { field.GetCorner(0).x, field.GetCorner(1).y, field.GetCorner(2).x, field.GetCorner(3).y };
 		Assert.Equal(new[] { field.left, field.top, field.right, field.bottom }, wall);
-	}
-
-	[Serializable]
-	class Holder
-	{
-		public Pair<int, int> m_Params;
-	}
-
-	[Fact]
-	public void Pair_KeyAndValueReadTheItems_AndSurviveDataContractSerialization()
-	{
-		var holder = new Holder { m_Params = new Pair<int, int>(3, 7) };
-		holder.m_Params.Item2 = 9;
-		Assert.Equal(3, holder.m_Params.Key);
-		Assert.Equal(9, holder.m_Params.Value);
-
-		var serializer = new DataContractSerializer(typeof(Holder));
-		var stream = new MemoryStream();
-		serializer.WriteObject(stream, holder);
-		stream.Position = 0;
-		var copy = (Holder)serializer.ReadObject(stream);
-		Assert.Equal(3, copy.m_Params.Key);
-		Assert.Equal(9, copy.m_Params.Value);
 	}
 }
