@@ -180,17 +180,18 @@ public class HostCommands
 	{
 		StringBuilder sb = new StringBuilder();
 		Transform ui = m_Scene.UIRoot.transform;
+		int uiPathLength = PathOf(ui).Length + 1;
 		sb.AppendLine("Panels: " + string.Join(", ", ui.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name)));
 		foreach (UILabel label in ui.GetComponentsInChildren<UILabel>())
 		{
 			if (!string.IsNullOrEmpty(label.text))
-				sb.AppendLine(PathOf(label.transform).Substring(PathOf(ui).Length + 1) + ": " + label.text.Replace("\n", " | "));
+				sb.AppendLine(PathOf(label.transform).Substring(uiPathLength) + ": " + label.text.Replace("\n", " | "));
 		}
 
 		foreach (UISprite sprite in ui.GetComponentsInChildren<UISprite>())
 		{
 			if (!string.IsNullOrEmpty(sprite.spriteName))
-				sb.AppendLine(PathOf(sprite.transform).Substring(PathOf(ui).Length + 1) + " [" + sprite.spriteName + "]");
+				sb.AppendLine(PathOf(sprite.transform).Substring(uiPathLength) + " [" + sprite.spriteName + "]");
 		}
 
 		List<VoronoiPoligonScript> cells = Cells();

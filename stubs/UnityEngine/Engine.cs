@@ -63,6 +63,7 @@ namespace UnityEngine
 				s_Downloads.Clear();
 			s_Building = false;
 			s_QuitRequested = false;
+			s_PollingFrames = 0;
 			NetworkTimeout = 10f;
 			Time.ResetState();
 			Screen.ResetState();
