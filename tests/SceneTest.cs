@@ -25,8 +25,27 @@ public abstract class SceneTest : IDisposable
 	{
 		Scene = GameScene.Start(new HostSettings { PrefsFolder = PrefsFolder, Platform = in_Platform, ServerAddress = Server.Address, AdsMode = in_Ads });
 		Host = new HostCommands(Scene);
-		Debug.Output = null;
-		Application.logMessageReceived += (condition, stackTrace, type) => Log.Add(type + ": " + condition);
+		Debug.Output = new LogWriter(Log);
+	}
+
+	/// <summary>
+	/// Keeps Debug's lines ("[Warning] text") as "Warning: text"; an exception's stack trace is left out.
+	/// </summary>
+	sealed class LogWriter : StringWriter
+	{
+		readonly List<string> m_Log;
+
+		public LogWriter(List<string> in_Log)
+		{
+			m_Log = in_Log;
+		}
+
+		public override void WriteLine(string in_Line)
+		{
+			int end = in_Line.IndexOf("] ");
+			if (in_Line.StartsWith("[") && end > 0)
+				m_Log.Add(in_Line.Substring(1, end - 1) + ": " + in_Line.Substring(end + 2));
+		}
 	}
 
 	/// <summary>

@@ -11,8 +11,6 @@ public class UIButtonColor : UIWidgetContainer
 	[SerializeField]
 	private Color mDefaultColor = Color.white;
 
-	public GameObject tweenTarget;
-
 	/// <summary>The colour of the normal state.</summary>
 	public Color defaultColor
 	{
@@ -20,12 +18,9 @@ public class UIButtonColor : UIWidgetContainer
 		set { mDefaultColor = value; }
 	}
 
-	/// <summary>Whether the pointer is over the button (NGUI recolours it here).</summary>
-	public bool isHovered { get; private set; }
-
+	/// <summary>NGUI recolours the button here; there is nothing to draw.</summary>
 	protected virtual void OnHover(bool isOver)
 	{
-		isHovered = isOver;
 	}
 }
 

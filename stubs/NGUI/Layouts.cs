@@ -50,8 +50,6 @@ public class UIGrid : UILayout
 	public float cellHeight = 200f;
 	/// <summary>Children ordered by name (NGUI's "sorted"); otherwise by sibling order.</summary>
 	public bool sorted = true;
-	/// <summary>Moves children with a SpringPosition instead of placing them.</summary>
-	public bool animateSmoothly;
 
 	public void AddChild(Transform trans, bool sort)
 	{
@@ -71,7 +69,7 @@ public class UIGrid : UILayout
 			Vector3 position = arrangement == Arrangement.Horizontal
 				? new Vector3(cell * cellWidth, -line * cellHeight, children[i].localPosition.z)
 				: new Vector3(line * cellWidth, -cell * cellHeight, children[i].localPosition.z);
-			LayoutHelp.Place(children[i], position, animateSmoothly);
+			children[i].localPosition = position;
 		}
 	}
 }
@@ -101,7 +99,7 @@ public class UITable : UILayout
 				rowHeight = 0;
 			}
 			Vector3 position = new Vector3(x - bounds.min.x, y - bounds.max.y, children[i].localPosition.z);
-			LayoutHelp.Place(children[i], position, false);
+			children[i].localPosition = position;
 			x += bounds.size.x + padding.x;
 			rowHeight = Mathf.Max(rowHeight, bounds.size.y);
 		}
@@ -156,13 +154,5 @@ internal static class LayoutHelp
 		if (byName)
 			children = children.OrderBy(child => child.name, StringComparer.Ordinal).ToList();
 		return children;
-	}
-
-	internal static void Place(Transform child, Vector3 position, bool smoothly)
-	{
-		if (smoothly)
-			SpringPosition.Begin(child.gameObject, position, 15f);
-		else
-			child.localPosition = position;
 	}
 }

@@ -56,17 +56,6 @@ public class SpringPosition : MonoBehaviour
 	public Vector3 target = Vector3.zero;
 	public float strength = 10f;
 
-	public static SpringPosition Begin(GameObject go, Vector3 pos, float strength)
-	{
-		SpringPosition spring = go.GetComponent<SpringPosition>();
-		if (spring == null)
-			spring = go.AddComponent<SpringPosition>();
-		spring.target = pos;
-		spring.strength = strength;
-		spring.enabled = true;
-		return spring;
-	}
-
 	protected virtual void Update()
 	{
 		if (Spring.Step(transform, target, strength))

@@ -24,9 +24,7 @@ public abstract class UITweener : MonoBehaviour
 {
 	public enum Style
 	{
-		Once,
-		Loop,
-		PingPong
+		Once
 	}
 
 	public Style style = Style.Once;
@@ -46,12 +44,6 @@ public abstract class UITweener : MonoBehaviour
 		get { return mSign < 0 ? AnimationOrTween.Direction.Reverse : AnimationOrTween.Direction.Forward; }
 	}
 
-	/// <summary>How far the tween is, 0 at the start and 1 at the end.</summary>
-	public float tweenFactor
-	{
-		get { return mFactor; }
-	}
-
 	public void Play(bool forward)
 	{
 		mSign = forward ? 1f : -1f;
@@ -61,11 +53,6 @@ public abstract class UITweener : MonoBehaviour
 	public void PlayForward()
 	{
 		Play(true);
-	}
-
-	public void PlayReverse()
-	{
-		Play(false);
 	}
 
 	/// <summary>Back to the start of the current direction, the delay to wait again.</summary>
@@ -92,16 +79,6 @@ public abstract class UITweener : MonoBehaviour
 			delta = -mDelayLeft;
 		}
 		mFactor += mSign * (duration > 0 ? delta / duration : 1000f);
-
-		if (style == Style.Loop && (mFactor > 1f || mFactor < 0f))
-		{
-			mFactor -= Mathf.FloorToInt(mFactor);
-		}
-		else if (style == Style.PingPong && (mFactor > 1f || mFactor < 0f))
-		{
-			mFactor = mFactor > 1f ? 2f - mFactor : -mFactor;
-			mSign = -mSign;
-		}
 
 		if (style == Style.Once && (mSign > 0 ? mFactor >= 1f : mFactor <= 0f))
 		{

@@ -3,10 +3,7 @@ namespace UnityEngine.Cloud.Analytics
 {
 	public enum AnalyticsResult
 	{
-		Ok,
-		NotInitialized,
-		AnalyticsDisabled,
-		UnsupportedPlatform
+		Ok
 	}
 
 	public static class UnityAnalytics

@@ -5,11 +5,6 @@ namespace UnityEngine
 {
 	public static class Application
 	{
-		public delegate void LogCallback(string condition, string stackTrace, LogType type);
-
-		/// <summary>Raised by Debug.Log, LogWarning, LogError and LogException.</summary>
-		public static event LogCallback logMessageReceived;
-
 		public static RuntimePlatform platform { get; set; }
 		public static SystemLanguage systemLanguage { get; set; }
 		public static NetworkReachability internetReachability { get; set; }
@@ -58,19 +53,11 @@ namespace UnityEngine
 			Engine.Quit();
 		}
 
-		internal static void RaiseLog(string condition, string stackTrace, LogType type)
-		{
-			LogCallback handler = logMessageReceived;
-			if (handler != null)
-				handler(condition, stackTrace, type);
-		}
-
 		internal static void ResetState()
 		{
 			platform = RuntimePlatform.WindowsPlayer;
 			systemLanguage = SystemLanguage.English;
 			internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-			logMessageReceived = null;
 		}
 	}
 }

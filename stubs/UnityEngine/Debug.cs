@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's Debug: log lines written to Debug.Output (default Console.Out) with a
-// prefix per kind, and raised as Application.logMessageReceived.
+// prefix per kind.
 using System;
 using System.IO;
 
@@ -9,7 +9,7 @@ namespace UnityEngine
 	{
 		private static readonly object s_Lock = new object();
 
-		/// <summary>Where log lines go; null silences them (the event is still raised).</summary>
+		/// <summary>Where log lines go; null silences them.</summary>
 		public static TextWriter Output = Console.Out;
 
 		public static void Log(object message)
@@ -48,7 +48,6 @@ namespace UnityEngine
 					if (type == LogType.Exception)
 						output.WriteLine(stackTrace);
 				}
-				Application.RaiseLog(condition, stackTrace, type);
 			}
 		}
 

@@ -45,7 +45,7 @@ namespace UnityEngine
 		/// Forgets everything, as a new process would: the scene (old objects now compare equal to
 		/// null), assets, time, input, GUI events, PlayerPrefs (cache and Folder), Resources (registry
 		/// and Folder), UIRoot.list, Localization, UICamera, ads, pending downloads, the quit flag, and
-		/// the host's settings (Screen, Application, Debug.Output, logMessageReceived). Configure after it.
+		/// the host's settings (Screen, Application, Debug.Output). Configure after it.
 		/// </summary>
 		public static void Reset()
 		{

@@ -5,63 +5,33 @@ namespace UnityEngine
 	public enum KeyCode
 	{
 		None = 0,
-		Backspace = 8,
-		Tab = 9,
 		Return = 13,
-		Escape = 27,
-		Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
 		BackQuote = 96,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Delete = 127,
 		UpArrow = 273,
 		DownArrow = 274,
 		RightArrow = 275,
-		LeftArrow = 276,
-		Insert = 277,
-		Home = 278,
-		End = 279,
-		PageUp = 280,
-		PageDown = 281,
-		F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
+		F11 = 292,
 		RightShift = 303,
 		LeftShift = 304,
-		RightControl = 305,
-		LeftControl = 306,
 		RightAlt = 307,
-		LeftAlt = 308,
-		Mouse0 = 323,
-		Mouse1 = 324,
-		Mouse2 = 325
+		LeftAlt = 308
 	}
 
 	public enum RuntimePlatform
 	{
 		OSXEditor = 0,
-		OSXPlayer = 1,
 		WindowsPlayer = 2,
 		OSXWebPlayer = 3,
-		OSXDashboardPlayer = 4,
 		WindowsWebPlayer = 5,
 		WindowsEditor = 7,
 		IPhonePlayer = 8,
-		PS3 = 9,
-		XBOX360 = 10,
 		Android = 11,
-		NaCl = 12,
-		LinuxPlayer = 13,
-		FlashPlayer = 15,
 		MetroPlayerX86 = 18,
 		MetroPlayerX64 = 19,
 		MetroPlayerARM = 20,
 		WP8Player = 21,
 		BB10Player = 22,
-		TizenPlayer = 23,
-		PSP2 = 24,
-		PS4 = 25,
-		PSMPlayer = 26,
-		XboxOne = 27,
-		SamsungTVPlayer = 28
+		TizenPlayer = 23
 	}
 
 	// Unity 4 spells Hungarian "Hugarian"; ToString() gives the names below.

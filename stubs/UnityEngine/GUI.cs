@@ -8,35 +8,20 @@ namespace UnityEngine
 {
 	public enum EventType
 	{
-		MouseDown = 0,
-		MouseUp = 1,
-		MouseMove = 2,
-		MouseDrag = 3,
 		KeyDown = 4,
-		KeyUp = 5,
-		ScrollWheel = 6,
-		Repaint = 7,
-		Layout = 8,
-		Ignore = 11,
-		Used = 12
+		Repaint = 7
 	}
 
 	[Flags]
 	public enum EventModifiers
 	{
 		None = 0,
-		Shift = 1,
-		Control = 2,
-		Alt = 4,
-		Command = 8,
-		Numeric = 16,
-		CapsLock = 32,
-		FunctionKey = 64
+		Control = 2
 	}
 
 	public sealed class Event
 	{
-		private const EventModifiers k_Compared = EventModifiers.Shift | EventModifiers.Control | EventModifiers.Alt | EventModifiers.Command;
+		private const EventModifiers k_Compared = EventModifiers.Control;
 		private static Event s_Pending;
 		private static Event s_Current;
 
@@ -56,7 +41,7 @@ namespace UnityEngine
 			s_Pending = e;
 		}
 
-		/// <summary>A key-down event from Unity's key string: modifiers ^ (Control), # (Shift), &amp; (Alt), % (Command), then a key name.</summary>
+		/// <summary>A key-down event from Unity's key string: modifier ^ (Control), then a key name.</summary>
 		public static Event KeyboardEvent(string key)
 		{
 			Event e = new Event { type = EventType.KeyDown };
@@ -77,9 +62,6 @@ namespace UnityEngine
 			switch (c)
 			{
 				case '^': return EventModifiers.Control;
-				case '#': return EventModifiers.Shift;
-				case '&': return EventModifiers.Alt;
-				case '%': return EventModifiers.Command;
 				default: return EventModifiers.None;
 			}
 		}
@@ -88,20 +70,12 @@ namespace UnityEngine
 		{
 			switch (name)
 			{
-				case "return": case "enter": return KeyCode.Return;
+				case "return": return KeyCode.Return;
 				case "`": return KeyCode.BackQuote;
 				case "up": return KeyCode.UpArrow;
 				case "down": return KeyCode.DownArrow;
-				case "left": return KeyCode.LeftArrow;
 				case "right": return KeyCode.RightArrow;
-				case "escape": return KeyCode.Escape;
-				case "space": case " ": return KeyCode.Space;
-				case "tab": return KeyCode.Tab;
-				case "backspace": return KeyCode.Backspace;
-				case "delete": return KeyCode.Delete;
 			}
-			if (name.Length == 1 && name[0] >= '0' && name[0] <= '9')
-				return KeyCode.Alpha0 + (name[0] - '0');
 			KeyCode code;
 			if (Enum.TryParse(name, true, out code))
 				return code;
@@ -177,7 +151,6 @@ namespace UnityEngine
 	public sealed class GUISkin
 	{
 		public GUIStyle textArea = new GUIStyle();
-		public GUIStyle textField = new GUIStyle();
 	}
 
 	public static class GUI

@@ -42,11 +42,6 @@ namespace UnityEngine
 			return found;
 		}
 
-		internal static bool Has(MonoBehaviour target, string name)
-		{
-			return Find(target.GetType(), name).Length > 0;
-		}
-
 		/// <summary>
 		/// Calls the message on target; with a value a one-parameter method is preferred, without one a
 		/// parameterless method. A method returning IEnumerator is started as a coroutine. Returns

@@ -1,9 +1,8 @@
 // Stand-in for UnityEngine's WWW and WWWForm: a real HTTP request (GET, or POST of a form) through
-// HttpClient; file:// URLs are read from disk. The answer is made visible (isDone) only at the start
-// of the next Engine.Frame, which waits for it, so a run is repeatable.
+// HttpClient. The answer is made visible (isDone) only at the start of the next Engine.Frame, which
+// waits for it, so a run is repeatable.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
@@ -86,8 +85,6 @@ namespace UnityEngine
 				try
 				{
 					Uri uri = new Uri(url, UriKind.Absolute);
-					if (uri.IsFile)
-						return new Answer { Bytes = File.ReadAllBytes(uri.LocalPath) };
 					HttpResponseMessage response;
 					if (form == null)
 					{
@@ -149,11 +146,6 @@ namespace UnityEngine
 				}
 				return Encoding.UTF8.GetBytes(body.ToString());
 			}
-		}
-
-		public Dictionary<string, string> headers
-		{
-			get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
 		}
 	}
 }
