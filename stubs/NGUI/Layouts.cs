@@ -1,5 +1,5 @@
-// Stand-in for NGUI's layouts UIGrid and UITable, and the game's own UISnake: setting repositionNow
-// lays the children out at the next Update, then raises onReposition. Inactive children are skipped.
+// Stand-in for NGUI's layouts UIGrid and UITable: setting repositionNow lays the children out at the
+// next Update, then raises onReposition. Inactive children are skipped.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -106,44 +106,10 @@ public class UITable : UILayout
 	}
 }
 
-namespace Assets.NGUI.Scripts.Internal
-{
-	/// <summary>
-	/// The game's own layout: children (by name) along a snake path, rows of maxPerLine going left to
-	/// right, then right to left. A child with a SpringPosition gets it as its target (the caller
-	/// starts the spring), any other child is placed.
-	/// </summary>
-	public class UISnake : UILayout
-	{
-		public int maxPerLine = 3;
-		public float cellWidth = 200f;
-		public float cellHeight = 200f;
-
-		protected override void Reposition()
-		{
-			List<Transform> children = LayoutHelp.Children(transform, true);
-			int perLine = Mathf.Max(1, maxPerLine);
-			for (int i = 0; i < children.Count; i++)
-			{
-				int line = i / perLine;
-				int cell = i % perLine;
-				if (line % 2 == 1)
-					cell = perLine - 1 - cell;
-				Vector3 position = new Vector3(cell * cellWidth, -line * cellHeight, children[i].localPosition.z);
-				SpringPosition spring = children[i].GetComponent<SpringPosition>();
-				if (spring != null)
-					spring.target = position;
-				else
-					children[i].localPosition = position;
-			}
-		}
-	}
-}
-
-internal static class LayoutHelp
+public static class LayoutHelp
 {
 	/// <summary>The active children, by name or in sibling order.</summary>
-	internal static List<Transform> Children(Transform parent, bool byName)
+	public static List<Transform> Children(Transform parent, bool byName)
 	{
 		List<Transform> children = new List<Transform>();
 		foreach (Transform child in parent)
