@@ -162,21 +162,5 @@ namespace GalneLor
 		{
 			return new Vector2Df(in_f * in_V.x, in_f * in_V.y);
 		}
-
-		/// <summary>
-		/// The same object, unlike Equals, which compares values. The polygon walks of
-		/// MFGeometry_Float end when they come back to the first point object; the game's border
-		/// snapping can move two corners of one cell onto the same spot, and a value test would
-		/// end the walk there.
-		/// </summary>
-		public static bool operator ==(Vector2Df in_V1, Vector2Df in_V2)
-		{
-			return ReferenceEquals(in_V1, in_V2);
-		}
-
-		public static bool operator !=(Vector2Df in_V1, Vector2Df in_V2)
-		{
-			return !ReferenceEquals(in_V1, in_V2);
-		}
 	}
 }
