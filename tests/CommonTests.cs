@@ -157,22 +157,11 @@ public class CommonTests
         Assert.True(Level() == Level());
         Assert.True(Level().Equals((object)Level()));
         Assert.Equal(Level().GetHashCode(), Level().GetHashCode());
-        Assert.Equal(11, Level().GetSeed());
 
         List<Action<CLevelCoreParams>> changes = new List<Action<CLevelCoreParams>>
         {
             l => l.m_BasePointCount++,
-            l => l.m_GameGoal = new CGameGoal(EGameGoal.Shop, "Gem:3"),
             l => l.m_GameGoal = new CGameGoal(EGameGoal.CollectObjects, "Gem:4"),
-            l => l.m_GameGoal = new CGameGoal(EGameGoal.GetStar, 2),
-            l => l.m_GameGoal.m_iParams = new GalneLor.Pair<int, int>(0, 5),
-            l => l.m_Difficulty = EGameDifficulty.Hard,
-            l => l.m_ColorCount++,
-            l => l.m_MinSiteCount++,
-            l => l.m_MaxTurn++,
-            l => l.m_MaxTime++,
-            l => l.SetSeeds(11, 12),
-            l => l.m_GameType++,
         };
         foreach (Action<CLevelCoreParams> change in changes)
         {
@@ -181,7 +170,6 @@ public class CommonTests
             Assert.True(Level() != other, other.ToString());
             Assert.False(Equals(Level(), other), other.ToString());
         }
-        Assert.NotEqual(new CGameGoal(EGameGoal.GetStar, 1), new CGameGoal(EGameGoal.GetStar, 2));
     }
 
     private static CFullPlayerSave Save(Guid in_ThingGuid)

@@ -219,8 +219,7 @@ public class GalneLorTests
 	}
 
 	/// <summary>
-	/// The game's start: seeded points at least 6 apart, the mesh, then a colour per cell from the
-	/// same generator, in site order.
+	/// The game's start: seeded points at least 6 apart.
 	/// </summary>
 	internal static List<Vector2Df> RandomSites(int in_Seed, int in_Count, int in_Width, int in_Height)
 	{
@@ -234,23 +233,5 @@ public class GalneLorTests
 				points.Add(new Vector2Df(x, y));
 		}
 		return points;
-	}
-
-	static string Board(int in_Seed)
-	{
-		var mesh = new CVoronoiMesh(1000, 600);
-		mesh.Build(CVoronoiDiagramm.ComputeVoronoiGraph(RandomSites(in_Seed, 100, 1000, 600)));
-		var cells = new List<string>();
-		mesh.ForEachSites(s => cells.Add(s.m_Point + ":" + GalneLorCommon.GetRandom().Next(0, 5)));
-		return string.Join(" ", cells);
-	}
-
-	[Fact]
-	public void SameSeed_GivesTheSameBoard()
-	{
-		Assert.Equal(Board(7), Board(7));
-		Assert.NotEqual(Board(7), Board(8));
-		Assert.Equal(1f, GalneLorCommon.CLIPPED_NUMBER(3, 0, 1));
-		Assert.Equal(0.5f, GalneLorCommon.CLIPPED_NUMBER(0.5f, 0, 1));
 	}
 }

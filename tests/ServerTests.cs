@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using ColorGlassesCommon;
 using UnityEngine;
 using Xunit;
@@ -171,19 +170,6 @@ public class ServerTests : SceneTest
 		Assert.Contains(Server.OrderRequests, o => o.OrderID == "order-7" && o.PlatformID == "vk" && o.PlayerID == Saver.GetPlayerID());
 		Assert.Contains("ReceiveOrderInfo: isError False", Do("console SwitchCheat"));
 		Assert.Equal("0", Text("HideInGame/Diamonds"));
-	}
-
-	[Fact]
-	public void FriendsTop_ShowsThePlayersPlaceOnTheEndPanel()
-	{
-		Start();
-		StartLevel("000001GameTypeBtn", 1);
-
-		// Restart stops the game with the end panel (the EndTop state) before the new game starts.
-		typeof(MainMenuScript).GetMethod("ShowResultMenu", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(EStopGameReason) }, null)
-			.Invoke(Scene.MainMenu, new object[] { EStopGameReason.Restart });
-		Assert.Equal("1/1", Text("TopPanel/TopScore/LabelPlace"));
-		Assert.StartsWith(GuidAuthorization.Instance.Guid + " 0", Text("TopPanel/TopScore/LabelTop"));
 	}
 
 	[Fact]

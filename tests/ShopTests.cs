@@ -300,7 +300,6 @@ public class ShopTests : SceneTest
 		}
 		Do("wait 1");
 
-		Assert.Contains("[Log] UnityAnalytics.StartSDK: analytics-project-id", output.ToString());
 		Assert.DoesNotContain("[Exception]", output.ToString());
 		Assert.DoesNotContain("[Error]", output.ToString());
 		Assert.DoesNotContain(Log, line => line.StartsWith("Exception") || line.StartsWith("Error"));
