@@ -256,6 +256,11 @@ public class PlayTests : SceneTest
 		long score = Game.GetScore();
 		int removed = TapAndRemove(Cells()[0]);
 		Assert.Equal(score + 2 * 25 * removed, Game.GetScore());
+
+		// The next level starts without this one's bonus turns and seconds.
+		Play(EGameGoal.FullClear, 20, 5);
+		Assert.Equal("5", Text("GameInterface/Turn"));
+		Assert.Equal("20", Text("GameInterface/Time"));
 	}
 
 	[Fact]
@@ -272,6 +277,29 @@ public class PlayTests : SceneTest
 
 		Assert.Equal(25 * removed + 10, Game.GetScore());
 		Assert.Equal((310 - Game.GetGameTime()).ToString("F0"), Text("GameInterface/Time"));
+	}
+
+	[Fact]
+	public void Crystals_AnAutoDeleteWaitsForTheCrystalsExplosion_AndTheBoardFollowsTheScore()
+	{
+		Start();
+		Saver.CreateThing(new ThingReference { Name = "Cristal_Ruby", Level = 1 });
+		Play(EGameGoal.FullClear, 300);
+		AllowSingleCells();
+		const int yellow = 3;
+		TapAndRemove(Cells().First(c => c.GetColorIndex() == yellow));
+		int count = Cells().Count;
+		long score = Game.GetScore();
+
+		// The second yellow push fires the Ruby 0.4 s later, when the next tap's auto-delete falls.
+		Vector3 second = Cells().First(c => c.GetColorIndex() == yellow).transform.position;
+		Host.TapAt(second);
+		Host.TapAt(second);
+		Host.TapAt(Cells().Last(c => c.GetColorIndex() != yellow).transform.position);
+		Do("wait 3");
+
+		// 25 points a removed cell and 10 for the Ruby, whose own cell scores nothing.
+		Assert.Equal(score + 10 + 25 * (count - 1 - Cells().Count), Game.GetScore());
 	}
 
 	[Fact]
@@ -307,6 +335,7 @@ public class PlayTests : SceneTest
 		WinFirstLevel();
 		long score = Game.GetScore();
 		Assert.Equal("Goal achieved!", Text("WinPanel/LabelResult"));
+		Assert.Equal("Collect the gems: 0 left", Text("GameInterface/Hint"));
 
 		Do("click WinPanel", "wait 0.5");
 		Assert.True(Shown("StarsPanel"));
@@ -322,11 +351,33 @@ public class PlayTests : SceneTest
 		Assert.True(Shown("SelectLevel"));
 		Assert.False(Shown("00002LevelSelectBtn/SpriteLock"));
 
-		// A second win: closing the stars panel runs its handler once.
+		// A second win: the saved best score stays on the label; closing the stars panel runs its
+		// handler once.
 		WinFirstLevel();
+		Assert.Equal(score.ToString(), Text("GameInterface/HiScore"));
 		Do("click WinPanel", "wait 3");
 		FieldInfo handlers = typeof(BaseUIPanel).GetField("OnDisableEvent", BindingFlags.Instance | BindingFlags.NonPublic);
 		Assert.Single(((Delegate)handlers.GetValue(StarsPanel.Instance)).GetInvocationList());
+	}
+
+	[Fact]
+	public void EndOfLevel_TheLevelsResultPicksTheWinOrLosePanel_AndTheStarsPanelShowsItsThresholds()
+	{
+		Start();
+		Play(EGameGoal.GetStar, 20);
+		AllowSingleCells();
+		while (Game.GetScore() < 100)
+			TapAndRemove(Cells()[0]);
+		Do("wait 20");
+		Assert.Equal("Time is up", Text("WinPanel/LabelResult"));
+		Do("click WinPanel", "wait 4");
+		Assert.Equal(Game.GetScore().ToString(), Text("StarsPanel/LabelLevelScore"));
+		Assert.Equal(new[] { "100", "1000", "2000" }, new[] { 1, 2, 3 }.Select(i => Text("StarsPanel/ProgressBar" + i + "/LabelScore")));
+
+		Do("click StarsPanel", "wait 1");
+		Play(EGameGoal.CollectObjects, 0, 0, new CGameGoal(EGameGoal.CollectObjects, "ObjectGemGreenFX:3"));
+		Do("console SwitchCheat", "tap 1", "wait 2");
+		Assert.Equal("The field is cleared!", Text("LosePanel/LabelResult"));
 	}
 
 	[Fact]

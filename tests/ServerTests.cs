@@ -126,7 +126,10 @@ public class ServerTests : SceneTest
 		string guid = GuidAuthorization.Instance.Guid;
 		long id = Saver.GetPlayerID();
 		Saver.SaveLevelComplete(Level(0));
-		Do("console AddFund Diamonds 100");
+		Saver.SetScore(Level(0), 500);
+		Saver.CreateThing(new ThingReference { Name = "Cristal_Topaz", Level = 1 });
+		Do("console AddFund Diamonds 100", "click 000001GameTypeBtn", "wait 2");
+		Assert.Equal("500", Text("TotalScore"));
 
 		ChangeGuid("not-a-guid");
 		Assert.Equal(guid, PlayerPrefs.GetString("GUID"));
@@ -140,6 +143,11 @@ public class ServerTests : SceneTest
 		Assert.False(Saver.IsLevelCompleted(Level(0)));
 		Assert.NotEqual(id, Saver.GetPlayerID());
 		Assert.NotNull(Stored);
+		Assert.Equal("0", Text("TotalScore"));
+		Assert.False(Shown("Cristal_Topaz1"));
+
+		ChangeGuid(guid);
+		Assert.Single(HostCommands.Find("Crystals").transform.Cast<Transform>(), t => t.name == "Cristal_Topaz1");
 	}
 
 	[Fact]

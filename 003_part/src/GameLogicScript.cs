@@ -565,6 +565,8 @@ public partial class GameLogicScript : MonoBehaviour
         CheckForRebuild();
         AlignVertexToBorder();
         CreateVoronoiArea();
+        // The hint counts what the move left: the cells and objects are gone only now.
+        MainMenuScript.Instance().OnPushResult(EPushType.Deleted, m_LastPush);
 
         // GoalAchieved
         if (IsGoalBreakGame(m_CurrentParams.GameGoal.m_Goal) && IsGameComplete(m_CurrentParams.GameGoal))
@@ -959,6 +961,9 @@ public partial class GameLogicScript : MonoBehaviour
     private IEnumerator CompletePushSR(SPushInfo pi, CVoronoiSite site, float seconds)
     {
         yield return new WaitForSeconds(seconds);
+        // Waits until any field update finishes, as a tap does, so two removals never share the mesh.
+        while (m_AsyncCoroutine != null)
+            yield return null;
 
         // Deletion only happens if the tapped site is still part of the current selection.
         if (m_SelectedSites.Count != 0 && m_SelectedSites.Contains(site))
@@ -1225,7 +1230,7 @@ public partial class GameLogicScript : MonoBehaviour
     private void ResetScore()
     {
         m_Score = 0;
-        m_HiScore = 0;
+        m_HiScore = m_ScoreSaver.GetScore(m_CurrentParams.m_CoreParams);
 
         int placeInFriends = CTopLister.GetInstance().GetPlayerPlaceInFriends(m_CurrentParams.m_CoreParams);
         // -1 marks that no place after the game is known yet; IsPlayerUpPlace treats it as no
@@ -1291,13 +1296,13 @@ public partial class GameLogicScript : MonoBehaviour
         PrevBestScore = GameSaver.GetInstance().GetScore(m_CurrentParams.m_CoreParams);
         m_Counter = 0;
 
-        // Resets run before the AoTs are cleared, so turn and time display still include bonuses
-        // from the previous game.
+        // The AoTs are cleared before the resets, so turn and time display no bonuses from the
+        // previous game.
+        m_AoTs.Clear();
         ResetTurn();
         ResetScore();
         ResetCurrentGameTime();
 
-        m_AoTs.Clear();
         m_CollectedObjects.Clear();
         m_ColorHistory.Clear();
     }
@@ -1476,6 +1481,8 @@ public partial class GameLogicScript : MonoBehaviour
     {
         m_ScoreSaver.ClearAllScore();
         MainMenuScript.Instance().MainMenuButtonCheck();
+        MainMenuScript.Instance().ClearCrystalsGrid();
+        SetWidgetText(MainMenuScript.Instance().m_ResultTotalScoreWidget, m_ScoreSaver.GetFullScore().ToString());
     }
 
     public MainMenuScript.CMenuStartNewGame GetNextReadyGame()

@@ -23,7 +23,7 @@ public class GuidAuthorization : MonoBehaviour
 		{
 			return false;
 		}
-		GameSaver.Instance.ClearAllScore();
+		GameLogicScript.Instance.ClearAllScore();
 		// Scores are cleared and the old social ID is removed while m_Guid still holds the old
 		// value. Only then is the new one saved and announced.
 		RemoveGuidInfo();

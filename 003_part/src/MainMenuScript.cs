@@ -1052,13 +1052,10 @@ public class MainMenuScript : MonoBehaviour, IGameGUI
 
 	public void OnStopGame(EStopGameReason in_Reason)
 	{
-		if (IsLose(in_Reason))
+		// The level's result picks the panel; the reason only gives its text.
+		if (IsLose(in_Reason) || IsWin(in_Reason))
 		{
-			ShowSimplePanel(in_Reason, m_LosePanel);
-		}
-		else if (IsWin(in_Reason))
-		{
-			ShowSimplePanel(in_Reason, m_WinPanel);
+			ShowSimplePanel(in_Reason, GameLogicScript.Instance.IsGameComplete() ? m_WinPanel : m_LosePanel);
 		}
 		else
 		{
@@ -1510,7 +1507,7 @@ public class MainMenuScript : MonoBehaviour, IGameGUI
 		}
 	}
 
-	private void ClearCrystalsGrid()
+	public void ClearCrystalsGrid()
 	{
 		m_CrystalGridObjects.ForEach(obj =>
 		{

@@ -32,6 +32,9 @@ public class StarsPanel : BaseUIPanel
     {
         GameLogicScript gameLogic = GameLogicScript.Instance;
         CLevelParams levelParams = gameLogic.GetCurrentGameParams();
+        SetStarScoreText(0, levelParams.m_StarScore1);
+        SetStarScoreText(1, levelParams.m_StarScore2);
+        SetStarScoreText(2, levelParams.m_StarScore3);
 
         StartCoroutine(ProgressScores());
     }
