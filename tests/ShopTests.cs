@@ -95,6 +95,8 @@ public class ShopTests : SceneTest
 		Assert.Equal(new[] { "Life100", "LifeExt1", "LifeExt5", "LifeExt10" }, Articles());
 		Do("click ButtonDiamonds", "wait 1");
 		Assert.Equal(m_StoreLinks, ArticleTitles());
+		Do("click GglPlay1", "wait 1", "click ButtonBuy");
+		Assert.Contains("Log: Application.ExternalCall: window.open(https://play.google.com/store/apps/details?id=game.full, _blank)", Log);
 		Do("click ButtonCristals", "wait 1");
 		Assert.Equal(new[] { "Citrine", "Ruby" }, ArticleTitles());
 	}

@@ -27,6 +27,8 @@ public static class PlatformSupport
 		if (string.IsNullOrEmpty(url))
 			return;
 		if (Application.isWebPlayer) {
+			// The page opens the link in a new tab, so the game stays.
+			Application.ExternalCall("window.open", url, "_blank");
 		}
 		else
 			Application.OpenURL(url);
