@@ -14,22 +14,22 @@ namespace UnityEngine
 
 		public static void Log(object message)
 		{
-			Write(LogType.Log, "[Log] ", Text(message), string.Empty);
+			Write("[Log] ", Text(message), null);
 		}
 
 		public static void LogWarning(object message)
 		{
-			Write(LogType.Warning, "[Warning] ", Text(message), string.Empty);
+			Write("[Warning] ", Text(message), null);
 		}
 
 		public static void LogError(object message)
 		{
-			Write(LogType.Error, "[Error] ", Text(message), string.Empty);
+			Write("[Error] ", Text(message), null);
 		}
 
 		public static void LogException(Exception exception)
 		{
-			Write(LogType.Exception, "[Exception] ", exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? string.Empty);
+			Write("[Exception] ", exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? string.Empty);
 		}
 
 		private static string Text(object message)
@@ -37,7 +37,7 @@ namespace UnityEngine
 			return message == null ? "Null" : message.ToString();
 		}
 
-		private static void Write(LogType type, string prefix, string condition, string stackTrace)
+		private static void Write(string prefix, string condition, string stackTrace)
 		{
 			lock (s_Lock)
 			{
@@ -45,7 +45,7 @@ namespace UnityEngine
 				if (output != null)
 				{
 					output.WriteLine(prefix + condition);
-					if (type == LogType.Exception)
+					if (stackTrace != null)
 						output.WriteLine(stackTrace);
 				}
 			}
