@@ -174,6 +174,25 @@ public class GalneLorTests
 			MFInterpolant onCurve = make(curve);
 			Assert.All(curve, p => Assert.Equal(p.y, onCurve.GetInterpolation(p.x), 9));
 		}
+
+		// A parabola is its own cubic spline, whatever the spacing of the table.
+		var uneven = new[] { 0.0, 1, 3, 4, 7 }.Select(x => new Vector2Ddbl(x, x * x)).ToList();
+		Assert.Equal(30.25, MFInterpolation.CreateCubicSplineInterpolant(uneven).GetInterpolation(5.5), 9);
+	}
+
+	[Fact]
+	public void Lines_CrossWhereBothHold_AndParallelOnesNot()
+	{
+		Vector2Ddbl crossD;
+		Assert.True(MFGeometry_Double.GetIntersectionPoint(new Vector2Ddbl(0, 0), new Vector2Ddbl(1, 1), new Vector2Ddbl(0, 2), new Vector2Ddbl(1, 1), out crossD));
+		Assert.Equal(new Vector2Ddbl(1, 1), crossD);
+		Assert.False(MFGeometry_Double.GetIntersectionPoint(new Vector2Ddbl(0, 0), new Vector2Ddbl(1, 1), new Vector2Ddbl(0, 1), new Vector2Ddbl(1, 2), out crossD));
+		Vector2Df crossF;
+		Assert.False(MFGeometry_Float.GetIntersectionPoint(new Vector2Df(0, 0), new Vector2Df(1, 1), new Vector2Df(0, 1), new Vector2Df(1, 2), out crossF));
+
+		float x;
+		Assert.True(MFGeometry_Float.GetIntersectionPointHor(new Vector2Df(0, 0), new Vector2Df(2, 2), new Vector2Df(5, 1), 3, out x));
+		Assert.Equal(3, x);
 	}
 
 	[Fact]

@@ -60,6 +60,11 @@ public class GalneLorVoronoiTests
 		CVoronoiVertex centre = mesh.FindVertex(v => v.m_Point.Equals(new Vector2Df(50, 50)));
 		Assert.Equal(4, centre.GetSiteCount());
 		mesh.EnumerateUniqPairVertices((a, b) => Assert.NotSame(a, b));
+
+		// Nearly on the circle: the two vertices, about 5 apart, merge into one.
+		mesh = new CVoronoiMesh(100, 100);
+		mesh.AddSites(new List<Vector2Df> { new Vector2Df(25, 25), new Vector2Df(75, 25), new Vector2Df(25, 75), new Vector2Df(75, 82) });
+		mesh.EnumerateUniqPairVertices((a, b) => Assert.NotSame(a, b));
 	}
 
 	static void CheckMesh(CVoronoiMesh in_Mesh, int in_SiteCount)

@@ -117,8 +117,10 @@ namespace GalneLor
             else
             {
                 // General case: substitute the first line's slope dy1/dx1 into the second line's
-                // parametric form and solve for u.
+                // parametric form and solve for u. Parallel lines divide by zero and do not cross.
                 u = (y1 + x2 * dy1 / dx1 - x1 * dy1 / dx1 - y2) / (dy2 - dx2 * dy1 / dx1);
+                if (double.IsInfinity(u))
+                    return false;
             }
 
             // Only one of t and u is ever set; the other stays NaN and marks which line to
@@ -512,9 +514,9 @@ namespace GalneLor
 							opn_h=out_pfEigenvalues[opn_iq] - out_pfEigenvalues[opn_ip];
 
 							opn_t=0.0;
-							// Compares against 0.00001 with the default epsilon, so this is true
-							// unless the element is almost exactly 0.00001.
-							if(!IsEqualDouble(io_ppfMatrix[opn_ip, opn_iq], 0.00001))
+							// An element within the default epsilon of zero is not rotated, only
+							// zeroed.
+							if(!IsEqualDouble(io_ppfMatrix[opn_ip, opn_iq], 0.0))
 							{
 								/* find the sin and cos values*/
 								opn_theta=0.5*opn_h/io_ppfMatrix[opn_ip, opn_iq];

@@ -315,9 +315,12 @@ namespace GalneLor
 			{
 				// General case: both segments are neither vertical nor horizontal. The formula
 				// substitutes the first line's slope into the second line's parametric form.
-				// Parallel lines make the denominator zero, and the result is then Infinity or
-				// NaN.
+				// Parallel lines make the denominator zero and do not cross.
 				param2 = (f1y + f2x * f1yOff / f1xOff - f1x * f1yOff / f1xOff - f2y) / (f2yOff - f2xOff * f1yOff / f1xOff);
+				if (float.IsInfinity(param2))
+				{
+					return false;
+				}
 			}
 
 			// The parameter is not range checked, so the returned point lies on the infinite lines
@@ -384,8 +387,7 @@ namespace GalneLor
 				return true;
 			}
 			
-			// Solves against P21.y; in_Y is not read here.
-			float param = (P21.y-P11.y)/yOff;
+			float param = (in_Y-P11.y)/yOff;
 			out_X = P11.x + param * xOff;
 			return true;
 		}

@@ -243,7 +243,7 @@ namespace GalneLor
 				koefs[i].a = in_Table[i + 1].x - in_Table[i].x;
 				koefs[i].b = 2 * (in_Table[i + 1].x - in_Table[i - 1].x);
 				koefs[i].c = in_Table[i].x - in_Table[i - 1].x;
-				koefs[i].d = 3 * (in_Table[i + 1].y - in_Table[i - 1].y) / koefs[i].a * koefs[i].c;
+				koefs[i].d = 3 * ((in_Table[i].y - in_Table[i - 1].y) * koefs[i].a / koefs[i].c + (in_Table[i + 1].y - in_Table[i].y) * koefs[i].c / koefs[i].a);
 			}
 
 			koefs[koefs.Length - 1].a = 1;

@@ -260,6 +260,9 @@ namespace GalneLor
         {
             SetLink(in_V1, in_LeftSite, in_RightSite);
             SetLink(in_V2, in_LeftSite, in_RightSite);
+            // An edge shorter than the merge threshold has both ends at one vertex and no segment.
+            if (in_V1 == in_V2)
+                return;
             var vs = new CVoronoiVertexSegment(in_V1, in_V2, in_LeftSite, in_RightSite);
             m_VertexSegments.Add(vs);
 
