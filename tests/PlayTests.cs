@@ -324,6 +324,12 @@ public class PlayTests : SceneTest
 		TapAndRemove(Cells()[0]);
 		TapAndRemove(Cells()[0]);
 		Assert.Equal("0", Text("GameInterface/Turn"));
+		// A restart before the turns-expired stop falls plays on.
+		Do("click ButtonPause", "click ButtonRestart", "wait 3");
+		Assert.True(Game.IsGameActive());
+		AllowSingleCells();
+		TapAndRemove(Cells()[0]);
+		TapAndRemove(Cells()[0]);
 		Do("wait 2");
 		Assert.Equal("No turns left", Text("LosePanel/LabelResult"));
 	}
@@ -394,12 +400,27 @@ public class PlayTests : SceneTest
 		Do("click ButtonResultContinue", "wait 0.5");
 		Assert.True(Game.IsGameActive());
 		Assert.Equal("0", Text("GameInterface/Turn"));
+
+		// Level 4, a score goal, is won when it stops: the button starts level 5, the shop.
+		foreach (CLevelParams level in Game.GetGameParams().LevelParams.Take(3))
+			Saver.SaveLevelComplete(level.m_CoreParams);
+		Do("click ButtonPause", "click ButtonToMenu", "wait 0.5", "click 00004LevelSelectBtn", "wait 0.5");
+		AllowSingleCells();
+		while (Game.GetScore() < 750)
+			TapAndRemove(Cells()[0]);
+		Game.StopGame(EStopGameReason.Restart);
+		Do("wait 0.5");
+		Assert.Equal("Next level", Text("ButtonResultContinue/Label"));
+		Do("click ButtonResultContinue", "wait 1");
+		Assert.True(Shown("Shop"));
 	}
 
 	[Fact]
 	public void PauseContinueRestartAndBackToTheMenu()
 	{
 		Start();
+		// The scene may leave the low time gong out.
+		Scene.MainMenu.m_LowTimeGong = null;
 		StartLevel(FirstEpisode, 1);
 		string layout = Positions() + Colors();
 		Do("tap 1", "wait 1");
@@ -421,6 +442,7 @@ public class PlayTests : SceneTest
 		Do("click ButtonPause", "click ButtonToMenu", "wait 0.5");
 		Assert.True(Shown("SelectLevel"));
 		Assert.False(Game.IsGameInProcess());
+		Assert.DoesNotContain(Log, line => line.StartsWith("Exception"));
 	}
 
 	[Fact]
@@ -452,6 +474,14 @@ public class PlayTests : SceneTest
 
 		Assert.Contains("FundsChanged: [Diamonds:100]", Do("console AddFund Diamonds 100"));
 		Assert.Equal("100", Text("HideInGame/Diamonds"));
+		// A counter that goes with its screen is no longer told of changes.
+		FieldInfo handlers = typeof(GameSaver).GetField("OnFundsChanged", BindingFlags.Instance | BindingFlags.NonPublic);
+		int count = ((Delegate)handlers.GetValue(Saver)).GetInvocationList().Length;
+		GameObject counter = (GameObject)UnityEngine.Object.Instantiate(HostCommands.Find("HideInGame/Diamonds"));
+		Do("wait 0.1");
+		UnityEngine.Object.Destroy(counter);
+		Do("wait 0.1");
+		Assert.Equal(count, ((Delegate)handlers.GetValue(Saver)).GetInvocationList().Length);
 		Assert.Contains("Cheat is True", Do("console SwitchCheat"));
 
 		Do("console DumpHash Easy 0");

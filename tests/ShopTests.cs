@@ -91,6 +91,9 @@ public class ShopTests : SceneTest
 		Start(RuntimePlatform.WindowsWebPlayer);
 		OpenShop1();
 
+		// A tab chosen while the last one still fills shows its own articles alone.
+		Do("click ButtonLives", "click ButtonCristals", "wait 1");
+		Assert.Equal(new[] { "Cristal_Citrine1", "Cristal_Ruby1" }, Articles());
 		Do("click ButtonLives", "wait 1");
 		Assert.Equal(new[] { "Life100", "LifeExt1", "LifeExt5", "LifeExt10" }, Articles());
 		Do("click ButtonDiamonds", "wait 1");

@@ -168,9 +168,8 @@ public class ConsoleScript : MonoBehaviour
         }
 
         string command = splitCommands[0].Trim(separatorArr);
-        // Parameters are everything after the first word, so "TimeScale 0.5" passes "0.5"; the
-        // substring assumes the command has no leading spaces.
-        string parameters = in_sCommand.Substring(command.Length);
+        // Parameters are everything after the first word, so "TimeScale 0.5" passes "0.5".
+        string parameters = in_sCommand.TrimStart(separatorArr).Substring(command.Length);
         parameters = parameters.Trim(separatorArr);
 
 		List<OnConsoleCommand> list;

@@ -57,8 +57,8 @@ public class EndGamePanelScript : MonoBehaviour
 				buttonScript.m_StartNewGame = gameLogic.GetNextReadyGame();
 				if (buttonScript.m_StartNewGame == null)
 				{
-					// GameMenu and Restart keep whatever label text the button already had.
 					buttonScript.State = EContinueGameButtonState.GameMenu;
+					buttonText.text = Localization.Get("GAMEMENU");
 				}
 				else
 				{
@@ -69,6 +69,7 @@ public class EndGamePanelScript : MonoBehaviour
 			else
 			{
 				buttonScript.State = EContinueGameButtonState.Restart;
+				buttonText.text = Localization.Get("RESTART");
 			}
 		}
 
@@ -92,7 +93,7 @@ public class EndGamePanelScript : MonoBehaviour
 				MainMenuScript.Instance().RestartGame(true);
 				break;
 			case EContinueGameButtonState.NextGame:
-				MainMenuScript.Instance().ButtonToGameMenu();
+				MainMenuScript.Instance().StartNewGame(script.m_StartNewGame);
 				break;
 			case EContinueGameButtonState.GameMenu:
 				MainMenuScript.Instance().OpenGameTypeMenu();

@@ -19,7 +19,9 @@ public class FpsCounter : MonoBehaviour
     void Update()
     {
         float deltaTime = Time.deltaTime;
-        // A zero deltaTime gives infinity here.
+        // A frame with no time passed, as with a time scale of zero, has no rate to count.
+        if (deltaTime == 0)
+            return;
         float currFPS = (1.0f/deltaTime);
 
         // calculate SmoothDamp

@@ -11,11 +11,17 @@ public class FundTrackerForLabel : MonoBehaviour
     private void Start()
     {
         m_FundID = CFundI.ParseID(m_FundName);
-        // Subscriptions are never removed, so a destroyed tracker stays referenced by GameSaver.
+        // Removed again in OnDestroy, so a destroyed tracker is no longer called.
         GameSaver.Instance.OnFundsChanged += GameSaver_OnFundsChanged;
         GameSaver.Instance.OnFundsChangedUI += GameSaver_OnFundsChangedUI;
 
         UpdateFundCount();
+    }
+
+    private void OnDestroy()
+    {
+        GameSaver.Instance.OnFundsChanged -= GameSaver_OnFundsChanged;
+        GameSaver.Instance.OnFundsChangedUI -= GameSaver_OnFundsChangedUI;
     }
 
     private void GameSaver_OnFundsChanged()

@@ -685,13 +685,14 @@ public partial class GameLogicScript : MonoBehaviour
             AlignVertexToBorder();
 
             Sites.Clear();
-            // Corrupted sites are skipped, so later passes can have fewer points than sites and
-            // the indexed assignment may go past the end of the list.
+            // A corrupted site has no polygon to take a centroid of and keeps its point, so each
+            // pass has one point per site for the indexed assignment.
             m_VoronoiMesh.ForEachSites(s =>
                                        {
                                            if (s.IsCorrupted)
                                            {
                                                Debug.Log("corrapted_site: " + s.m_Point);
+                                               Sites.Add(s.m_Point);
                                                return;
                                            }
                                            Vector2Df vCentroid = MFGeometry_Float.GetPolygonCentroid(s.GetPoligonEnumerator());
@@ -1305,6 +1306,13 @@ public partial class GameLogicScript : MonoBehaviour
 
         m_CollectedObjects.Clear();
         m_ColorHistory.Clear();
+
+        // A turns-expired stop still pending from the previous game must not end this one.
+        if (m_NoTurnStopCoroutine != null)
+        {
+            StopCoroutine(m_NoTurnStopCoroutine);
+            m_NoTurnStopCoroutine = null;
+        }
     }
 
     public void StartGame(MainMenuScript.CMenuStartNewGame in_StartParams)

@@ -214,15 +214,15 @@ public class GameSaver
 
     public void ChangeFunds(CFundsI funds, bool add, FundModReason reason, string details = null)
     {
-        // The change is applied before the log entry is built, so prevValue holds the balance
-        // after this change. Adding 5 to 10 logs prevValue 15 and diff +5.
+        // The change is applied before the log entry is built, so prevValue is the balance after
+        // it less diff. Adding 5 to 10 logs prevValue 10 and diff +5.
         m_FreshedFunds.Change(funds, add);
         foreach (CFundI fund in funds.m_FundList)
         {
             if (Array.IndexOf(m_LoggableFunds, fund.m_ID) != -1)
             {
-                int prevValue = m_FreshedFunds.GetFund().m_Funds.GetFund(fund.GetID()).GetCount();
                 int diff = add ? fund.GetCount() : -fund.GetCount();
+                int prevValue = m_FreshedFunds.GetFund().m_Funds.GetFund(fund.GetID()).GetCount() - diff;
                 FundChangedLogMessage logMsg = new FundChangedLogMessage(GetPlayerID(), fund.GetID(), diff, prevValue, reason, details);
                 ServerConnectorScript.Instance.SendRequest(logMsg, m_FundChangeLogAshx, null);
             }

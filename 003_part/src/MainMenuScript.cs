@@ -1016,7 +1016,7 @@ public class MainMenuScript : MonoBehaviour, IGameGUI
 
 	private void PauseGongSound(bool isPause)
 	{
-		if (!m_LowTimeGong.activeSelf)
+		if (!m_LowTimeGong || !m_LowTimeGong.activeSelf)
 			return;
 		var gongAudio = m_LowTimeGong.GetComponentInChildren<AudioSource>();
 		if (isPause)

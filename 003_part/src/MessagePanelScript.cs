@@ -38,14 +38,14 @@ public class MessagePanelScript : MonoBehaviour
 				m_StopTwinTime = Mathf.Max( m_StopTwinTime, twin.delay + twin.duration );
 			}
 
-			// Start and goal positions come in screen pixels, so both are turned into NGUI
-			// coordinates before going into a position tween.
+			// The tween starts where the label was placed, and the goal, in screen pixels, is
+			// turned into NGUI coordinates.
 			if ( ( in_GoalPos != null ) )
 			{
 				TweenPosition twin_pos = twin as TweenPosition;
 				if ( twin_pos != null )
 				{
-					twin_pos.from = NGUISupport.ScreenToNGUI( in_StartPos );
+					twin_pos.from = m_TweenedObj.transform.localPosition;
 					twin_pos.to = NGUISupport.ScreenToNGUI( in_GoalPos.Value );
 				}
 			}
@@ -78,7 +78,7 @@ public class MessagePanelScript : MonoBehaviour
 		// When m_PlayTween is false the wait times are not gathered, so both stay zero and the
 		// object is destroyed m_Time seconds after showing.
 		if ( m_PlayTween ) { SetTimePeriods( in_ScreenPos, in_GoalPos ); }
-		NGUISupport.PlayTweens( m_TweenedObj, true, -1, AnimationOrTween.DisableCondition.DisableAfterReverse );
+		NGUISupport.PlayTweens( m_TweenedObj, true, 0, AnimationOrTween.DisableCondition.DisableAfterReverse );
 		if (m_StartTwinTime > 0)
 		{
 			this.StartCoroutine(this.WaitStartTwins());
@@ -98,11 +98,11 @@ public class MessagePanelScript : MonoBehaviour
 	IEnumerator ShowTime()
 	{
 		yield return new WaitForSeconds ( m_Time );
-		// The second PlayTweens call plays every tween again; Hide then waits for the group 1 time
-		// before destroying the object.
+		// The closing tweens, group 1, play now; Hide then waits for the group 1 time before
+		// destroying the object.
 		if (m_StopTwinTime > 0)
 		{
-			NGUISupport.PlayTweens( m_TweenedObj, true, -1, AnimationOrTween.DisableCondition.DisableAfterReverse );
+			NGUISupport.PlayTweens( m_TweenedObj, true, 1, AnimationOrTween.DisableCondition.DisableAfterReverse );
 			this.StartCoroutine(this.Hide());
 		}
 		else

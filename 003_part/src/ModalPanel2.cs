@@ -128,7 +128,7 @@ class ModalPanel2 : BaseUIPanel
 	{
 		Result = EButton.Option;
 		// The callback is copied before Close because closing disables the panel, and OnDisable
-		// clears OnOK.
+		// clears it.
 		var onOption = OnOption;
 		Close();
 		if (onOption != null)
@@ -157,12 +157,12 @@ class ModalPanel2 : BaseUIPanel
 	}
 
 	/// <summary>
-	/// Resets callbacks, sprites and the Cancel caption so the next caller starts from defaults;
-	/// OnOption is not cleared here.
+	/// Resets callbacks, sprites and the Cancel caption so the next caller starts from defaults.
 	/// </summary>
 	protected void OnDisable()
 	{
 		OnOK = null;
+		OnOption = null;
 		base.OnDisable();
 		ClearDisableEvent();
 		if (m_ButtonOKSprite)

@@ -274,11 +274,13 @@ public class ShopPanel : BaseUIPanel
     }
 
     /// <summary>
-    /// Items are created over several frames by AddItems; Clear only removes the ones already
-    /// added, so a running AddItems coroutine can still add to the new list.
+    /// Items are created over several frames by AddItems; a run still adding the previous page is
+    /// stopped before Clear removes the ones it already added.
     /// </summary>
     private void Repopulate()
     {
+        if (m_AddItemsCoroutine != null)
+            StopCoroutine(m_AddItemsCoroutine);
         Clear();
 
         m_ItemSelected.SetActive(false);
@@ -287,11 +289,12 @@ public class ShopPanel : BaseUIPanel
         ShopArticle[] articles = GetArticles(m_Page);
         if (articles != null && articles.Length > 0)
         {
-            StartCoroutine(AddItems(articles));
+            m_AddItemsCoroutine = StartCoroutine(AddItems(articles));
         }
 
     }
 
+    private Coroutine m_AddItemsCoroutine;
     private List<GameObject> m_Items = new List<GameObject>();
     private IEnumerator AddItems(ShopArticle[] articles)
     {

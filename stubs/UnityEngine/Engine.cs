@@ -514,6 +514,8 @@ namespace UnityEngine
 					behaviour.m_Live = false;
 					Messages.Send(behaviour, "OnDisable");
 				}
+				if (behaviour.m_Awoken)
+					Messages.Send(behaviour, "OnDestroy");
 			}
 			component.m_Destroyed = true;
 			if (!(component is Transform))
