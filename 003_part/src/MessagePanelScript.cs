@@ -24,7 +24,7 @@ public class MessagePanelScript : MonoBehaviour
 	/// closing tweens need; each keeps the longest delay plus duration, e.g. 0.2 + 0.5 gives 0.7
 	/// seconds.
 	/// </summary>
-	private void SetTimePeriods( Vector3 in_StartPos, Vector3? in_GoalPos )
+	private void SetTimePeriods( Vector3? in_GoalPos )
 	{
 		UITweener[] twins = m_TweenedObj.GetComponents<UITweener>();
 		foreach ( UITweener twin in twins )
@@ -77,7 +77,7 @@ public class MessagePanelScript : MonoBehaviour
 
 		// When m_PlayTween is false the wait times are not gathered, so both stay zero and the
 		// object is destroyed m_Time seconds after showing.
-		if ( m_PlayTween ) { SetTimePeriods( in_ScreenPos, in_GoalPos ); }
+		if ( m_PlayTween ) { SetTimePeriods( in_GoalPos ); }
 		NGUISupport.PlayTweens( m_TweenedObj, true, 0, AnimationOrTween.DisableCondition.DisableAfterReverse );
 		if (m_StartTwinTime > 0)
 		{
