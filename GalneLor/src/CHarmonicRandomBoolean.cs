@@ -54,18 +54,18 @@ namespace GalneLor
 
         bool IsLandShape(Vector2Ddbl point)
         {
-            int islandRandom   = GalneLorCommon.GetRandom().Next(1, 6);
-            double bayRandom      = GalneLorCommon.GetRandom().NextDouble() * 2 * Math.PI;
-            double bayVariation   = GalneLorCommon.GetRandom().NextDouble() * 2 * Math.PI;
-            double bayAngle       = GalneLorCommon.GetRandom().Next(2, 7) / 10.0; //0.2 .. 0.6
+            int bumpCount        = GalneLorCommon.GetRandom().Next(1, 6);
+            double startAngle    = GalneLorCommon.GetRandom().NextDouble() * 2 * Math.PI;
+            double bayDirection  = GalneLorCommon.GetRandom().NextDouble() * 2 * Math.PI;
+            double bayHalfWidth  = GalneLorCommon.GetRandom().Next(2, 7) / 10.0; //0.2 .. 0.6
 
             double angle = Math.Atan2(point.y, point.x);
             double length = 0.5 * (Math.Max(Math.Abs(point.x), Math.Abs(point.y)) + point.Length());
-            double r1 = 0.5 + 0.4 * Math.Sin(bayRandom + islandRandom * angle + Math.Cos((islandRandom + 3) * angle));
-            double r2 = 0.7 - 0.2 * Math.Sin(bayRandom + islandRandom * angle - Math.Sin((islandRandom + 2) * angle));
-            // Atan2 lies in [-π, π] while bayVariation lies in [0, 2π), so the ±2π shifts catch
+            double r1 = 0.5 + 0.4 * Math.Sin(startAngle + bumpCount * angle + Math.Cos((bumpCount + 3) * angle));
+            double r2 = 0.7 - 0.2 * Math.Sin(startAngle + bumpCount * angle - Math.Sin((bumpCount + 2) * angle));
+            // Atan2 lies in [-π, π] while bayDirection lies in [0, 2π), so the ±2π shifts catch
             // the wrap-around.
-            if (Math.Abs(angle - bayVariation) < bayAngle || Math.Abs(angle - bayVariation + Math.PI * 2) < bayAngle || Math.Abs(angle - bayVariation - Math.PI * 2) < bayAngle)
+            if (Math.Abs(angle - bayDirection) < bayHalfWidth || Math.Abs(angle - bayDirection + Math.PI * 2) < bayHalfWidth || Math.Abs(angle - bayDirection - Math.PI * 2) < bayHalfWidth)
             {
                 r1 = r2 = 0.2;
             }

@@ -14,9 +14,9 @@ namespace GalneLor
         /// The difference must be strictly below the epsilon, so values exactly 1E-10 apart are not
         /// equal.
         /// </summary>
-        public static bool IsEqualDouble(double in_Float1, double in_Float2, double in_fEpsilon = 1E-10)
+        public static bool IsEqualDouble(double in_Value1, double in_Value2, double in_fEpsilon = 1E-10)
         {
-            return System.Math.Abs(in_Float1 - in_Float2) < in_fEpsilon;
+            return System.Math.Abs(in_Value1 - in_Value2) < in_fEpsilon;
         }
 
         /// <summary>
@@ -28,19 +28,19 @@ namespace GalneLor
             // The sign of the cross product of (P1-P0) and (P2-P0) gives the turn: 1
             // counter-clockwise, -1 clockwise.
             double offsetX = P1.x - P0.x;
-            double egdeX = P2.x - P0.x;
+            double toP2X = P2.x - P0.x;
             double offsetY = P1.y - P0.y;
-            double egdeY = P2.y - P0.y;
-            double vecMultRes1 = offsetX * egdeY;
-            double vecMulRes2 = offsetY * egdeX;
+            double toP2Y = P2.y - P0.y;
+            double vecMultRes1 = offsetX * toP2Y;
+            double vecMulRes2 = offsetY * toP2X;
             if (vecMultRes1 > vecMulRes2) return 1;
             if (vecMultRes1 < vecMulRes2) return -1;
             // Collinear with P2 behind P0 on some axis returns -1, so a point before the segment
             // start counts as clockwise.
-            if (offsetX * egdeX < 0 || offsetY * egdeY < 0) return -1;
+            if (offsetX * toP2X < 0 || offsetY * toP2Y < 0) return -1;
             // Collinear with P2 beyond P1 counts as +1 only when PlusOneOnZeroDegrees is set; a
             // point on the segment itself returns 0.
-            if (offsetX * offsetX + offsetY * offsetY < egdeX * egdeX + egdeY *egdeY)
+            if (offsetX * offsetX + offsetY * offsetY < toP2X * toP2X + toP2Y *toP2Y)
             {
                 if (PlusOneOnZeroDegrees) return 1;
             }
@@ -198,10 +198,10 @@ namespace GalneLor
 
             // A zero direction component divides to infinity or NaN; those walls then fail the
             // min/max range test below.
-            double fLeftT   = (double)(in_Rect.left		- in_vFrom.x) / (double)in_vDirection.x;
-            double fRightT   = (double)(in_Rect.right - in_vFrom.x) / (double)in_vDirection.x;
-            double fTopT  = (double)(in_Rect.top		- in_vFrom.y) / (double)in_vDirection.y;
-            double fBottomT = (double)(in_Rect.bottom - in_vFrom.y) / (double)in_vDirection.y;
+            double fLeftT   = (in_Rect.left		- in_vFrom.x) / in_vDirection.x;
+            double fRightT   = (in_Rect.right - in_vFrom.x) / in_vDirection.x;
+            double fTopT  = (in_Rect.top		- in_vFrom.y) / in_vDirection.y;
+            double fBottomT = (in_Rect.bottom - in_vFrom.y) / in_vDirection.y;
 
 			fPs.Add(new Pair<RectWall, double>(RectWall.Left, fLeftT));
 			fPs.Add(new Pair<RectWall, double>(RectWall.Right, fRightT));
@@ -316,43 +316,43 @@ namespace GalneLor
             uint oddCross = 0;
             in_Poligon.MoveNext();
             Vector2Ddbl firstPoint = in_Poligon.Current;
-            Vector2Ddbl prevPoint = in_Poligon.Current;
+            Vector2Ddbl currPoint = in_Poligon.Current;
             do
             {
-                Vector2Ddbl tmp = prevPoint;
+                Vector2Ddbl lastPoint = currPoint;
                 if (in_Poligon.MoveNext())
                 {
-                    prevPoint = in_Poligon.Current;
+                    currPoint = in_Poligon.Current;
                 }
                 else
                 {
-                    prevPoint = firstPoint;
+                    currPoint = firstPoint;
                 }
-                double deltaPrevY = tmp.y - in_Pnt.y;
-                double deltaY = prevPoint.y - in_Pnt.y;
+                double deltaPrevY = lastPoint.y - in_Pnt.y;
+                double deltaY = currPoint.y - in_Pnt.y;
                 // An edge lying wholly above or below the point's y cannot cross the horizontal
                 // ray.
-                if (IsEqualSign(deltaPrevY, deltaY) == true)
+                if (IsEqualSign(deltaPrevY, deltaY))
                 {
                     continue;
                 }
                 // The whole edge lies right of the point, so the ray surely crosses it.
-                if ((in_Pnt.x < tmp.x) && (in_Pnt.x < prevPoint.x))
+                if ((in_Pnt.x < lastPoint.x) && (in_Pnt.x < currPoint.x))
                 {
                     oddCross++;
                 }
-                else if ((in_Pnt.x <= tmp.x) || (in_Pnt.x <= prevPoint.x))
+                else if ((in_Pnt.x <= lastPoint.x) || (in_Pnt.x <= currPoint.x))
                 {
-                    double deltaX = prevPoint.y - tmp.y;
+                    double edgeDeltaY = currPoint.y - lastPoint.y;
                     // The edge straddles the point in x, so the sign of this cross term tells
                     // which side of the edge the point lies on.
-                    double cross = tmp.x * deltaX - deltaPrevY * (prevPoint.x - tmp.x) - deltaX * in_Pnt.x;
-                    if (IsEqualSign(cross, deltaX))
+                    double cross = lastPoint.x * edgeDeltaY - deltaPrevY * (currPoint.x - lastPoint.x) - edgeDeltaY * in_Pnt.x;
+                    if (IsEqualSign(cross, edgeDeltaY))
                     {
                         oddCross++;
                     }
                 }
-            }while (prevPoint != firstPoint);
+            }while (currPoint != firstPoint);
 
             return ((oddCross & 0x00000001) != 0);
         }
@@ -365,34 +365,32 @@ namespace GalneLor
         {
             in_Poligon.MoveNext();
             Vector2Ddbl firstPoint = in_Poligon.Current;
-            Vector2Ddbl prevPoint = in_Poligon.Current;
+            Vector2Ddbl currPoint = in_Poligon.Current;
 
             double CxSum = 0.0;
             double CySum = 0.0;
             double AreaSum = 0.0;
-            Vector2Ddbl tmp;
+            Vector2Ddbl lastPoint;
             do
             {
-                tmp = prevPoint;
+                lastPoint = currPoint;
                 if (in_Poligon.MoveNext())
                 {
-                    prevPoint = in_Poligon.Current;
+                    currPoint = in_Poligon.Current;
                 }
                 else
                 {
-                    prevPoint = firstPoint;
+                    currPoint = firstPoint;
                 }
-                double area = tmp.x * prevPoint.y - prevPoint.x * tmp.y;
-                CxSum += (tmp.x + prevPoint.x) * area;
-                CySum += (tmp.y + prevPoint.y) * area;
+                double area = lastPoint.x * currPoint.y - currPoint.x * lastPoint.y;
+                CxSum += (lastPoint.x + currPoint.x) * area;
+                CySum += (lastPoint.y + currPoint.y) * area;
                 AreaSum += area;
             }
-            while (prevPoint != firstPoint);
+            while (currPoint != firstPoint);
             AreaSum /= 2;
             // Centroid is sum((xi+xi+1)*cross)/(6A); for the unit square A=1 and Cx=0.5.
-            Vector2Ddbl res = new Vector2Ddbl(CxSum / (6.0 * AreaSum), CySum / (6.0 * AreaSum));
-
-            return res;
+            return new Vector2Ddbl(CxSum / (6.0 * AreaSum), CySum / (6.0 * AreaSum));
         }
 
         /// <summary>
@@ -403,25 +401,25 @@ namespace GalneLor
         {
             in_Poligon.MoveNext();
             Vector2Ddbl firstPoint = in_Poligon.Current;
-            Vector2Ddbl prevPoint = in_Poligon.Current;
+            Vector2Ddbl currPoint = in_Poligon.Current;
 
             double AreaSum = 0.0;
-            Vector2Ddbl tmp;
+            Vector2Ddbl lastPoint;
             do
             {
-                tmp = prevPoint;
+                lastPoint = currPoint;
                 if (in_Poligon.MoveNext())
                 {
-                    prevPoint = in_Poligon.Current;
+                    currPoint = in_Poligon.Current;
                 }
                 else
                 {
-                    prevPoint = firstPoint;
+                    currPoint = firstPoint;
                 }
-                double area = (prevPoint.x - tmp.x) * (prevPoint.y + tmp.y);
+                double area = (currPoint.x - lastPoint.x) * (currPoint.y + lastPoint.y);
                 AreaSum += area;
             }
-            while (prevPoint != firstPoint);
+            while (currPoint != firstPoint);
             AreaSum /= 2;
 
             return AreaSum;
@@ -614,7 +612,7 @@ namespace GalneLor
 
             double tXX = 0.0, tYY = 0.0, tXY = 0.0;
             double[,] tempMatr = new double[2, 2];
-            double[] arc = new double[2];
+            double[] eigenValues = new double[2];
 
             // GetCenterOfPoints left the enumerator at its end, so it must be rewound before the
             // second pass.
@@ -636,21 +634,21 @@ namespace GalneLor
             tempMatr[1, 1] = tYY;
 
             
-            double[,] armatr = new double[2, 2];
+            double[,] eigenVectors = new double[2, 2];
 
             //Find eigenvalues, eigenvectors - Jacobi find the eigens
 
-            Jacobi(2, tempMatr, arc, armatr);
+            Jacobi(2, tempMatr, eigenValues, eigenVectors);
 
-            // Eigenvectors are the columns of armatr; a tie picks the second column.
-            if (arc[0] > arc[1])
+            // Eigenvectors are the columns of eigenVectors; a tie picks the second column.
+            if (eigenValues[0] > eigenValues[1])
             {
                 //vector with max. eigenvalue
-                out_vDirection = new Vector2Ddbl(armatr[0, 0], armatr[1, 0]);
+                out_vDirection = new Vector2Ddbl(eigenVectors[0, 0], eigenVectors[1, 0]);
             }
             else
             {
-                out_vDirection = new Vector2Ddbl(armatr[0, 1], armatr[1, 1]);
+                out_vDirection = new Vector2Ddbl(eigenVectors[0, 1], eigenVectors[1, 1]);
             }
 
             return true;

@@ -117,8 +117,6 @@ namespace GalneLor
 			// Separating axis test over the four face normals of the two boxes; any axis on which
 			// the centre distance exceeds the sum of the projected half sizes proves the boxes are
 			// apart.
-			bool existsParallelPair = false;
-
 			var B0 = Box0.m_Orientation;
 			var B1 = Box1.m_Orientation;
 
@@ -138,12 +136,6 @@ namespace GalneLor
 				// value scales Box1's half sizes onto Box0's axes.
 				R[0,i] = Vector2Df.Dot(B0[0], B1[i]);
 				fAbsR[0,i] = Math.Abs(R[0,i]);
-				// Dot products above 0.999999 mean the boxes have nearly parallel axes; both
-				// branches at the end return true, so the flag does not change the result.
-				if (fAbsR[0,i]>0.999999f)
-				{
-					existsParallelPair=true;
-				}
 			}
 			t[0]=Vector2Df.Dot(B0[0], T);
 			float rs = Math.Abs(t[0]);
@@ -159,10 +151,6 @@ namespace GalneLor
 			{
 				R[1,i] = Vector2Df.Dot(B0[1], B1[i]);
 				fAbsR[1,i] = Math.Abs(R[1,i]);
-				if (fAbsR[1,i]>0.999999f)
-				{
-					existsParallelPair=true;
-				}
 			}
 			t[1]=Vector2Df.Dot(B0[1], T);
 			rs = Math.Abs(t[1]);
@@ -188,13 +176,7 @@ namespace GalneLor
 			{
 				return false;
 			}
-			if (existsParallelPair)
-			{
-				return true;
-			}else
-			{
-				return true;
-			}
+			return true;
 		}
 
 		/// <summary>
@@ -327,12 +309,12 @@ namespace GalneLor
 			// and may fall outside both segments.
 			if (!float.IsNaN(param1))
 			{
-				out_CrossPoint = new Vector2Df((float)(f1x + param1 * (f1xOff)), (float)(f1y + param1 * (f1yOff)));
+				out_CrossPoint = new Vector2Df(f1x + param1 * (f1xOff), f1y + param1 * (f1yOff));
 				return true;
 			}
 			if (!float.IsNaN(param2))
 			{
-				out_CrossPoint = new Vector2Df((float)(f2x + param2 * (f2xOff)), (float)(f2y + param2 * (f2yOff)));
+				out_CrossPoint = new Vector2Df(f2x + param2 * (f2xOff), f2y + param2 * (f2yOff));
 				return true;
 			}
 			return false;
@@ -504,7 +486,7 @@ namespace GalneLor
 			// Reads the vertices only once, without Reset. After the enumerator runs out, the loop
 			// closes the polygon with an edge back to the first vertex.
 			in_Poligon.MoveNext();
-			Vector2Df prev = in_Poligon.Current;
+			Vector2Df first = in_Poligon.Current;
 			Vector2Df current = in_Poligon.Current;
 			do
 			{
@@ -515,7 +497,7 @@ namespace GalneLor
 				}
 				else
 				{
-					current = prev;
+					current = first;
 				}
 
 				float deltaBy = ptLast.y - in_Pnt.y;
@@ -546,7 +528,7 @@ namespace GalneLor
 					}
 				}
 
-			}while(current!=prev);
+			}while(current!=first);
 
 			// An odd number of crossings means inside.
 			return (uiCount & 1) != 0;
@@ -558,11 +540,11 @@ namespace GalneLor
 		public static Vector2Df GetPolygonCentroid(IEnumerator<Vector2Df> in_Poligon)
 		{
 			in_Poligon.MoveNext();
-			Vector2Df prev = in_Poligon.Current;
+			Vector2Df first = in_Poligon.Current;
 			Vector2Df current = in_Poligon.Current;
-			float firstSum = 0;
-			float secondSum = 0;
-			float lastsum = 0;
+			float cxSum = 0;
+			float cySum = 0;
+			float areaSum = 0;
 			Vector2Df ptLast;
 			do
 			{
@@ -573,24 +555,22 @@ namespace GalneLor
 				}
 				else
 				{
-					current = prev;
+					current = first;
 				}
 
 				// Shoelace terms: multCurre is twice the signed area of the triangle (origin,
 				// ptLast, current). The centroid is the sum weighted by these terms, divided by 6
 				// times the area.
 				float multCurre = ptLast.x * current.y - current.x * ptLast.y;
-				firstSum += (ptLast.x + current.x) * multCurre;
-				secondSum += (ptLast.y + current.y) * multCurre;
-				lastsum += multCurre;
+				cxSum += (ptLast.x + current.x) * multCurre;
+				cySum += (ptLast.y + current.y) * multCurre;
+				areaSum += multCurre;
 
-			}while(current!=prev);
-			lastsum /= 2;
+			}while(current!=first);
+			areaSum /= 2;
 
 			// A zero-area (degenerate) polygon divides by zero and gives Infinity or NaN.
-			Vector2Df vResult = new Vector2Df(firstSum / (6 * lastsum), secondSum / (6 * lastsum));
-
-			return vResult;
+			return new Vector2Df(cxSum / (6 * areaSum), cySum / (6 * areaSum));
 		}
 
 		/// <summary>
@@ -599,7 +579,7 @@ namespace GalneLor
 		public static float GetPolygonArea(IEnumerator<Vector2Df> in_Poligon)
 		{
 			in_Poligon.MoveNext();
-			Vector2Df prev = in_Poligon.Current;
+			Vector2Df first = in_Poligon.Current;
 			Vector2Df current = in_Poligon.Current;
 			float result = 0;
 			Vector2Df ptLast;
@@ -612,14 +592,14 @@ namespace GalneLor
 				}
 				else
 				{
-					current = prev;
+					current = first;
 				}
 
 				// Trapezoid form of the shoelace formula. The sign depends on the winding: for
 				// example the counter-clockwise unit square (0,0),(1,0),(1,1),(0,1) gives -1.
 				float multCurre = (current.x - ptLast.x) * (current.y + ptLast.y);
 				result += multCurre;
-			}while(current!=prev);
+			}while(current!=first);
 			result /= 2;
 
 			return result;

@@ -30,7 +30,7 @@ namespace GalneLor
 		/// <summary>
 		/// Initializes a new instance of the <see cref="MFInterpolant"/> class.
 		/// </summary>
-		/// <param name="in_Count">Number of spline.</param>
+		/// <param name="in_Count">Number of table points.</param>
 		public MFInterpolant(int in_Count)
 		{
 			m_Table = new List<SData>(in_Count);
@@ -45,7 +45,7 @@ namespace GalneLor
 			// Search range: right starts at Count - 1, so the result is a segment start in [0,
 			// Count-2]. Arguments beyond either end are extrapolated from the first or last
 			// segment.
-			int right = m_Table.Count - 2 + 1;
+			int right = m_Table.Count - 1;
 
 			// Bisection keeps x[left] < in_X <= x[right], assuming x increases; a table with fewer
 			// than two entries never ends this loop.
@@ -75,9 +75,7 @@ namespace GalneLor
 			SData sData = m_Table[position];
 			double h = in_X - sData.x;
 			// Horner form of y + d*h + d2*h^2 + d3*h^3, with h measured from the segment start.
-			double S = sData.y + h * (sData.d + h * (sData.d2 + h * sData.d3));
-
-			return S;
+			return sData.y + h * (sData.d + h * (sData.d2 + h * sData.d3));
 		}
 	}
 
@@ -125,7 +123,7 @@ namespace GalneLor
 
 		private static List<double> CreateHermiteDerivatives(List<Vector2Ddbl> in_Table, double in_Tension)
 		{
-			List<double> derivatives = new List<double>(in_Table.Count);;
+			List<double> derivatives = new List<double>(in_Table.Count);
 			derivatives.Add(0.0);
 			for (int i = 1; i < in_Table.Count - 1; ++i)
 			{
@@ -257,7 +255,7 @@ namespace GalneLor
 		}
 
 		/// <summary>
-		/// Create Hermite interpolant by table <paramref name="in_Table"/>.
+		/// Create cubic spline interpolant by table <paramref name="in_Table"/>.
 		/// </summary>
 		public static MFInterpolant CreateCubicSplineInterpolant(List<Vector2Ddbl> in_Table)
 		{
@@ -272,17 +270,12 @@ namespace GalneLor
 
 		private static double diffthreepoint(double t, double x0, double f0, double x1, double f1, double x2, double f2)
 		{
-			double res = 0;
-			double a = 0;
-			double b = 0; 
-			double c = 0;
 			t -= x0;
 			x1 -= x0;
 			x2 -= x0;
-			b = (f2 - f0 - (x2 / x1) * (f1 - f0)) / (x2 * x2 - x1 * x2);
-			c = (f1 - f0 -  b * x1 * x1) / x1;
-			res = 2 * b * t + c;
-			return res;
+			double b = (f2 - f0 - (x2 / x1) * (f1 - f0)) / (x2 * x2 - x1 * x2);
+			double c = (f1 - f0 -  b * x1 * x1) / x1;
+			return 2 * b * t + c;
 		}
 
 		private static List<double> CreateAkimaDerivatives(List<Vector2Ddbl> in_Table)
@@ -348,7 +341,7 @@ namespace GalneLor
 			}
 			else if (in_Table.Count < 5)
 			{
-				return CreateHermiteInterpolant(in_Table, (double)0);
+				return CreateHermiteInterpolant(in_Table, 0.0);
 			}
 			else
 			{

@@ -107,7 +107,7 @@ namespace GalneLor
 
 		public bool Equals(Vector2Df other)
 		{
-			return (object)other != null && x == other.x && y == other.y;
+			return other != null && x == other.x && y == other.y;
 		}
 
 		public override bool Equals(object obj)
