@@ -283,13 +283,13 @@ namespace GalneLor
             float fY = inLocalY * _vInvCellSize.y;
 
             int x;
-            if (fX > 2147483647)
+            if (fX > int.MaxValue)
             {
-                x = 2147483646;
+                x = int.MaxValue - 1;
             }
-            else if (fX < -2147483647)
+            else if (fX < -int.MaxValue)
             {
-                x = -2147483647;
+                x = -int.MaxValue;
             }
             else
             {
@@ -297,13 +297,13 @@ namespace GalneLor
             }
 
             int y;
-            if (fY > 2147483647)
+            if (fY > int.MaxValue)
             {
-                y = 2147483646;
+                y = int.MaxValue - 1;
             }
-            else if (fY < -2147483647)
+            else if (fY < -int.MaxValue)
             {
-                y = -2147483647;
+                y = -int.MaxValue;
             }
             else
             {
@@ -325,8 +325,8 @@ namespace GalneLor
             bool bRes = false;
 
             Vector2Df vDir = inEnd - inStart;
-            float tMax = vDir.Length();
-            if (Math.Abs(tMax) < 0.00001f)
+            float length = vDir.Length();
+            if (Math.Abs(length) < 0.00001f)
                 return false;
 
             Vector2Df vCellSize = new Vector2Df(1 / _vInvCellSize.x, 1 / _vInvCellSize.y);
@@ -359,24 +359,24 @@ namespace GalneLor
 
                 // посчитаем в какую сторону нам нужно перескочить,
                 // чтобы попасть в ячейку с новыми объектами
-                int deltaX = vCellCoords.x;
+                int nextLineX = vCellCoords.x;
                 if (bDirX)
-                    deltaX++;
+                    nextLineX++;
 
                 // расстояние до следующей ячейки по X
-                float deltaXPos = deltaX * vCellSize.x - vCurrPos.x;
+                float deltaXPos = nextLineX * vCellSize.x - vCurrPos.x;
                 // Time to the next vertical line, which is the right edge when moving right and
                 // the left edge otherwise. Example: size 10, cell 2, x = 23 and dir.x = 20 give 7
                 // / 20 = 0.35. A zero component gives infinity, so the walk never steps along that
                 // axis.
                 float tMaxX = deltaXPos / vDir.x;
 
-                int deltaY = vCellCoords.y;
+                int nextLineY = vCellCoords.y;
                 if (bDirY)
-                    deltaY++;
+                    nextLineY++;
 
                 // расстояние до следующей ячейки по Y
-                float deltaYPos = deltaY * vCellSize.y - vCurrPos.y;
+                float deltaYPos = nextLineY * vCellSize.y - vCurrPos.y;
                 float tMaxY = deltaYPos / vDir.y;
 
                 // перемещаемся в другую ячейку по горизонтали или вертикали

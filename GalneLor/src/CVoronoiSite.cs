@@ -191,8 +191,7 @@ namespace GalneLor
 			// Puts the corners in angular order so that the point-in-polygon test sees a proper
 			// ring.
 			SetVerticesAsPolygon();
-			CSitePoligonEnumerator enumerator = new CSitePoligonEnumerator(this);
-			return enumerator;
+			return new CSitePoligonEnumerator(this);
 		}
 
 		public bool IsPntInRgn(Vector2Df in_Pnt)

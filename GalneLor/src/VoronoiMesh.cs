@@ -22,7 +22,7 @@ namespace GalneLor
         /// Scratch lists reused across edges; each is cleared before use.
         /// </summary>
         List<Pair<RectWall, Vector2Ddbl>> m_IntersectPoints = new List<Pair<RectWall, Vector2Ddbl>>();
-        List<Pair<RectWall, Vector2Df>> IntersectPoints = new List<Pair<RectWall, Vector2Df>>();
+        List<Pair<RectWall, Vector2Df>> m_ClippedPoints = new List<Pair<RectWall, Vector2Df>>();
 
         public CVoronoiMesh(float in_Width, float in_Height)
         {   
@@ -126,28 +126,28 @@ namespace GalneLor
         /// </summary>
         void CutByMapEdge(VoronoiEdge edge, List<Pair<RectWall, Vector2Df>> out_IntersectPoints)
         {
-            double in_fMin = 0, in_fMax = 1;
-            Vector2Ddbl in_Point, in_SegDir;
+            double fMinT = 0, fMaxT = 1;
+            Vector2Ddbl vFrom, vSegDir;
 
-            in_Point = edge.FixedPoint;
-            in_SegDir = Vector2Ddbl.vUnkown;
+            vFrom = edge.FixedPoint;
+            vSegDir = Vector2Ddbl.vUnkown;
             if (!edge.IsPartlyInfinite)
             {
-                in_SegDir = edge.VVertexB - edge.VVertexA;
+                vSegDir = edge.VVertexB - edge.VVertexA;
             }
             else
             {
-                in_SegDir = edge.DirectionVector;
+                vSegDir = edge.DirectionVector;
 
-                in_fMax = double.MaxValue;
+                fMaxT = double.MaxValue;
                 if (edge.IsInfinite)
                 {
-                    in_fMin = double.MinValue;
+                    fMinT = double.MinValue;
                 }
             }
 
             m_IntersectPoints.Clear();
-            MFGeometry_Double.GetIntersectRayRect(in_Point, in_SegDir, m_Rect, in_fMin, in_fMax, m_IntersectPoints);
+            MFGeometry_Double.GetIntersectRayRect(vFrom, vSegDir, m_Rect, fMinT, fMaxT, m_IntersectPoints);
 
             // Two hits: the edge crosses the map, both points lie on walls.
             if (m_IntersectPoints.Count >= 2)
@@ -163,9 +163,9 @@ namespace GalneLor
                 {
                     out_IntersectPoints.Add(new Pair<RectWall, Vector2Df>(m_IntersectPoints[0].Item1, m_IntersectPoints[0].Item2.GetVector2Df()));
 
-                    if (m_Rect.Contains(in_Point, 1e-6f))
+                    if (m_Rect.Contains(vFrom, 1e-6f))
                     {
-                        out_IntersectPoints.Add(new Pair<RectWall, Vector2Df>(RectWall.Last, in_Point.GetVector2Df()));
+                        out_IntersectPoints.Add(new Pair<RectWall, Vector2Df>(RectWall.Last, vFrom.GetVector2Df()));
                     }
                     else if (edge.VVertexB.IsDefined())
                     {
@@ -176,9 +176,9 @@ namespace GalneLor
                 {
                     // No hits: the edge is either wholly inside, keeping both ends, or wholly
                     // outside, adding nothing.
-                    if (m_Rect.Contains(in_Point, 1e-6f))
+                    if (m_Rect.Contains(vFrom, 1e-6f))
                     {
-                        out_IntersectPoints.Add(new Pair<RectWall, Vector2Df>(RectWall.Last, in_Point.GetVector2Df()));
+                        out_IntersectPoints.Add(new Pair<RectWall, Vector2Df>(RectWall.Last, vFrom.GetVector2Df()));
 
                         if (edge.VVertexB.IsDefined())
                         {
@@ -215,19 +215,19 @@ namespace GalneLor
         /// Keeps the list sorted by perimeter position; a tie goes after the existing entries, as
         /// FindIndex looks for a strictly greater distance.
         /// </summary>
-        void AddToBorderList(List<Pair<RectWall, CVoronoiVertex>> io_lstBorderVertex, Pair<RectWall, CVoronoiVertex> NewBD)
+        void AddToBorderList(List<Pair<RectWall, CVoronoiVertex>> io_lstBorderVertex, Pair<RectWall, CVoronoiVertex> in_NewBorderVertex)
         {
-            float fBD = GetBorderDist(NewBD);
+            float fBD = GetBorderDist(in_NewBorderVertex);
             int i = io_lstBorderVertex.FindIndex(v =>
             {
                 return GetBorderDist(v) > fBD;
             });
             if (i == -1)
             {
-                io_lstBorderVertex.Add(NewBD);
+                io_lstBorderVertex.Add(in_NewBorderVertex);
                 return;
             }
-            io_lstBorderVertex.Insert(i, NewBD);
+            io_lstBorderVertex.Insert(i, in_NewBorderVertex);
         }
 
         /// <summary>
@@ -292,11 +292,11 @@ namespace GalneLor
                 }
                 // Next(-1, 1) yields -1 or 0; 0 is mapped to 1, so the offset side is always -1 or
                 // +1.
-                var bLeft = GalneLorCommon.GetRandom().Next(-1, 1);
-                if(bLeft == 0)
-                    bLeft = 1;
+                var side = GalneLorCommon.GetRandom().Next(-1, 1);
+                if(side == 0)
+                    side = 1;
                 Vector2Df leftDir = new Vector2Df( - dir.y, dir.x);
-                Vector2Df newPoint = in_Start.m_Point + 0.5f * linelength * dir + bLeft * 0.15f * linelength * leftDir;
+                Vector2Df newPoint = in_Start.m_Point + 0.5f * linelength * dir + side * 0.15f * linelength * leftDir;
                 CLinkedPoint np = new CLinkedPoint(newPoint, in_Start.m_Next);
                 in_Start.m_Next = np;
                 InsertPointInLink(in_Start);
@@ -419,10 +419,8 @@ namespace GalneLor
                 lstNearestCornerSites.Add(new Pair<CVoronoiSite, float>(null, float.MaxValue));
             }
             CPlaneGrid grid = new CPlaneGrid(m_Rect.width / 20, m_Rect.height / 20);
-            HashSet<VoronoiEdge>.Enumerator en = in_Graph.Edges.GetEnumerator();
-	        while (en.MoveNext())
+	        foreach (var edge in in_Graph.Edges)
 	        {
-		        var edge = en.Current;
                 if (edge.IsUndefined)
 			        {
 				        continue;
@@ -450,34 +448,34 @@ namespace GalneLor
 					}
 					else
 					{
-						IntersectPoints.Clear();
-						CutByMapEdge(edge, IntersectPoints);
+						m_ClippedPoints.Clear();
+						CutByMapEdge(edge, m_ClippedPoints);
 
                         // Only edges clipped to two points produce segments.
-                        if (IntersectPoints.Count == 2)
+                        if (m_ClippedPoints.Count == 2)
 						{
                             bool bInsPnt = false;
                             Pair<CVoronoiVertex, CVoronoiVertex> new_vert;
                             if (bInsPnt)
                             {
-                                 new_vert = SetNeighbours(IntersectPoints[0].Item2, IntersectPoints[1].Item2, left, right, bInsPnt, grid);
+                                 new_vert = SetNeighbours(m_ClippedPoints[0].Item2, m_ClippedPoints[1].Item2, left, right, bInsPnt, grid);
                             }
                             else
                             {
-                                var v1 = FindVertexByPoint(IntersectPoints[0].Item2, grid, true);
-                                var v2 = FindVertexByPoint(IntersectPoints[1].Item2, grid, true);
+                                var v1 = FindVertexByPoint(m_ClippedPoints[0].Item2, grid, true);
+                                var v2 = FindVertexByPoint(m_ClippedPoints[1].Item2, grid, true);
                                 SetNeighbours(v1, v2, left, right);
                                 new_vert = new Pair<CVoronoiVertex, CVoronoiVertex>(v1, v2);
                             }
                             // Interior endpoints (RectWall.Last) are not border vertices.
-                            if (IntersectPoints[0].Item1 != RectWall.Last)
+                            if (m_ClippedPoints[0].Item1 != RectWall.Last)
 							{
-                                var bv1 = new Pair<RectWall, CVoronoiVertex>(IntersectPoints[0].Item1, new_vert.Item1);
+                                var bv1 = new Pair<RectWall, CVoronoiVertex>(m_ClippedPoints[0].Item1, new_vert.Item1);
                                 AddToBorderList(lstBorderVertex, bv1);
 							}
-                            if (IntersectPoints[1].Item1 != RectWall.Last)
+                            if (m_ClippedPoints[1].Item1 != RectWall.Last)
 							{
-                                var bv2 = new Pair<RectWall, CVoronoiVertex>(IntersectPoints[1].Item1, new_vert.Item2);
+                                var bv2 = new Pair<RectWall, CVoronoiVertex>(m_ClippedPoints[1].Item1, new_vert.Item2);
                                 AddToBorderList(lstBorderVertex, bv2);
 							}
 						}
@@ -532,14 +530,14 @@ namespace GalneLor
             Q.Enqueue(site);
             while (Q.Count > 0)
             {
-                CVoronoiSite Site = Q.Dequeue();
-                Site.ForEachNeighbour(n =>
+                CVoronoiSite current = Q.Dequeue();
+                current.ForEachNeighbour(n =>
                     {
-                        // Neighbour links are added both ways, so reporting only when Site
+                        // Neighbour links are added both ways, so reporting only when the current site
                         // compares greater yields each pair once.
-                        if (Site.GetPoint().CompareTo(n.GetPoint()) > 0)
+                        if (current.GetPoint().CompareTo(n.GetPoint()) > 0)
                         {
-                            in_Action(Site, n);
+                            in_Action(current, n);
                         }
                         if (n.m_WaveNumber != m_WaveNumber)
                         {
@@ -637,11 +635,10 @@ namespace GalneLor
 		/// </summary>
 		public CVoronoiSite GetSiteByPoint(Vector2Df in_Point)
 		{
-			CVoronoiSite res = m_Sites.Find(s =>
+			return m_Sites.Find(s =>
 					{
 						return s.IsPntInRgn(in_Point);
 					});
-			return res;
 		}
 
         public byte WaveNumber
@@ -654,8 +651,7 @@ namespace GalneLor
         public IEnumerable<CVoronoiVertex> SelectVertices(Func<CVoronoiVertex, bool> predicate)
         {
             // Deferred query: the predicate runs on enumeration, over m_Vertices as it is then.
-            var ret = from vert in m_Vertices where predicate(vert) select vert;
-            return ret;
+            return from vert in m_Vertices where predicate(vert) select vert;
         }
     }
 
