@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's Resources: the prefabs and assets the host registers by name, else a
-// file of that name under the resources folder (003_part/Resources by default), loaded as a TextAsset
+// file of that name under the resources folder (Game/Resources by default), loaded as a TextAsset
 // (or a Texture2D for image files), else null.
 using System;
 using System.Collections.Generic;
@@ -84,7 +84,7 @@ namespace UnityEngine
 			{
 				for (DirectoryInfo dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
 				{
-					string candidate = Path.Combine(dir.FullName, "003_part", "Resources");
+					string candidate = Path.Combine(dir.FullName, "Game", "Resources");
 					if (Directory.Exists(candidate))
 						return candidate;
 				}
