@@ -44,7 +44,7 @@ public class CGameParamsManager
 	readonly List<byte> m_PresentGameTypes = new List<byte>();
 
 	ShopParam[] m_ShopParams;
-	ShopArticle[] m_LifeParams;
+	ShopArticle[] m_LifeArticles;
 
 	ThingDescription[] m_ThingDescriptions;
 
@@ -102,7 +102,7 @@ public class CGameParamsManager
 	/// <summary>
 	/// Life offers, separate from the level shops. The array is returned as is.
 	/// </summary>
-	public ShopArticle[] LifeArticles { get{return m_LifeParams;} }
+	public ShopArticle[] LifeArticles { get{return m_LifeArticles;} }
 
 	/// <summary>
 	/// Matches a level's Shop goal name, such as "Shop3", to a ShopParam.Name. Returns default
@@ -193,13 +193,13 @@ public class CGameParamsManager
 	/// </summary>
 	public CLevelParams GetPrevParams(CLevelParams in_P)
 	{
-		int nextIndex = m_GameParams.FindIndex(gp=>{return gp == in_P;});
-		--nextIndex;
-		if(nextIndex < 0)
+		int prevIndex = m_GameParams.FindIndex(gp=>{return gp == in_P;});
+		--prevIndex;
+		if(prevIndex < 0)
 		{
 			return null;
 		}
-		return m_GameParams[nextIndex];
+		return m_GameParams[prevIndex];
 	}
 
 	/// <summary>
@@ -236,8 +236,8 @@ public class CGameParamsManager
 	public CLevelParams GetNextReadyGame(CLevelParams in_P, GameLogicScript in_GameLogic)
 	{
 		CLevelParams nextReady = null;
-		int nextIndex = m_GameParams.FindIndex(gp=>{return gp == in_P;});
-		for(int i = nextIndex + 1; i < m_GameParams.Count && nextReady == null; ++i)
+		int currentIndex = m_GameParams.FindIndex(gp=>{return gp == in_P;});
+		for(int i = currentIndex + 1; i < m_GameParams.Count && nextReady == null; ++i)
 		{
 			if(m_GameParams[i].GetMenuGroup() == in_P.GetMenuGroup() &&
 			   	Condition.CheckAll(m_GameParams[i], in_GameLogic, null))
@@ -538,8 +538,7 @@ public class CGameParamsManager
 		                         3, 
 		                         EGameDifficulty.Easy,0);
 		
-		// default(EGameGoal) is the enum's zero value, used here as this level's goal.
-		tParams = CreateNewLevel(default(EGameGoal),
+		tParams = CreateNewLevel(EGameGoal.FullClear,
 		                         35,
 		                         4, 
 		                         EGameDifficulty.Easy,0);
@@ -773,7 +772,7 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectAddTimeFXPrefab , 2);
 		tParams.ObjectsSeed = 40;
 		
-		tParams = CreateNewLevel(default(EGameGoal),
+		tParams = CreateNewLevel(EGameGoal.FullClear,
 		                         100,
 		                         5, 
 		                         EGameDifficulty.Normal,0);
@@ -1004,7 +1003,7 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab , 5);
 		tParams.ObjectsSeed = 40;
 		
-		tParams = CreateNewLevel(default(EGameGoal),
+		tParams = CreateNewLevel(EGameGoal.FullClear,
 		                         100,
 		                         5, 
 		                         EGameDifficulty.Hard,0);
@@ -1267,7 +1266,7 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectAddTimeFXPrefab , 3);
 		tParams.AddObjects(ObjectRebuildFXPrefab , 1);
 
-		tParams = CreateNewLevel(default(EGameGoal),
+		tParams = CreateNewLevel(EGameGoal.FullClear,
 		                         25,
 		                         4, 
 		                         EGameDifficulty.Easy,1);
@@ -1393,7 +1392,7 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectStealTimeFXPrefab , 2);
 		tParams.AddObjects(ObjectTesselateFXPrefab , 5);
 		
-		tParams = CreateNewLevel(default(EGameGoal),
+		tParams = CreateNewLevel(EGameGoal.FullClear,
 		                         25,
 		                         4, 
 		                         EGameDifficulty.Normal,1);
@@ -1525,7 +1524,7 @@ public class CGameParamsManager
 		                         3, 
 		                         EGameDifficulty.Normal,1);
 		
-		tParams = CreateNewLevel(default(EGameGoal),
+		tParams = CreateNewLevel(EGameGoal.FullClear,
 		                         10,
 		                         5, 
 		                         EGameDifficulty.Normal,1);
@@ -1723,7 +1722,7 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab , 3);
 		tParams.AddObjects(ObjectExplodeFXPrefab , 3);
 		
-		tParams = CreateNewLevel(default(EGameGoal),
+		tParams = CreateNewLevel(EGameGoal.FullClear,
 		                         25,
 		                         4, 
 		                         EGameDifficulty.Hard,1);
@@ -1788,7 +1787,7 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectRecolorFXPrefab , 1);
 		tParams.AddObjects(ObjectAddTimeFXPrefab , 1);
 		
-		tParams = CreateNewLevel(default(EGameGoal),
+		tParams = CreateNewLevel(EGameGoal.FullClear,
 		                         10,
 		                         5, 
 		                         EGameDifficulty.Hard,1);
@@ -2061,7 +2060,7 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab , 3);
 		tParams.AddObjects(ObjectExplodeFXPrefab , 5);
 
-		tParams = CreateNewLevel(default(EGameGoal),
+		tParams = CreateNewLevel(EGameGoal.FullClear,
 		                         75,
 		                         5, 
 		                         EGameDifficulty.Easy,2);
@@ -2337,7 +2336,7 @@ public class CGameParamsManager
 		tParams.AddObjects(ObjectTesselateFXPrefab , 1);
 		tParams.AddObjects(ObjectExplodeFXPrefab , 5);
 
-		tParams = CreateNewLevel(default(EGameGoal),
+		tParams = CreateNewLevel(EGameGoal.FullClear,
 		                         75,
 		                         5, 
 		                         EGameDifficulty.Normal,2);
@@ -2636,7 +2635,7 @@ public class CGameParamsManager
 		                         3, 
 		                         EGameDifficulty.Hard,2);
 		
-		tParams = CreateNewLevel(default(EGameGoal),
+		tParams = CreateNewLevel(EGameGoal.FullClear,
 		                         150,
 		                         6, 
 		                         EGameDifficulty.Hard,2);
@@ -2720,7 +2719,7 @@ public class CGameParamsManager
 		string diamonds = DiamondsFundName;
 		// Bulk LifeExt packs cost less per unit: 1 for 10, 5 for 40 (8 each), and 10 for 75 (7.5
 		// each).
-		m_LifeParams =new ShopArticle[] 
+		m_LifeArticles =new ShopArticle[] 
 		{
 			new ShopArticle(new CFundI("Life", 100),diamonds, 1),
 			new ShopArticle(new CFundI("LifeExt", 1), diamonds, 10){ShowFundCount = true},

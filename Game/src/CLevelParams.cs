@@ -229,9 +229,9 @@ public class CLevelParams
 	/// <summary>
 	/// Maps the star count to a fill amount. Any count other than 0, 1 or 2 yields 1.1.
 	/// </summary>
-	public float GetStarCount_01(GameSaver in_ScoreServer)
+	public float GetStarCount_01(GameSaver in_ScoreSaver)
 	{
-		int starCount = this.GetStarCount(in_ScoreServer);
+		int starCount = this.GetStarCount(in_ScoreSaver);
 		if (starCount == 0)
 		{
 			return 0f;
@@ -250,9 +250,9 @@ public class CLevelParams
 	/// <summary>
 	/// Looks up the saved score by core params, so levels with equal core params share a score.
 	/// </summary>
-	public int GetStarCount(GameSaver in_ScoreServer)
+	public int GetStarCount(GameSaver in_ScoreSaver)
 	{
-		long score = in_ScoreServer.GetScore(this.m_CoreParams);
+		long score = in_ScoreSaver.GetScore(this.m_CoreParams);
 		return this.GetStarCount(score);
 	}
 
@@ -262,15 +262,15 @@ public class CLevelParams
 	/// </summary>
 	public int GetStarCount(long score)
 	{
-		if (score < (long)this.m_StarScore1)
+		if (score < this.m_StarScore1)
 		{
 			return 0;
 		}
-		if (score < (long)this.m_StarScore2)
+		if (score < this.m_StarScore2)
 		{
 			return 1;
 		}
-		if (score < (long)this.m_StarScore3)
+		if (score < this.m_StarScore3)
 		{
 			return 2;
 		}
@@ -312,13 +312,11 @@ public class CLevelParams
 
 	public override string ToString()
 	{
-		return string.Format("{0}, cond:{1}, s1: {2}, s2: {3}, s3: {4} ", new object[]
-		{
+		return string.Format("{0}, cond:{1}, s1: {2}, s2: {3}, s3: {4} ",
 			this.m_CoreParams,
 			(this.m_Conditions != null) ? this.m_Conditions.Count : 0,
 			this.m_StarScore1,
 			this.m_StarScore2,
-			this.m_StarScore3
-		});
+			this.m_StarScore3);
 	}
 }

@@ -42,7 +42,7 @@ using System.Collections.Generic;
             return cond;
         }
 
-        public bool Check(CLevelParams m_Owner, GameLogicScript in_GameLogic, List<string> out_Reasons)
+        public bool Check(CLevelParams in_Owner, GameLogicScript in_GameLogic, List<string> out_Reasons)
         {
             bool result = true;
 
@@ -61,7 +61,7 @@ using System.Collections.Generic;
                     break;
 
                 case EConditionType.StarCount:
-                    CLevelParams prev = in_GameLogic.GetGameParams().GetPrevParams(m_Owner);
+                    CLevelParams prev = in_GameLogic.GetGameParams().GetPrevParams(in_Owner);
                     // With no previous level, the star check passes for any threshold.
                     int nStarCount = int.MaxValue;
 
@@ -80,7 +80,7 @@ using System.Collections.Generic;
                     break;
 
                 case EConditionType.PrevLevelComplete:
-                    CLevelParams prev2 = in_GameLogic.GetGameParams().GetPrevParams(m_Owner);
+                    CLevelParams prev2 = in_GameLogic.GetGameParams().GetPrevParams(in_Owner);
                     // prev2 is used without a null check, so this needs a previous level to exist.
                     // With m_CheckPrevLevelUnlocked, the previous level must also pass its own
                     // conditions, which recurses down the chain.

@@ -22,27 +22,23 @@ public struct SMenuType
     {
         // Difficulty formats as the enum member name, not its number. Renaming a member changes
         // the localization keys.
-        string result = string.Format("{0}_{1}", GameType, Difficulty);
-        return result;
+        return string.Format("{0}_{1}", GameType, Difficulty);
     }
 
     public string GetMenuSortingPrefix()
     {
         // Unlike the localization part, difficulty is appended as its numeric value.
-        string result = NGUISupport.NumToStringForGrid(GameType) + ((int)Difficulty).ToString(CultureInfo.InvariantCulture);
-        return result;
+        return NGUISupport.NumToStringForGrid(GameType) + ((int)Difficulty).ToString(CultureInfo.InvariantCulture);
     }
 
     public string GetLocalizedGameName()
     {
-        string localizedGameName = Localization.Get("GameGroup_" + GetMenuLocalizationPart() + "_BtnCaption");
-        return localizedGameName;
+        return Localization.Get("GameGroup_" + GetMenuLocalizationPart() + "_BtnCaption");
     }
 
     public string GetLocalizedGameDescr()
     {
-        string localizedGameName = Localization.Get("GameGroup_" + GetMenuLocalizationPart() + "_Descr");
-        return localizedGameName;
+        return Localization.Get("GameGroup_" + GetMenuLocalizationPart() + "_Descr");
     }
 
     public override bool Equals(object other)
@@ -74,7 +70,7 @@ public struct SMenuType
     {
         bool diffGameTypes = some.GameType != other.GameType;
         // Must stay the exact negation of ==.
-        bool diffDifficulties = !(some.Difficulty == other.Difficulty);
+        bool diffDifficulties = some.Difficulty != other.Difficulty;
 
         return diffGameTypes || diffDifficulties;
     }

@@ -34,8 +34,7 @@ public class CitrineDescription : ThingDescription
 		// Level 1 gives range 4 and bonus 1.5; each further level adds 1 to the range and 0.2 to
 		// the bonus, so level 3 gives 6 and 1.9.
 		int range = 4 + level - 1;
-		int lvl = level;
-		float bonus = (150 + (lvl - 1) * 20) / 100.0f;
+		float bonus = (150 + (level - 1) * 20) / 100.0f;
 
 		return string.Format(format, range, bonus);
 	}
