@@ -8,16 +8,16 @@ using UnityEngine;
 public class CMeasure
 {
     private double m_TimeStamp;
-    private readonly List<double> m_lst;
+    private readonly List<double> m_PhaseTimes;
 
     public CMeasure()
     {
-        m_lst = new List<double>();
+        m_PhaseTimes = new List<double>();
         // One slot per name from First up to but not including Last, so indexing by (int)en
         // assumes First is zero and names are contiguous.
         for (var en = EMeasureName.First; en != EMeasureName.Last; en++)
         {
-            m_lst.Add(0);
+            m_PhaseTimes.Add(0);
         }
 
         m_TimeStamp = Time.realtimeSinceStartup;
@@ -27,7 +27,7 @@ public class CMeasure
     {
         for (var en = EMeasureName.First; en != EMeasureName.Last; en++)
         {
-            m_lst[(int) en] = 0;
+            m_PhaseTimes[(int) en] = 0;
         }
 
         m_TimeStamp = Time.realtimeSinceStartup;
@@ -40,9 +40,9 @@ public class CMeasure
 
     public void Check(EMeasureName in_MeasureName)
     {
-        var prevTimeStamp = Time.realtimeSinceStartup;
-        var diff = prevTimeStamp - m_TimeStamp;
-        m_lst[(int) in_MeasureName] = m_lst[(int) in_MeasureName] + diff;
+        var now = Time.realtimeSinceStartup;
+        var diff = now - m_TimeStamp;
+        m_PhaseTimes[(int) in_MeasureName] = m_PhaseTimes[(int) in_MeasureName] + diff;
         m_TimeStamp = Time.realtimeSinceStartup;
     }
 
@@ -54,8 +54,8 @@ public class CMeasure
         {
             // Phases with no recorded time are left out, so an unused stopwatch prints an empty
             // string.
-            if (m_lst[(int) en] <= 0) continue;
-            res = res + en + ": " + m_lst[(int) en].ToString("F5") + "; ";
+            if (m_PhaseTimes[(int) en] <= 0) continue;
+            res = res + en + ": " + m_PhaseTimes[(int) en].ToString("F5") + "; ";
         }
 
         return res;

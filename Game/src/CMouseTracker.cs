@@ -51,17 +51,13 @@ public partial class CMouseTracker
 
 	private bool IsOverGUI(Vector3 position)
 	{
-		if (m_Owner.GetGameGUI().IsHitInGUI(position))
-		{
-			return true;
-		}
-		return false;
+		return m_Owner.GetGameGUI().IsHitInGUI(position);
 	}
 
 	public Vector2 GetMousePosition()
 	{
 		InputSource src = GetWorkingInput();
-		return src == null ? (Vector2) Vector3.zero : src.Position;
+		return src == null ? Vector2.zero : src.Position;
 	}
 
 	public void Update()

@@ -7,20 +7,19 @@ public static class CVoronoiSite_Extension
 	/// <summary>
 	/// Creates and caches the site's data on first access.
 	/// </summary>
-	public static CSiteData GetData(this CVoronoiSite in_v)
+	public static CSiteData GetData(this CVoronoiSite in_Site)
 	{
-		if (in_v.m_CustomData == null)
+		if (in_Site.m_CustomData == null)
 		{
-			CSiteData r = new CSiteData(in_v);
-			in_v.m_CustomData = r;
+			in_Site.m_CustomData = new CSiteData(in_Site);
 		}
 
-		return (CSiteData)in_v.m_CustomData;
+		return (CSiteData)in_Site.m_CustomData;
 	}
 
-	public static Vector3 GetWorldCenter(this CVoronoiSite in_v)
+	public static Vector3 GetWorldCenter(this CVoronoiSite in_Site)
 	{
 		// Needs data already attached, with m_AreaScript set.
-		return ((CSiteData)in_v.m_CustomData).m_AreaScript.gameObject.transform.position;
+		return ((CSiteData)in_Site.m_CustomData).m_AreaScript.gameObject.transform.position;
 	}
 }

@@ -306,8 +306,7 @@ public partial class GameLogicScript : MonoBehaviour
     {
         // Caps the level's colour count at the number of colours configured in the inspector, so
         // m_Colors is never indexed out of range.
-        var result = Mathf.Min(GetCurrentGameParams().ColorCount, m_Colors.Count);
-        return result;
+        return Mathf.Min(GetCurrentGameParams().ColorCount, m_Colors.Count);
     }
 
     public void VoronoiObjects_SetActive(bool in_Active)
@@ -359,10 +358,6 @@ public partial class GameLogicScript : MonoBehaviour
 
         if (m_CurrentParams.m_Objects == null)
             return;
-
-        // Total objects and site count are computed here but not used further in this method.
-        int qObjects = m_CurrentParams.m_Objects.Sum(elem => elem.Value);
-        int qCells = m_VoronoiMesh.SiteCount;
 
         List<Vector2Df> allPoints = new List<Vector2Df>();
 
@@ -433,14 +428,14 @@ public partial class GameLogicScript : MonoBehaviour
             }
 
             // hooray! found a site
-            Transform transform;
-            GameObject result = CreateObjectOnSitePosition(prefab, site, out transform);
+            Transform parent;
+            GameObject result = CreateObjectOnSitePosition(prefab, site, out parent);
 
             m_LevelObjects.Add(result);
             result.name = objectName;
             // Parenting the object to the area makes it a child of the cell, which is how
             // collection later finds it through the area's children.
-            result.transform.parent = transform;
+            result.transform.parent = parent;
 
             return result;
         }
@@ -543,8 +538,7 @@ public partial class GameLogicScript : MonoBehaviour
             VoronoiPoligonScript script = site.GetData().m_AreaScript;
             if (script != null)
             {
-                GameObject gameObject = script.gameObject;
-                DestroyObject(gameObject);
+                DestroyObject(script.gameObject);
                 site.GetData().m_AreaScript = null;
             }
         }
@@ -647,7 +641,7 @@ public partial class GameLogicScript : MonoBehaviour
     {
         // With a turn limit the game is over once the turn count reaches max turns plus any
         // AddTurns bonus.
-        return m_CurrentParams.IsTurnRestriction() && !(GetMaxTurn() > m_Turn);
+        return m_CurrentParams.IsTurnRestriction() && GetMaxTurn() <= m_Turn;
     }
 
     private IEnumerator StopGameDelayed(EStopGameReason eStopGameReason, float seconds)
@@ -743,8 +737,7 @@ public partial class GameLogicScript : MonoBehaviour
                 m_CollectedObjects.Add(childOfParent.name, 1);
         }
 
-        CollectableBase[] result = parent.GetComponentsInChildren<CollectableBase>();
-        return result;
+        return parent.GetComponentsInChildren<CollectableBase>();
     }
 
     private int GetMaxTurn()
@@ -843,18 +836,15 @@ public partial class GameLogicScript : MonoBehaviour
 
     public int GetNumObjectsToCollect()
     {
-        int result = 0;
-
-        result = m_CollectObjectsConditions.Sum(item => 
+        return m_CollectObjectsConditions.Sum(item => 
         {
-            int collected = 0;
+            int collected;
             if (!m_CollectedObjects.TryGetValue(item.Key, out collected))
                 return item.Value;
 
             // Over-collection does not lower the remaining count below zero for that name.
             return Mathf.Max(0, item.Value - collected);
         });
-        return result;
     }
 
     public int GetCounter()
@@ -989,11 +979,11 @@ public partial class GameLogicScript : MonoBehaviour
 
         int iColorIndex = in_Site.GetData().m_AreaScript.GetColorIndex();
         // Limits the search to 100 dequeued sites, so chains are never longer than 100.
-        int MAX_QUE_SIZE = 100;
+        int dequeuesLeft = 100;
 
-        while (queue.Count > 0 && MAX_QUE_SIZE > 0)
+        while (queue.Count > 0 && dequeuesLeft > 0)
         {
-            --MAX_QUE_SIZE;
+            --dequeuesLeft;
             CVoronoiSite s = queue.Dequeue();
             out_Chain.Add(s);
 
@@ -1011,14 +1001,14 @@ public partial class GameLogicScript : MonoBehaviour
                                                        );
 
 
-            foreach (CVoronoiSite ss in sameColorNeighbours)
+            foreach (CVoronoiSite neighbour in sameColorNeighbours)
             {
                 if (
-                    !queue.Contains(ss) &&
-                    !out_Chain.Contains(ss)
+                    !queue.Contains(neighbour) &&
+                    !out_Chain.Contains(neighbour)
                 )
                 {
-                    queue.Enqueue(ss);
+                    queue.Enqueue(neighbour);
                 }
             }
         }
@@ -1064,7 +1054,7 @@ public partial class GameLogicScript : MonoBehaviour
     {
         // The reference area is half the field. Example: an 800 by 600 field gives 240000, so a
         // selection of that area or more gets the maximum size of 125 and an empty one 25.
-        float fMaxArea = (float)0.5f * (float)m_FieldWidth * (float)m_FieldHeight;
+        float fMaxArea = 0.5f * m_FieldWidth * m_FieldHeight;
 
         float fKoeff = GalneLorCommon.CLIPPED_NUMBER(in_SelectedAreaSize / fMaxArea, 0f, 1f);
 
@@ -1142,7 +1132,7 @@ public partial class GameLogicScript : MonoBehaviour
 
         }
 
-        GameObject createdObject = (GameObject)Instantiate(pushObject, in_PushInfo.SiteWorldPos, Quaternion.identity);
+        Instantiate(pushObject, in_PushInfo.SiteWorldPos, Quaternion.identity);
     }
 
     private void SetParticleSystemColorAndSize(Color clr, float fA, float fR, GameObject go)
@@ -1222,7 +1212,7 @@ public partial class GameLogicScript : MonoBehaviour
     {
         // Saves the score and then refreshes only the second slot, the friends place after the
         // game; the first slot keeps the place from the start.
-        long prevLevelScore = GameSaver.GetInstance().SetScore(m_CurrentParams.m_CoreParams, m_Score);
+        GameSaver.GetInstance().SetScore(m_CurrentParams.m_CoreParams, m_Score);
 
         int placeInFriends = CTopLister.GetInstance().GetPlayerPlaceInFriends(m_CurrentParams.m_CoreParams);
         m_PlaceInGame = new Pair<int, int>(m_PlaceInGame.Item1, placeInFriends);
@@ -1565,7 +1555,7 @@ public partial class GameLogicScript : MonoBehaviour
 
     public CFullLevelResult GetFullGameResult(EStopGameReason in_StopReason)
     {
-        int siteNumber = GetGameParams().GetLevelIndex(m_CurrentParams);
+        int levelIndex = GetGameParams().GetLevelIndex(m_CurrentParams);
         int starCount = m_CurrentParams.GetStarCount(m_Score);
 
         CStatisticLevelResult rawResult = new CStatisticLevelResult(
@@ -1575,11 +1565,10 @@ public partial class GameLogicScript : MonoBehaviour
             (ushort)m_Turn,
             m_Score,
             (byte)starCount,
-            (short)siteNumber,
+            (short)levelIndex,
             GameSaver.Instance.GetPlayerID()
             );
-        CFullLevelResult result = new CFullLevelResult(m_CurrentParams.m_CoreParams, rawResult);
-        return result;
+        return new CFullLevelResult(m_CurrentParams.m_CoreParams, rawResult);
     }
 
     public bool IsPlayerUpPlace()
@@ -1667,18 +1656,18 @@ public partial class GameLogicScript : MonoBehaviour
             // up all its children.
             if (count > 0 && !m_SelectedSites.Contains(site))
             {
-                Transform children = site.GetData().m_AreaScript.transform;
-                var numChildren = children.childCount;
+                Transform area = site.GetData().m_AreaScript.transform;
+                var numChildren = area.childCount;
                 if (numChildren != 0)
                 {
                     count -= Mathf.Min(numChildren, count);
 
-                    var chilren = GetSiteCollectableObjects(site);
-                    foreach (var collectable in chilren)
+                    var siteCollectables = GetSiteCollectableObjects(site);
+                    foreach (var collectable in siteCollectables)
                         collectables.Add(new KeyValuePair<CollectableBase, CVoronoiSite>(collectable, site));
 
-                    foreach (Transform childChild in children)
-                        objects.Add(childChild.gameObject);
+                    foreach (Transform child in area)
+                        objects.Add(child.gameObject);
                 }
             }
         });
@@ -1718,7 +1707,6 @@ public partial class GameLogicScript : MonoBehaviour
         }
 
         int countValue = maxAffectedCount;
-        var collectables = new List<KeyValuePair<CollectableBase, CVoronoiSite>>();
         var sites = new List<CVoronoiSite>();
 
         if (explodeSrcSite)
@@ -1845,11 +1833,8 @@ public partial class GameLogicScript : MonoBehaviour
         if (site == null || site.GetData() == null)
             yield break;
 
-        CSiteData siteData = site.GetData();
-
         int count = maxAffectedCount;
 
-        var collectables = new List<KeyValuePair<CollectableBase, CVoronoiSite>>();
         var sites = new List<CVoronoiSite>();
 
         site.ForEachNeighbour(neighbor =>
@@ -1864,9 +1849,9 @@ public partial class GameLogicScript : MonoBehaviour
         var allPoints = new List<Vector2Df>();
         const float pointInSiteMinDistance = 12;
         const float pointInSiteMinDistanceSq = pointInSiteMinDistance*pointInSiteMinDistance;
-        foreach (var site1 in sites)
+        foreach (var affectedSite in sites)
         {
-            var bound = site1.m_Bound;
+            var bound = affectedSite.m_Bound;
             for (int i = 0; i != tesselationPower; ++i)
             {
                 int j = 0;
