@@ -163,8 +163,8 @@ public class GameSaver
 
         if (parts.Length < 2)
         {
-            string loginName = String.Join(" ", Enum.GetNames(typeof(ColorGlassesCommon.EGameDifficulty)));
-            ConsoleScript.Instance.AddTextToHistoryWindow(string.Format("Arguments: GameDifficulty{{{0}}} GameType", loginName));
+            string difficultyNames = String.Join(" ", Enum.GetNames(typeof(ColorGlassesCommon.EGameDifficulty)));
+            ConsoleScript.Instance.AddTextToHistoryWindow(string.Format("Arguments: GameDifficulty{{{0}}} GameType", difficultyNames));
 
             return;
         }
@@ -174,7 +174,7 @@ public class GameSaver
         try
         {
             // Enum.Parse throws on an unknown name, and the catch turns that into a warning.
-            type = (ColorGlassesCommon.EGameDifficulty)(byte)Enum.Parse(typeof(ColorGlassesCommon.EGameDifficulty), parts[0]);
+            type = (ColorGlassesCommon.EGameDifficulty)Enum.Parse(typeof(ColorGlassesCommon.EGameDifficulty), parts[0]);
         }
         catch (Exception)
         {
@@ -395,10 +395,9 @@ public class GameSaver
 
     public CLevelValue GetPlayerLevelValue(CLevelCoreParams in_CoreParams)
     {
-        var lst = GetResultByGameName(in_CoreParams, false);
+        var lsLocal = GetResultByGameName(in_CoreParams, false);
         // Unknown levels read as score 0, not completed, without adding an entry.
-        var res = lst != null ? lst.GetLevelSave().m_Value : new CLevelValue(0, false);
-        return res;
+        return lsLocal != null ? lsLocal.GetLevelSave().m_Value : new CLevelValue(0, false);
     }
 
     public void SaveLevelComplete(CLevelCoreParams in_CoreParams)
@@ -421,8 +420,7 @@ public class GameSaver
     public long SetScore(CLevelCoreParams in_CoreParams, long in_Score)
     {
         var lsLocal = GetResultByGameName(in_CoreParams, true);
-        var res = lsLocal.SetScore(in_Score);
-        return res;
+        return lsLocal.SetScore(in_Score);
     }
 
     public long GetScore(CLevelCoreParams in_CoreParams)
@@ -725,17 +723,17 @@ public class GameSaver
         TimeSpan span = DateTime.UtcNow - m_LifeDecTime.Value;
         // Whole regeneration periods that have passed. With 300 s per life and 750 s elapsed this
         // gives 2, and the remaining 150 s are carried over when the timer moves.
-        long secs = (long)span.TotalSeconds / lifeRegenSeconds;
-        if (secs > 0)
+        long regenPeriods = (long)span.TotalSeconds / lifeRegenSeconds;
+        if (regenPeriods > 0)
         {
-            int newMaxLife = Math.Min(MaxLifeCount, LifeCount + (int)secs);
+            int newLifeCount = Math.Min(MaxLifeCount, LifeCount + (int)regenPeriods);
             // When lives are not yet full, the timer moves forward only by the periods used, so
             // partial progress toward the next life is kept.
-            if (newMaxLife != MaxLifeCount) //не полное регенеривание
+            if (newLifeCount != MaxLifeCount) //не полное регенеривание
             {
-                m_LifeDecTime = m_LifeDecTime.Value.AddSeconds(lifeRegenSeconds * secs);
+                m_LifeDecTime = m_LifeDecTime.Value.AddSeconds(lifeRegenSeconds * regenPeriods);
             }
-            IncLife((int)secs, FundModReason.Regened);
+            IncLife((int)regenPeriods, FundModReason.Regened);
             // Saves the timer moved above, so the time already waited toward the next life is kept.
             SetLifeTime(LifeCount >= MaxLifeCount ? (DateTime?)null : m_LifeDecTime);
         }
@@ -989,8 +987,7 @@ public class GameSaver
         {
             // The key is the serialized core params, so changing how those params serialize
             // orphans old saves unless their keys are listed in OldHashes.
-            string key = ObjectSerializator.SaveToBase64String(in_LevelParams);
-            return key;
+            return ObjectSerializator.SaveToBase64String(in_LevelParams);
         }
 
         public void ClearLocalSave()

@@ -315,19 +315,19 @@ public class MainMenuScript : MonoBehaviour, IGameGUI
 		if (m_GameTypeMenuWidget == null || m_GameTypeButtonWidget == null)
 			return;
 
-		bool first = false;
+		bool prefabButtonUsed = false;
 		CGameParamsManager gameParams = GameLogicScript.Instance.GetGameParams();
 		IEnumerable<byte> presentTypesEnumerator = gameParams.GetPresentGameTypes();
 		foreach (byte gameType in presentTypesEnumerator)
 		{
-			for (EGameDifficulty gameDifficulty = 0; gameDifficulty < EGameDifficulty.Last; ++gameDifficulty)
+			for (EGameDifficulty gameDifficulty = EGameDifficulty.Simple; gameDifficulty < EGameDifficulty.Last; ++gameDifficulty)
 			{
 				var mt = new SMenuType(gameType, gameDifficulty);
 
-				Pair<int, int> prStarsAndGames = GetCountStarOnCountGame(mt);
+				Pair<int, int> prStarsAndMaxStars = GetStarsAndMaxStars(mt);
 				// An episode whose levels are all shops has zero possible stars, so it gets no
 				// button.
-				if (prStarsAndGames.Item2 == 0)
+				if (prStarsAndMaxStars.Item2 == 0)
 					continue;
 
 				Transform itemT;
@@ -335,7 +335,7 @@ public class MainMenuScript : MonoBehaviour, IGameGUI
 				// The prefab button already in the scene is reused for the first episode, and only
 				// the later ones are cloned. If no episode has games, the prefab keeps the content
 				// it was authored with.
-				if (first)
+				if (prefabButtonUsed)
 				{
 					GameObject item = (GameObject)Instantiate(m_GameTypeButtonWidget);
 					itemT = item.transform;
@@ -345,7 +345,7 @@ public class MainMenuScript : MonoBehaviour, IGameGUI
 				else
 				{
 					itemT = m_GameTypeButtonWidget.transform;
-					first = true;
+					prefabButtonUsed = true;
 				}
 
 				var itemTextureComponent = itemT.Find("Texture").GetComponent<UITexture>();
@@ -385,10 +385,10 @@ public class MainMenuScript : MonoBehaviour, IGameGUI
 		WindowsPlatform.TrialChanged -= WindowsPlatform_TrialChanged;
 	}
 
-	static bool UpdateEpisodeState(SMenuType mt, Pair<int, int> prStarsAndGames, Transform itemT)
+	static bool UpdateEpisodeState(SMenuType mt, Pair<int, int> prStarsAndMaxStars, Transform itemT)
 	{
 		UILabel lbl_complete = itemT.Find("LabelGameCompleteCount").GetComponent<UILabel>();
-		lbl_complete.text = string.Format("{0}/{1}", prStarsAndGames.Item1, prStarsAndGames.Item2);
+		lbl_complete.text = string.Format("{0}/{1}", prStarsAndMaxStars.Item1, prStarsAndMaxStars.Item2);
 
 		bool unlocked = IsEpisodeUnlocked(mt);
 		Transform sprite_unlock = itemT.Find("SpriteUnlock");
@@ -409,14 +409,14 @@ public class MainMenuScript : MonoBehaviour, IGameGUI
 				NGUISupport.PlayTweens(sprite_lock.gameObject,
 					true,
 					-1,
-					global::AnimationOrTween.DisableCondition.DisableAfterForward);
+					AnimationOrTween.DisableCondition.DisableAfterForward);
 			else
 			{
 				sprite_lock.gameObject.SetActive(!unlocked);
 				NGUISupport.PlayTweens(sprite_lock.gameObject,
 					false,
 					-1,
-					global::AnimationOrTween.DisableCondition.DoNotDisable);
+					AnimationOrTween.DisableCondition.DoNotDisable);
 			}
 		}
 		return unlocked;
@@ -474,8 +474,6 @@ public class MainMenuScript : MonoBehaviour, IGameGUI
 					}
 				}
 			};
-			CLevelParams param = gameParams.FindFirstLevel(mt);
-			CLevelParams prevParam = gameParams.GetPrevParams(param);
 			// The OK button is left out because onOK is null. The option button,
 			// "CompletePreviousEpisode", jumps to the closest unlocked earlier episode.
 			ShowModal(Localization.Get("PreviousEpisodeShouldBeCompleted"), null, null, "CompletePreviousEpisode", onOpen, "Diamonds");
@@ -520,8 +518,6 @@ public class MainMenuScript : MonoBehaviour, IGameGUI
 			{
 				Vector3 Global = NGUISupport.GetTOPNGUICoord(Grid);
 				Global.z = 0;
-				int i = 0;
-				var grid_child_count = Grid.childCount;
 
 				var gridEnurator = Grid.GetEnumerator();
 				gridEnurator.Reset();
@@ -542,7 +538,6 @@ public class MainMenuScript : MonoBehaviour, IGameGUI
 
 						spring_pos.enabled = true;
 					}
-					++i;
 
 				} //end foreach
 			};
@@ -589,7 +584,7 @@ public class MainMenuScript : MonoBehaviour, IGameGUI
 				m_GameTypeButtonWidget.transform.parent.GetComponentsInChildren<GameTypeButtonScript>(true);
 			foreach (GameTypeButtonScript gameTypeButton in widgets)
 			{
-				UpdateEpisodeState(gameTypeButton.m_MenuType, GetCountStarOnCountGame(gameTypeButton.m_MenuType),
+				UpdateEpisodeState(gameTypeButton.m_MenuType, GetStarsAndMaxStars(gameTypeButton.m_MenuType),
 							gameTypeButton.transform);
 			}
 		}
@@ -627,7 +622,7 @@ public class MainMenuScript : MonoBehaviour, IGameGUI
 			panel.onFinished += onCenterFinished;
 	}
 
-	Pair<int, int> GetCountStarOnCountGame(SMenuType in_MenuType)
+	Pair<int, int> GetStarsAndMaxStars(SMenuType in_MenuType)
 	{
 		int iStars = 0;
 		int iMaxStars = 0;
@@ -668,7 +663,7 @@ public class MainMenuScript : MonoBehaviour, IGameGUI
 		
 		GameLogicScript gl = GameLogicScript.Instance;
 
-		uint iB = 0;
+		uint levelNumber = 0;
 		float z = m_LevelButtonWidget.transform.localPosition.z;
 		gl.GetGameParams().ForEachGameParam(
 			in_MenuType, 
@@ -680,17 +675,17 @@ public class MainMenuScript : MonoBehaviour, IGameGUI
 				itemT.localScale = m_LevelButtonWidget.transform.localScale;
 
 				m_GameMenuButtons.Add(item);
-				++iB;
+				++levelNumber;
 				// The name starts with a number from NumToStringForGrid, which sets the grid's
 				// sort order. Level numbers start at 1.
-				itemT.name = NGUISupport.NumToStringForGrid(iB) + "LevelSelectBtn";
+				itemT.name = NGUISupport.NumToStringForGrid(levelNumber) + "LevelSelectBtn";
 
 				UILabel lbl_Name = itemT.Find("LabelName").GetComponent<UILabel>();
-				lbl_Name.text = iB.ToString(CultureInfo.InvariantCulture);
+				lbl_Name.text = levelNumber.ToString(CultureInfo.InvariantCulture);
 
 				
 				MenuButtonScript mbs = itemT.GetComponent<MenuButtonScript>();
-				mbs.m_StartNewGame = new CMenuStartNewGame(gp, iB, in_MenuType.GetLocalizedGameName());
+				mbs.m_StartNewGame = new CMenuStartNewGame(gp, levelNumber, in_MenuType.GetLocalizedGameName());
 
 				UIEventListener.Get(itemT.gameObject).onClick = OnLevelSelectBtnClicked;
 
@@ -799,8 +794,7 @@ public class MainMenuScript : MonoBehaviour, IGameGUI
 
 	private bool IsLevelUnlocked(CLevelParams levelParams)
 	{
-		var isLevelUnlocked = Condition.CheckAll(levelParams, GameLogicScript.Instance, null);
-		return isLevelUnlocked;
+		return Condition.CheckAll(levelParams, GameLogicScript.Instance, null);
 	}
 
 	private void OnLevelSelectBtnClicked(GameObject go)
@@ -1304,16 +1298,16 @@ public class MainMenuScript : MonoBehaviour, IGameGUI
 		OpenEpisodesMenuDelay(0, false);
 	}
 
-	private void OpenEpisodesMenuDelay(float updateDelay, bool isCenterLastUnlocked = false)
+	private void OpenEpisodesMenuDelay(float updateDelay, bool isCenterFirstIncomplete = false)
 	{
 		SetPanelVisibility(MenuState.ChoiceTypes);
-		StartCoroutine(EpisodesMenuButtonCheckDelay(updateDelay, isCenterLastUnlocked));
+		StartCoroutine(EpisodesMenuButtonCheckDelay(updateDelay, isCenterFirstIncomplete));
 	}
 
-	private IEnumerator EpisodesMenuButtonCheckDelay(float updateDelay, bool isCenterLastUnlocked)
+	private IEnumerator EpisodesMenuButtonCheckDelay(float updateDelay, bool isCenterFirstIncomplete)
 	{
 		yield return new WaitForSeconds(updateDelay);
-		EpisodesMenuButtonCheck(isCenterLastUnlocked);
+		EpisodesMenuButtonCheck(isCenterFirstIncomplete);
 	}
 
 	public void SetTime(float in_GameTime)
@@ -1400,35 +1394,35 @@ public class MainMenuScript : MonoBehaviour, IGameGUI
 
 	public MessagePanelScript GetMessagePanel(EMsgPanelType in_Type)
 	{
-		GameObject goParent = null;
+		GameObject msgPrefab = null;
 		switch (in_Type)
 		{
 		case EMsgPanelType.Error:
-			goParent = m_MsgErrorWidget;
+			msgPrefab = m_MsgErrorWidget;
 			break;
 		case EMsgPanelType.Rule:
-			goParent = m_MsgRuleWidget;
+			msgPrefab = m_MsgRuleWidget;
 			break;
 		case EMsgPanelType.Score:
-			goParent = m_MsgScoreWidget;
+			msgPrefab = m_MsgScoreWidget;
 			break;
 		case EMsgPanelType.Select:
-			goParent = m_MsgSelectWidget;
+			msgPrefab = m_MsgSelectWidget;
 			break;
 		case EMsgPanelType.BuffFired:
-			goParent = m_MsgBuffFiredWidget;
+			msgPrefab = m_MsgBuffFiredWidget;
 			break;
 		case EMsgPanelType.Descr:
-			goParent = m_MsgDescrWidget;
+			msgPrefab = m_MsgDescrWidget;
 			break;
 		}
 
-		if (goParent == null)
+		if (msgPrefab == null)
 			return null;
 
 		// Each call creates a new message panel under m_ParentForMsgWidget. The caller's
 		// MessagePanelScript handles what comes after.
-		GameObject go = (GameObject)Instantiate(goParent);
+		GameObject go = (GameObject)Instantiate(msgPrefab);
 		go.transform.parent = m_ParentForMsgWidget.transform;
 		go.transform.localScale = m_ParentForMsgWidget.transform.localScale;
 

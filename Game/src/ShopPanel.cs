@@ -198,8 +198,7 @@ public class ShopPanel : BaseUIPanel
 
     private Transform GetPageButton(EPage page)
     {
-        Transform pageButton = transform.Find("Button" + page.ToString());
-        return pageButton;
+        return transform.Find("Button" + page.ToString());
     }
 
     public void SelectPage(EPage page)
@@ -215,12 +214,12 @@ public class ShopPanel : BaseUIPanel
     /// </summary>
     private void BringPageOnTop(EPage page)
     {
-        bool bPushBack = true;
+        bool bBringForward = true;
         Array pageValues = Enum.GetValues(typeof(EPage));
         foreach (EPage item in pageValues)
         {
             var pageObject = GetPageButton(item).gameObject;
-            if (bPushBack)
+            if (bBringForward)
             {
                 NGUITools.BringForward(pageObject);
             }
@@ -230,7 +229,7 @@ public class ShopPanel : BaseUIPanel
             }
             if (page == item)
             {
-                bPushBack = false;
+                bBringForward = false;
             }
         }
     }
@@ -356,9 +355,9 @@ public class ShopPanel : BaseUIPanel
         m_ItemSelected.transform.SetAsLastSibling();
     }
 
-    private ShopArticle[] GetArticles(EPage m_Page)
+    private ShopArticle[] GetArticles(EPage page)
     {
-        switch (m_Page)
+        switch (page)
         {
             case EPage.Cristals:
                 if (String.IsNullOrEmpty(m_shopName))
@@ -438,8 +437,7 @@ public class ShopPanel : BaseUIPanel
 
         AnimationOrTween.DisableCondition disableCondition = AnimationOrTween.DisableCondition.DisableAfterReverse;
         NGUISupport.PlayTweens(m_ItemSelected, true, m_ExpandTweenGroup, disableCondition);
-        const int tweeTweenGroup = m_ExpandTweenGroup;
-        var tweeners = Array.FindAll<UITweener>(m_ItemSelected.GetComponents<UITweener>(), item => item.tweenGroup == tweeTweenGroup);
+        var tweeners = Array.FindAll<UITweener>(m_ItemSelected.GetComponents<UITweener>(), item => item.tweenGroup == m_ExpandTweenGroup);
 
         var endTweenAfter = m_ItemSelected.GetComponent<EndTweenDisabler>();
         if (endTweenAfter == null)
