@@ -4,25 +4,25 @@ using ColorGlassesCommon;
 
 public class CTopPlayersList
 {
-	public CTopPlayersList(CLevelCoreParams mCoreParams)
+	public CTopPlayersList(CLevelCoreParams in_CoreParams)
 	{
-		m_CoreParams = mCoreParams;
+		m_CoreParams = in_CoreParams;
 		// In the editor the list is filled with fixed test friends; in builds it starts with just
 		// the own player.
 		if (UnityEngine.Application.isEditor)
 		{
-			List<CTopPlayerInfo> in_FriendsList = new List<CTopPlayerInfo>();
+			List<CTopPlayerInfo> testFriends = new List<CTopPlayerInfo>();
 
-			in_FriendsList.Add(new CTopPlayerInfo(new SSocialID(ESocialType.VK, "vk_test_1"), new CLevelValue(10000)));
-			in_FriendsList.Add(new CTopPlayerInfo(new SSocialID(ESocialType.VK, "vk_test_2"), new CLevelValue(42423)));
-			in_FriendsList.Add(new CTopPlayerInfo(new SSocialID(ESocialType.VK, "vk_test_3"), new CLevelValue(98687)));
-			in_FriendsList.Add(new CTopPlayerInfo(new SSocialID(ESocialType.VK, "vk_test_4"), new CLevelValue(87454)));
-			in_FriendsList.Add(new CTopPlayerInfo(new SSocialID(ESocialType.VK, "vk_test_5"), new CLevelValue(85760)));
-			in_FriendsList.Add(new CTopPlayerInfo(new SSocialID(ESocialType.VK, "vk_test_6"), new CLevelValue(98345)));
-			in_FriendsList.Add(new CTopPlayerInfo(new SSocialID(ESocialType.VK, "vk_test_7"), new CLevelValue(20934)));
-			in_FriendsList.Add(new CTopPlayerInfo(new SSocialID(ESocialType.VK, "vk_test_8"), new CLevelValue(92834)));
+			testFriends.Add(new CTopPlayerInfo(new SSocialID(ESocialType.VK, "vk_test_1"), new CLevelValue(10000)));
+			testFriends.Add(new CTopPlayerInfo(new SSocialID(ESocialType.VK, "vk_test_2"), new CLevelValue(42423)));
+			testFriends.Add(new CTopPlayerInfo(new SSocialID(ESocialType.VK, "vk_test_3"), new CLevelValue(98687)));
+			testFriends.Add(new CTopPlayerInfo(new SSocialID(ESocialType.VK, "vk_test_4"), new CLevelValue(87454)));
+			testFriends.Add(new CTopPlayerInfo(new SSocialID(ESocialType.VK, "vk_test_5"), new CLevelValue(85760)));
+			testFriends.Add(new CTopPlayerInfo(new SSocialID(ESocialType.VK, "vk_test_6"), new CLevelValue(98345)));
+			testFriends.Add(new CTopPlayerInfo(new SSocialID(ESocialType.VK, "vk_test_7"), new CLevelValue(20934)));
+			testFriends.Add(new CTopPlayerInfo(new SSocialID(ESocialType.VK, "vk_test_8"), new CLevelValue(92834)));
 
-			AddTopFriends(in_FriendsList);
+			AddTopFriends(testFriends);
 		}
 		else
 			AddOwnPlayer();
@@ -76,8 +76,8 @@ public class CTopPlayersList
 	private void AddOwnPlayer()
 	{
 		//update own player max levels
-		CLevelValue MaxLevelID = GameSaver.GetInstance().GetPlayerLevelValue(m_CoreParams);
-		m_OwnPlayerPosition = AddPlayerToTop(SocialBaseScript.GetInstance().GetPlayerSocialId(), MaxLevelID);
+		CLevelValue ownLevelValue = GameSaver.GetInstance().GetPlayerLevelValue(m_CoreParams);
+		m_OwnPlayerPosition = AddPlayerToTop(SocialBaseScript.GetInstance().GetPlayerSocialId(), ownLevelValue);
 	}
 
 	public void AddTopFriends(List<CTopPlayerInfo> in_FriendsList)

@@ -138,7 +138,7 @@ public class ConsoleScript : MonoBehaviour
 		// Empty input yields null, not an empty list, so callers check both.
 		if (string.IsNullOrEmpty( in_sText ))
 			return null;
-		List<string>	take	= new List<string>();
+		List<string>	matches	= new List<string>();
 		
 		IEnumerator	enumerator = m_dicCommandHandlers.Keys.GetEnumerator();
 		while (enumerator.MoveNext())
@@ -147,10 +147,10 @@ public class ConsoleScript : MonoBehaviour
 			// Prefix match ignores case, so "ti" offers "TimeScale".
 			if (sCommand != null && sCommand.StartsWith(in_sText, System.StringComparison.OrdinalIgnoreCase))
 			{
-				take.Add( sCommand );
+				matches.Add( sCommand );
 			}
 		}
-		return	take;
+		return	matches;
 	}
 	
     private void OnCommand( string in_sCommand )
@@ -272,13 +272,13 @@ public class ConsoleScript : MonoBehaviour
 		}
 
 		// autocompletion hint
-		List<string>	take	= CollectAppropriateCommand( m_sConsoleText );
-		if (take != null && take.Count > 0)
+		List<string>	hints	= CollectAppropriateCommand( m_sConsoleText );
+		if (hints != null && hints.Count > 0)
 		{
 			const float kPartnerAreaHeight = 200.0f;
 			// compose lines
 			string	textLines		= string.Empty;
-			foreach (string sCommand in take)
+			foreach (string sCommand in hints)
 			{
 				textLines += sCommand + "\n";
 			}

@@ -47,10 +47,10 @@ public class FundTrackerForLabel : MonoBehaviour
         UILabel label = m_TweenEffect.GetComponentInChildren<UILabel>();
         if (label != null) label.text = fundDelta.ToString();
 
-        TweenPosition tweeners = m_TweenEffect.GetComponentInChildren<TweenPosition>();
+        TweenPosition tweenPosition = m_TweenEffect.GetComponentInChildren<TweenPosition>();
         // The tween target is the label's offset from the effect, so the number flies onto this
         // counter.
-        tweeners.to = NGUISupport.GetTOPNGUICoord(transform) - NGUISupport.GetTOPNGUICoord(m_TweenEffect.transform);
+        tweenPosition.to = NGUISupport.GetTOPNGUICoord(transform) - NGUISupport.GetTOPNGUICoord(m_TweenEffect.transform);
 
         NGUISupport.PlayTweensInChildren(m_TweenEffect, true, -1, AnimationOrTween.DisableCondition.DisableAfterForward);
     }

@@ -2,16 +2,14 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using KeyDesc = UnityEngine.KeyCode;
-
 public class KeyButtonHandler : MonoBehaviour
 {
-	private static Dictionary<KeyDesc, bool> g_KeyState;
+	private static Dictionary<KeyCode, bool> g_KeyState;
 
-	static Dictionary<KeyDesc, bool> GetKeys()
+	static Dictionary<KeyCode, bool> GetKeys()
 	{
 		// The table is shared by all instances and created on first use.
-		return g_KeyState ?? (g_KeyState = new Dictionary<KeyDesc, bool>());
+		return g_KeyState ?? (g_KeyState = new Dictionary<KeyCode, bool>());
 	}
 
 	void OnPress(bool isDown)
@@ -25,21 +23,21 @@ public class KeyButtonHandler : MonoBehaviour
 		GetKeys()[kb.keyCode] = isDown;
 	}
 
-	static public bool IsPressed(KeyCode in_KD)
+	static public bool IsPressed(KeyCode in_Key)
 	{
 		bool bPressed;
 		// Keys never pressed read as not pressed.
-		return GetKeys().TryGetValue(in_KD, out bPressed) ? bPressed : false;
+		return GetKeys().TryGetValue(in_Key, out bPressed) && bPressed;
 	}
 
 	static public bool IsShiftPressed()
 	{
-		return IsPressed(KeyDesc.LeftShift) || IsPressed(KeyDesc.RightShift);
+		return IsPressed(KeyCode.LeftShift) || IsPressed(KeyCode.RightShift);
 	}
 
 	static public bool IsAltPressed()
 	{
-		return IsPressed(KeyDesc.LeftAlt) || IsPressed(KeyDesc.RightAlt);
+		return IsPressed(KeyCode.LeftAlt) || IsPressed(KeyCode.RightAlt);
 	}
 
 	// Use this for initialization

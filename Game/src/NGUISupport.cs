@@ -53,10 +53,7 @@ public static class NGUISupport
 	/// проведем луч, если в gui, вернее если в выбранных классах 
 	/// </summary>
 	public static bool IsHitInGUI(Vector2 screenPos){
-		if (!UICamera.Raycast(screenPos)){
-			return false;
-		}
-		return true;
+		return UICamera.Raycast(screenPos);
 	}
 	/// <summary>
 	/// проведем луч, если в gui, вернее если в выбранных классах 
@@ -119,8 +116,7 @@ public static class NGUISupport
 		//так как top parent != null, то UIRect не используем
 		for ( Transform par = in_t.parent; par != null; par = par.parent)
 		{
-			Vector3 localCoord = par.localPosition;
-			summ += localCoord;
+			summ += par.localPosition;
 		}
 
 		return summ;
@@ -157,11 +153,11 @@ public static class NGUISupport
 			return;
 		}
 
-		UISlider label = in_Widget.GetComponent<UISlider>();
-		if (label != null)
+		UISlider slider = in_Widget.GetComponent<UISlider>();
+		if (slider != null)
 		{
-			label.value = in_Value;
-			label.ForceUpdate();
+			slider.value = in_Value;
+			slider.ForceUpdate();
 		}
 	}
 

@@ -55,7 +55,6 @@ public class StarsPanel : BaseUIPanel
         GameLogicScript gameLogic = GameLogicScript.Instance;
         GameSaver gameSaver = gameLogic.GetScoreSaver();
         CLevelParams levelParams = gameLogic.GetCurrentGameParams();
-        int starCount = gameLogic.GetCurrentStarCount();
         long totalScore = gameLogic.GetScore();
         float timeStep = 1.0f / m_StepsPerSecond;
         // Score grows in equal steps so the count takes about m_ProgressTime seconds. For example,
