@@ -640,7 +640,7 @@ namespace GalneLor
 
             Jacobi(2, tempMatr, eigenValues, eigenVectors);
 
-            // Eigenvectors are the columns of eigenVectors; a tie picks the second column.
+            // The eigenvectors are the matrix columns; a tie picks the second column.
             if (eigenValues[0] > eigenValues[1])
             {
                 //vector with max. eigenvalue
